@@ -1,0 +1,45 @@
+// Stand-ins for the GXs that a job starts by name and that are not here: the host's own
+// (distchan, nlfilt, rangrid, ...) and those of the wider product (ucedigitprof.gx, ...).
+// Where a job reads what such a GX leaves behind, the stand-in does the plainest version of
+// that work; otherwise it prints that it ran and returns 0. stubs/README.md lists them.
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+namespace StandIn
+{
+    public static partial class ExternalGX
+    {
+        static readonly Dictionary<string, Func<int>> gxs = new Dictionary<string, Func<int>>(StringComparer.OrdinalIgnoreCase);
+
+        static ExternalGX()
+        {
+            // Digitizing on the profile (wider product): the user's work is not simulated; it
+            // prints whether it was started from the UXO tools.
+            Add("ucedigitprof", () => Report("UXDETECT", "CALLED_FROM_UXO"));
+            // Profile options (wider product): the stored options are taken as valid.
+            Add("uxdprofopt", () => Report("UXDPROFOPT", "NO_DIALOG_IF_VALID"));
+        }
+
+        static void Add(string name, Func<int> gx) { gxs[name] = gx; }
+
+        /// <summary>Prints the settings the GX reads, and returns 0.</summary>
+        static int Report(string group, params string[] names)
+        {
+            foreach (string n in names)
+                Session.Print("  " + group + "." + n, Session.Get(group, n) ?? "");
+            return 0;
+        }
+
+        /// <summary>Runs a GX that is not here, by its name ("name", "name.gx" or "name.GX").</summary>
+        public static int Run(string name)
+        {
+            string key = Path.GetFileNameWithoutExtension(name.Trim());
+            Func<int> gx;
+            if (gxs.TryGetValue(key, out gx))
+                return gx();
+            Session.Print("  stand-in", key + " is not here; nothing done");
+            return 0;
+        }
+    }
+}

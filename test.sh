@@ -1,0 +1,9 @@
+#!/usr/bin/env bash
+# Builds everything (the GX assembly, the host stand-in, gxhost and the tests) and runs the tests
+# under Mono inside a virtual X display.
+set -euo pipefail
+cd "$(dirname "$0")"
+dotnet build geocsusace.slnx -nologo -v quiet
+export MONO_IOMAP=all
+runner="$(find "${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48" -name xunit.console.exe | head -n 1)"
+xvfb-run -a mono "$runner" tests/bin/Debug/net48/geocsusace_gxnet.Tests.dll "$@"
