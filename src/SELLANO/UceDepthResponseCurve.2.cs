@@ -1,5 +1,5 @@
 using System;
-using System.Collections.Generic; using Ixritra.GX.Controls; using System.Windows.Forms; using Ixritra.GX.Controls.Helpers; using GeoEngine.Core.GXNet; using GeoEngine.CS.GXNet; using Ixritra.GX.LogPlot; using Ixritra.Desktop.GXNet; using System.IO;
+using System.Collections.Generic; using Ixritra.GX.Controls; using System.Windows.Forms; using Ixritra.GX.Controls.Helpers; using GeoEngine.Core.GXNet; using Ixritra.Desktop.GXNet; using System.IO;
 
 namespace Ixritra.GX.CS.SELLANO
 {
@@ -579,7 +579,7 @@ namespace Ixritra.GX.CS.SELLANO
 
         private void Instrument_SelectedValueChanged(object sender, System.EventArgs e)
         {
-            BetterComboBox betterComboBox = (BetterComboBox)sender;
+            ComboBoxControl betterComboBox = (ComboBoxControl)sender;
 
             string instrumentName = betterComboBox.SelectedItem.ToString();
             // The indexer throws if the shown name is missing from InstrumentList.

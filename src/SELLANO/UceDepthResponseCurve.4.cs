@@ -9,7 +9,6 @@ namespace Ixritra.GX.CS.SELLANO
     using GeoEngine.Core.GXNet;
     using Ixritra.Desktop.GXNet;
     using Ixritra.GX.Controls;
-    using Ixritra.GX.Classes.RES3D.UCE;
     using Ixritra.UXO.GXNet;
 
     /// <summary>
@@ -18,98 +17,6 @@ namespace Ixritra.GX.CS.SELLANO
     /// </summary>
     public partial class UceDepthResponseCurve : BaseForm
     {
-        #region Data
-
-        #region Static Data
-
-        /// <summary>
-        /// GX Parameter for the selected gates to calculate noises
-        /// </summary>
-        private const string selectedGatesGXParameter = "SELECTEDGATES";
-        private const string noiseCalcSourceGXParameter = "NOISECALCSOURCE";
-
-        private const string tempDbCurveDepthChannel = "Depth";
-        private const string tempDbCurveLeastChannel = "LeastResponse";
-        private const string tempDbCurveMostChannel = "MostResponse";
-        private const string tempDbCurveLeastExtChannel = "LeastExtResponse";
-        private const string tempDbCurveMostExtChannel = "MostExtResponse";
-
-        private const string tempDbNoiseDepthChannel = "NoiseDepth";
-        private const string tempDbNoiseDataChannel = "Noise{0}Response";
-
-        private const string tempDbTargetDepthChannel = "TargetDepth";
-        private const string tempDbTargetDataChannel = "TargetResponse";
-
-        private const string tempDbRangeDepthChannel = "Range{0}Depth";
-        private const string tempDbRangeDataChannel = "Range{0}Response";
-        #endregion
-
-        #region Instance Data
-
-        private List<string> profileList;
-        private List<string> niceProfileList;
-        private Area areaData;
-
-        private CPLY mainBandPly;
-        private CPLY leastExtBandPly;
-        private CPLY mostExtBandPly;
-
-        private double[] noiseMultipliers;
-
-        private double depthUnitFactor;
-        private string depthUnit;
-        #endregion
-
-        #region Form Data
-
-        private ComboBoxControl cmbGraphType;
-        private EditRealControl txtPermissibleDev;
-        private ComboBoxControl cmbMaskChannel;
-        private ComboBoxControl cmbGroup;
-        private FileEditControl fedTargetDatabase;
-        private ComboBoxControl cmbDepthChannel;
-        private EditRealControl txtDepthValue;
-        private DataGridView dgvGateT;
-        private ListBox lsbGateN;
-        private CheckBoxControl chbLogVerticalAxis;
-        private EditStringControl txtMultiplier;
-        private EditRealControl txtLowerCoilHeight;
-        private RadioButton btnBelowGround;
-        private DataGridView dgvGateST;
-        private ListBox lsbGateSV;
-        #endregion
-
-        #region Noise Calculation
-
-        /// <summary>
-        /// Info for calculating noises
-        /// </summary>
-        private INI ini;
-
-        private SortedList<string, NoiseInfo> noiseInfoList;
-        #endregion
-
-        #region Sensor To Range Data
-
-        private SortedList<string, SensorRangeInfo> sensorRangeInfoList;
-        #endregion
-
-        #region Temporary Data For Normalizing
-
-        private double depthValue1;
-        private double depthValue2;
-
-        private double sensorValue1;
-        private double sensorValue2;
-        #endregion
-
-        #region Temporary Property for Gate Selection
-
-        private int currentGateIndexForNoise;
-        private int currentGateIndexForSensor;
-        #endregion
-
-        #endregion
 
         #region Methods
 
@@ -168,12 +75,12 @@ namespace Ixritra.GX.CS.SELLANO
                 CSTK tempStk = tempMst.AddSTK();
 
                 //Favorable profiles: Most and least favorable
-                UceDepthResponseCurve.SetLineSTK(tempStk, "MostFavorable", tempDbCurveDepthChannel, tempDbCurveMostChannel,
+                SetLineSTK(tempStk, "MostFavorable", tempDbCurveDepthChannel, tempDbCurveMostChannel,
                     this.areaData, aoi, 1, 0.5, "R", String.Empty, this.chbLogVerticalAxis.Checked);
                 this.niceProfileList.Add("MostFavorable");
 
                 tempStk = tempMst.AddSTK();
-                UceDepthResponseCurve.SetLineSTK(tempStk, "LeastFavorable", tempDbCurveDepthChannel, tempDbCurveLeastChannel,
+                SetLineSTK(tempStk, "LeastFavorable", tempDbCurveDepthChannel, tempDbCurveLeastChannel,
                     this.areaData, aoi, 1, 0.5, "B", String.Empty, this.chbLogVerticalAxis.Checked);
                 this.niceProfileList.Add("LeastFavorable");
 
@@ -191,7 +98,7 @@ namespace Ixritra.GX.CS.SELLANO
                             this.profileList.Contains(String.Format(UceDepthResponseCurve.tempDbNoiseDataChannel, i)))
                         {
                             tempStk = tempMst.AddSTK();
-                            UceDepthResponseCurve.SetLineSTK(tempStk, displaySymbol, tempDbNoiseDepthChannel,
+                            SetLineSTK(tempStk, displaySymbol, tempDbNoiseDepthChannel,
                                 String.Format(tempDbNoiseDataChannel, i), 
                                 this.areaData, aoi, 2, 0.4, "R63G63B63", displaySymbol, this.chbLogVerticalAxis.Checked);
                             this.niceProfileList.Add(displaySymbol);
@@ -217,7 +124,7 @@ namespace Ixritra.GX.CS.SELLANO
                             this.profileList.Contains(UceDepthResponseCurve.tempDbCurveMostExtChannel))
                         {
                             tempStk = tempMst.AddSTK();
-                            UceDepthResponseCurve.SetLineSTK(tempStk, "MostFavorableExt", tempDbCurveDepthChannel,
+                            SetLineSTK(tempStk, "MostFavorableExt", tempDbCurveDepthChannel,
                                 tempDbCurveMostExtChannel, this.areaData, aoi, 1, 0.3, "R255G97B97", String.Empty, this.chbLogVerticalAxis.Checked);
                             this.niceProfileList.Add("MostFavorableExt");
                         }
@@ -230,7 +137,7 @@ namespace Ixritra.GX.CS.SELLANO
                             this.profileList.Contains(UceDepthResponseCurve.tempDbCurveLeastExtChannel))
                         {
                             tempStk = tempMst.AddSTK();
-                            UceDepthResponseCurve.SetLineSTK(tempStk, "LeastFavorableExt", tempDbCurveDepthChannel,
+                            SetLineSTK(tempStk, "LeastFavorableExt", tempDbCurveDepthChannel,
                                 tempDbCurveLeastExtChannel, this.areaData, aoi, 1, 0.3, "R70G151B209", String.Empty, this.chbLogVerticalAxis.Checked);
                             this.niceProfileList.Add("LeastFavorableExt");
                         }
@@ -245,7 +152,7 @@ namespace Ixritra.GX.CS.SELLANO
                         this.profileList.Contains(UceDepthResponseCurve.tempDbTargetDataChannel))
                     {
                         tempStk = tempMst.AddSTK();
-                        UceDepthResponseCurve.SetPointSTK(tempStk, "TargetPoints", tempDbTargetDepthChannel,
+                        SetPointSTK(tempStk, "TargetPoints", tempDbTargetDepthChannel,
                             tempDbTargetDataChannel, this.areaData, aoi, "K", this.chbLogVerticalAxis.Checked);
                         this.niceProfileList.Add("TargetPoints");
                     }
@@ -279,7 +186,7 @@ namespace Ixritra.GX.CS.SELLANO
                         this.profileList.Contains(String.Format(tempDbRangeDataChannel, 0)))
                     {
                         tempStk = tempMst.AddSTK();
-                        UceDepthResponseCurve.SetLineSTK(tempStk, horizSymbol0, String.Format(tempDbRangeDepthChannel, 0),
+                        SetLineSTK(tempStk, horizSymbol0, String.Format(tempDbRangeDepthChannel, 0),
                             String.Format(tempDbRangeDataChannel, 0), this.areaData, aoi, 4, 0.44, "K", String.Empty, this.chbLogVerticalAxis.Checked);
                         this.niceProfileList.Add(horizSymbol0);
                     }
@@ -293,7 +200,7 @@ namespace Ixritra.GX.CS.SELLANO
                         this.profileList.Contains(String.Format(tempDbRangeDataChannel, 1)))
                     {
                         tempStk = tempMst.AddSTK();
-                        UceDepthResponseCurve.SetLineSTK(tempStk, horizSymbol1, String.Format(tempDbRangeDepthChannel, 1),
+                        SetLineSTK(tempStk, horizSymbol1, String.Format(tempDbRangeDepthChannel, 1),
                             String.Format(tempDbRangeDataChannel, 1), this.areaData, aoi, 4, 0.4, "K", String.Empty, this.chbLogVerticalAxis.Checked);
                         this.niceProfileList.Add(horizSymbol1);
                     }
@@ -307,7 +214,7 @@ namespace Ixritra.GX.CS.SELLANO
                         this.profileList.Contains(String.Format(tempDbRangeDataChannel, 2)))
                     {
                         tempStk = tempMst.AddSTK();
-                        UceDepthResponseCurve.SetLineSTK(tempStk, vertSymbol0, String.Format(tempDbRangeDepthChannel, 2),
+                        SetLineSTK(tempStk, vertSymbol0, String.Format(tempDbRangeDepthChannel, 2),
                             String.Format(tempDbRangeDataChannel, 2), this.areaData, aoi, 1, 0.5, "K", String.Empty, this.chbLogVerticalAxis.Checked);
                         this.niceProfileList.Add(vertSymbol0);
                     }
@@ -321,7 +228,7 @@ namespace Ixritra.GX.CS.SELLANO
                         this.profileList.Contains(String.Format(tempDbRangeDataChannel, 3)))
                     {
                         tempStk = tempMst.AddSTK();
-                        UceDepthResponseCurve.SetLineSTK(tempStk, vertSymbol1, String.Format(tempDbRangeDepthChannel, 3),
+                        SetLineSTK(tempStk, vertSymbol1, String.Format(tempDbRangeDepthChannel, 3),
                             String.Format(tempDbRangeDataChannel, 3), this.areaData, aoi, 1, 0.5, "K", String.Empty, this.chbLogVerticalAxis.Checked);
                         this.niceProfileList.Add(vertSymbol1);
                     }

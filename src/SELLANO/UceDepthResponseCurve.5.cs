@@ -174,7 +174,7 @@ namespace Ixritra.GX.CS.SELLANO {
 			try {
 				munitionData.GetDepth(out datVV);
 				munitionData.GetFavorableOrientation(GateName, out maxVV, out minVV);
-				if (rangeType==RangeTypeEnum.BaseY) {
+				if (rangeType==RangeTypeEnum.Depth) {
 					// The sensor values are looked up in the favorable-orientation curves,
 					// reversed because those curves are sorted in descending order. Maximum sensor
 					// values map to the min curve and minimum values to the max curve.
@@ -191,7 +191,7 @@ namespace Ixritra.GX.CS.SELLANO {
 					double minDepth = txtMinDepthValue.dGetValue();
 					double maxDepth = txtMaxDepthValue.dGetValue();
 					// The panel depths are below ground here and are turned into depth below coil
-					// before the lookup, which is the reverse of the BaseY branch.
+					// before the lookup, which is the reverse of the Depth branch.
 					if (btnBelowGround.Checked) {
 						minDepth += txtLowerCoilHeight.dGetValue();
 						maxDepth += txtLowerCoilHeight.dGetValue();

@@ -7,7 +7,6 @@ using System.Windows.Forms;
 
 using Ixritra.Desktop.GXNet;
 using GeoEngine.Core.GXNet;
-using GeoEngine.UXO.GXNet;
 using Ixritra.GX.Controls;
 
 namespace Ixritra.GX.CS.SELLANO

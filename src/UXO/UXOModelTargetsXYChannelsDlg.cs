@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using System.Drawing;
-using GeoEngine.Core.GXDBNet;
 using GeoEngine.Core.GXNet;
 using Ixritra.GX.Controls;
 using System.Collections.Generic;

@@ -9,7 +9,7 @@ using StandIn;
 
 namespace GeoEngine.Core.GXNet
 {
-    public class CDB : IDisposable
+    public partial class CDB : IDisposable
     {
         public const int NULLSYMB = -1;
         const string LineTypes = "LBTRSPD";

@@ -16,7 +16,7 @@ namespace GeoEngine.Core.GXNet
         public string Description { get; private set; }
     }
 
-    public static class CSYS
+    public static partial class CSYS
     {
         public const int iDUMMY = -2147483647;
         public const double rDUMMY = -1e32;

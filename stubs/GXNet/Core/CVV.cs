@@ -7,7 +7,7 @@ using System.Globalization;
 
 namespace GeoEngine.Core.GXNet
 {
-    public class CVV : IDisposable
+    public partial class CVV : IDisposable
     {
         /// <summary>The element type, as the database types: 0 byte, 1 ushort, 2 short, 3 long,
         /// 4 float, 5 double, 6 uchar, 7 ulong, 8 long64, 9 ulong64; negative: a string of that many characters.</summary>

@@ -4,7 +4,7 @@ using System;
 
 namespace Ixritra.Desktop.GXNet
 {
-    public class CGX_NET : IDisposable
+    public partial class CGX_NET : IDisposable
     {
         public CGX_NET(IntPtr handle) { Handle = handle; }
         public IntPtr Handle { get; private set; }
