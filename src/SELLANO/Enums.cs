@@ -104,4 +104,22 @@ namespace Ixritra.GX.CS.SELLANO
 		metre,
 		inch
 	}
+
+	/// <summary>
+	/// The indent levels of QC report headings (uceutils.QCReportContent)
+	/// </summary>
+	public enum ReportFontEnum
+	{
+		Heading1 = 1,
+		Heading2 = 2
+	}
+
+	/// <summary>
+	/// The host's yes/no values, as returned by its iFileExist, iLoaded, iIsLocked and iInteractive
+	/// </summary>
+	public enum BoolEnum
+	{
+		B_FALSE = 0,
+		B_TRUE = 1
+	}
 }

@@ -38,6 +38,58 @@ namespace Ixritra.GX.CS.SELLANO
             public static string ProfileNotCreated { get { return "Not created; response values may be less than or equal to zero, which is not valid in logarithmic scale."; } }
         }
 
+        /// <summary>
+        /// The dummy value of the database and the settings.
+        /// </summary>
+        private static class Defs
+        {
+            public const double rDUMMY = Defines.rDUMMY;
+        }
+
+        /// <summary>
+        /// The names of this tool's settings, the INI names of its dialog.
+        /// </summary>
+        private static class UceIniDefs
+        {
+            public static class Main
+            {
+                public const string INSTRUMENT = "INSTRUMENT";
+                public const string GRAPHTYPE = "GRAPHTYPE";
+                public const string MUNITIONTYPE = "MUNITIONTYPE";
+                public const string GATE = "GATE";
+                public const string M_DEPTHDATUM = "M_DEPTHDATUM";
+                public const string M_LOWERCOILHEIGHT = "M_LOWERCOILHEIGHT";
+                public const string LOGVERTICALAXIS = "LOGVERTICALAXIS";
+                public const string EXPORTIMAGE = "EXPORTIMAGE";
+                public const string TARGETGDB = "TARGETGDB";
+                public const string T_DEPTHDATUM = "T_DEPTHDATUM";
+                public const string T_LOWERCOILHEIGHT = "T_LOWERCOILHEIGHT";
+                public const string T_RESPONSECHANNEL = "T_RESPONSECHANNEL";
+                public const string PERMISSIBLEDEV = "PERMISSIBLEDEV";
+                public const string GROUP = "GROUP";
+                public const string IDCHANNEL = "IDCHANNEL";
+                public const string MASKCHANNEL = "MASKCHANNEL";
+                public const string DEPTHCHANNEL = "DEPTHCHANNEL";
+                public const string SURVEYFILESRC = "SURVEYFILESRC";
+                public const string NOISEMULTIPLIER = "NOISEMULTIPLIER";
+                public const string DEPTHVALUE = "DEPTHVALUE";
+                public const string MINDEPTHVALUE = "MINDEPTHVALUE";
+                public const string MAXDEPTHVALUE = "MAXDEPTHVALUE";
+            }
+        }
+
+        /// <summary>The real dummy: what a real setting that is not stored reads as.</summary>
+        private static double rDM()
+        {
+            return Defines.rDUMMY;
+        }
+
+        /// <summary>The integer dummy: what an integer setting that is not stored reads as.</summary>
+        private static int iDM()
+        {
+            return Defines.iDUMMY;
+        }
+
 		private class Area
 		{
 			public double xmin, ymin, xmax, ymax;

@@ -10,7 +10,6 @@ namespace Ixritra.GX.CS.SELLANO
     using Ixritra.GX.Controls.Helpers;
     using Ixritra.GX.Controls.ControlsDefinition;
     using Ixritra.Desktop.GXNet;
-    using dotnettools.Controls;
     using System.Collections.Generic;
     using Ixritra.GX.CS.SELLANO.Properties;
     using System.Text.RegularExpressions;

@@ -188,6 +188,14 @@ namespace Interop.Excel
 		Workbook Open([MarshalAs(UnmanagedType.BStr), In] string Filename, [MarshalAs(UnmanagedType.Struct), In, Optional] object UpdateLinks, [Optional, In, MarshalAs(UnmanagedType.Struct)] object ReadOnly, [Optional, In, MarshalAs(UnmanagedType.Struct)] object Format, [Optional, In, MarshalAs(UnmanagedType.Struct)] object Password, [MarshalAs(UnmanagedType.Struct), Optional, In] object WriteResPassword, [MarshalAs(UnmanagedType.Struct), Optional, In] object IgnoreReadOnlyRecommended, [Optional, In, MarshalAs(UnmanagedType.Struct)] object Origin, [Optional, In, MarshalAs(UnmanagedType.Struct)] object Delimiter, [Optional, In, MarshalAs(UnmanagedType.Struct)] object Editable, [MarshalAs(UnmanagedType.Struct), Optional, In] object Notify, [MarshalAs(UnmanagedType.Struct), Optional, In] object Converter, [Optional, In, MarshalAs(UnmanagedType.Struct)] object AddToMru, [Optional, MarshalAs(UnmanagedType.Struct), In] object Local, [Optional, In, MarshalAs(UnmanagedType.Struct)] object CorruptLoad);
 	}
 
+	/// <summary>
+	/// The workbook that Workbooks.Open returns. No member of it is called.
+	/// </summary>
+	[ComImport, TypeIdentifier, Guid("000208DA-0000-0000-C000-000000000046")]
+	public interface Workbook
+	{
+	}
+
 	[ComImport, TypeIdentifier, Guid("000208D8-0000-0000-C000-000000000046")]
 	public interface _Worksheet
 	{

@@ -174,6 +174,14 @@ namespace GeoEngine.Core.GXNet
                 lst.AddItem(s.Name, s.Handle.ToString(CultureInfo.InvariantCulture));
         }
 
+        /// <summary>Puts the handles of the symbols of a type (1 lines and groups, 2 channels) into a vector; returns the count.</summary>
+        public int iSymbList(CVV vv, int type)
+        {
+            var handles = Data.Symbs.Where(s => s != null && s.Kind == type).Select(s => (double)s.Handle).ToList();
+            vv.SetAll(handles);
+            return handles.Count;
+        }
+
         public void ChanLST(CLST lst) { SymbLST(lst, GdbSymb.CHAN); }
 
         /// <summary>Lists the channels of class "MASK" (or named like a mask).</summary>

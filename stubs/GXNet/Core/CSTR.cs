@@ -90,7 +90,8 @@ namespace GeoEngine.Core.GXNet
         }
 
         /// <summary>A part of a file name: 0 the name without folder and extension, 1 the extension,
-        /// 2 the folder, 3 the drive, 4 the name with extension.</summary>
+        /// 2 the folder, 3 the drive, 4 the name with extension, 6 the whole name without a
+        /// qualifier in brackets ("a.grd(GRD)" gives "a.grd").</summary>
         public static void IFileNamePart(string file, ref string part, int which)
         {
             file = file ?? "";
@@ -100,6 +101,7 @@ namespace GeoEngine.Core.GXNet
                 case 2: part = Path.GetDirectoryName(file) ?? ""; break;
                 case 3: part = Path.GetPathRoot(file) ?? ""; break;
                 case 4: part = Path.GetFileName(file); break;
+                case 6: part = file.IndexOf('(') > 0 ? file.Substring(0, file.IndexOf('(')).Trim() : file; break;
                 default: part = Path.GetFileNameWithoutExtension(file); break;
             }
         }

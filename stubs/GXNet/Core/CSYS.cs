@@ -42,6 +42,12 @@ namespace GeoEngine.Core.GXNet
             throw new GXEndException(GXEnd.Failed, message);
         }
 
+        /// <summary>Ends the GX after an error it has already shown.</summary>
+        public static void Terminate(string gx)
+        {
+            Abort(gx + " terminated.");
+        }
+
         /// <summary>Ends the GX as cancelled by the user.</summary>
         public static void Cancel()
         {

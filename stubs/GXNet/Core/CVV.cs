@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 
 namespace GeoEngine.Core.GXNet
 {
@@ -231,13 +232,36 @@ namespace GeoEngine.Core.GXNet
             return -1;
         }
 
-        public int iCountDummies()
+        public int iCountDummies() { return iCountDummies(0, -1); }
+
+        /// <summary>The dummies among n elements from start (n &lt; 0: to the end).</summary>
+        public int iCountDummies(int start, int n)
         {
-            int n = 0;
-            for (int i = 0; i < iLength(); i++)
-                if (IsDummy(Value(i))) n++;
-            return n;
+            int end = n < 0 ? iLength() : Math.Min(iLength(), start + n), count = 0;
+            for (int i = start; i < end; i++)
+                if (IsDummy(Value(i))) count++;
+            return count;
         }
+
+        /// <summary>Sorts the values: order 0 ascending, 1 descending (dummies last).</summary>
+        public void Sort(int order)
+        {
+            if (IsString)
+            {
+                Str.Sort(StringComparer.Ordinal);
+                if (order == 1) Str.Reverse();
+                return;
+            }
+            var valid = Num.Where(v => !IsDummy(v)).OrderBy(v => v).ToList();
+            if (order == 1) valid.Reverse();
+            int dummies = Num.Count - valid.Count;
+            Num.Clear();
+            Num.AddRange(valid);
+            for (int i = 0; i < dummies; i++) Num.Add(IsInt ? CSYS.iDUMMY : CSYS.rDUMMY);
+        }
+
+        /// <summary>False: a vector here always exists.</summary>
+        public bool bIsNull() { return false; }
 
         /// <summary>Minimum and maximum of the valid values (dummies when there are none).</summary>
         public void RangeDouble(ref double min, ref double max)

@@ -48,5 +48,70 @@ namespace Ixritra.Desktop.GXNet
                 CVV.Statistics(st, vv);
             }
         }
+    
+        /// <summary>The direction of the line (degrees clockwise from north, 0 to 360) from its first
+        /// to its last valid position; a dummy when it has none.</summary>
+        public static double rDirection(CDB db, int line, int xChan, int yChan)
+        {
+            using (CVV x = CVV.Create(1, 0))
+            using (CVV y = CVV.Create(1, 0))
+            {
+                db.GetChanVV(line, xChan, x);
+                db.GetChanVV(line, yChan, y);
+                int first = -1, last = -1;
+                for (int i = 0; i < Math.Min(x.iLength(), y.iLength()); i++)
+                {
+                    if (CVV.IsDummy(x.Value(i)) || CVV.IsDummy(y.Value(i))) continue;
+                    if (first < 0) first = i;
+                    last = i;
+                }
+                if (first < 0 || (x.Value(first) == x.Value(last) && y.Value(first) == y.Value(last))) return CSYS.rDUMMY;
+                double deg = Math.Atan2(x.Value(last) - x.Value(first), y.Value(last) - y.Value(first)) * 180.0 / Math.PI;
+                return deg < 0 ? deg + 360.0 : deg;
+            }
+        }
+
+        /// <summary>Copies every n-th value of a channel into another channel of the line.</summary>
+        public static void Decimate(CDB db, int line, int inChan, int outChan, int n)
+        {
+            using (CVV vv = CVV.CreateExt(db.iGetChanType(inChan), 0))
+            using (CVV outVV = CVV.CreateExt(db.iGetChanType(inChan), 0))
+            {
+                db.GetChanVV(line, inChan, vv);
+                n = Math.Max(1, n);
+                for (int i = 0, k = 0; i < vv.iLength(); i += n, k++)
+                {
+                    string s = "";
+                    vv.IGetString(i, ref s);
+                    if (vv.IsString) outVV.SetString(k, s); else outVV.Put(k, vv.Value(i));
+                }
+                outVV.SetFidStart(vv.rGetFidStart());
+                outVV.SetFidIncr(vv.rGetFidIncr() * n);
+                db.PutChanVV(line, outChan, outVV);
+            }
+        }
+
+        /// <summary>Fills a channel with the fids of a reference channel.</summary>
+        public static void MakeFid(CDB db, int line, int refChan, int outChan)
+        {
+            using (CVV vv = CVV.Create(1, 0))
+            {
+                db.GetChanVV(line, refChan, vv);
+                for (int i = 0; i < vv.iLength(); i++) vv.Put(i, vv.rGetFidStart() + i * vv.rGetFidIncr());
+                db.PutChanVV(line, outChan, vv);
+            }
+        }
+
+        /// <summary>The non-linear filter (CVVU.NLFilt) of a channel into another channel of the line.</summary>
+        public static void NLFilt(CDB db, int line, int inChan, int outChan, int width, double tolerance)
+        {
+            using (CVV vv = CVV.Create(1, 0))
+            using (CVV outVV = CVV.Create(1, 0))
+            {
+                db.GetChanVV(line, inChan, vv);
+                CVVU.NLFilt(vv, outVV, width, tolerance);
+                db.PutChanVV(line, outChan, outVV);
+            }
+        }
     }
 }

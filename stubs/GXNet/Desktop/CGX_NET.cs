@@ -10,9 +10,4 @@ namespace Ixritra.Desktop.GXNet
         public IntPtr Handle { get; private set; }
         public void Dispose() { }
     }
-
-    public class CGXNETCore : CGX_NET
-    {
-        public CGXNETCore(IntPtr handle) : base(handle) { }
-    }
 }
