@@ -2,6 +2,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Windows.Forms;
 using StandIn;
 using Xunit;
 
@@ -44,6 +46,26 @@ namespace GXTests
                 Out = o.ToString();
                 Err = e.ToString();
             }
+        }
+
+        public static T Find<T>(Form f, string name) where T : Control { return (T)f.Controls.Find(name, true)[0]; }
+
+        /// <summary>Runs one step on the top open form (a dialog, or a message box over it) at each
+        /// tick of a timer; ticks come inside ShowDialog. Past the last step the form is closed.</summary>
+        public static Timer Drive(params Action<Form>[] steps)
+        {
+            int next = 0;
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                Form f = Application.OpenForms.Cast<Form>().LastOrDefault(x => x.Visible);
+                if (f == null) return;
+                // A step runs after the tick, so a message box it opens gets ticks of its own.
+                Action<Form> step = next < steps.Length ? steps[next++] : x => x.Close();
+                f.BeginInvoke((Action)(() => step(f)));
+            };
+            timer.Start();
+            return timer;
         }
 
         public GdbData Gdb(string name) { return GdbData.Read(PathOf(name)); }

@@ -1,7 +1,6 @@
 using System;
 
 using Ixritra.DotNetTools;
-using Ixritra.DotNetTools.GXNET;
 using Ixritra.DotNetTools.GXNETWindowsForm;
 
 using GeoEngine.Core;

@@ -94,7 +94,7 @@ namespace GXHost
                 GXRunner.LastFailure = e.Message;
                 code = (int)GXEnd.Failed;
             }
-            catch (FormatException e)
+            catch (Exception e) when (e is FormatException || e is GXError)
             {
                 GXRunner.LastFailure = e.Message;
                 code = (int)GXEnd.Failed;
@@ -102,6 +102,7 @@ namespace GXHost
 
             Session.SaveSettings(Session.IniPath);
             Databases.Flush();
+            Maps.Flush();
             Session.Out.Flush();
             if (code == (int)GXEnd.Failed)
             {

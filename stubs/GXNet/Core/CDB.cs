@@ -35,7 +35,7 @@ namespace GeoEngine.Core.GXNet
         public static CDB Open(string file, string user, string password)
         {
             GdbData db = Databases.Open(file);
-            if (db == null) CSYS.Abort("Database file \"" + file + "\" does not exist.");
+            if (db == null) Session.Error("Database file \"" + file + "\" does not exist.");
             return new CDB(db);
         }
 
@@ -67,21 +67,21 @@ namespace GeoEngine.Core.GXNet
         GdbSymb S(int symb)
         {
             GdbSymb s = Data.Symb(symb);
-            if (s == null) CSYS.Abort("Invalid database symbol " + symb.ToString(CultureInfo.InvariantCulture) + ".");
+            if (s == null) Session.Error("Invalid database symbol " + symb.ToString(CultureInfo.InvariantCulture) + ".");
             return s;
         }
 
         GdbSymb Chan(int symb)
         {
             GdbSymb s = S(symb);
-            if (!s.IsChan) CSYS.Abort("Symbol \"" + s.Name + "\" is not a channel.");
+            if (!s.IsChan) Session.Error("Symbol \"" + s.Name + "\" is not a channel.");
             return s;
         }
 
         GdbSymb Line(int symb)
         {
             GdbSymb s = S(symb);
-            if (!s.IsLine) CSYS.Abort("Symbol \"" + s.Name + "\" is not a line.");
+            if (!s.IsLine) Session.Error("Symbol \"" + s.Name + "\" is not a line.");
             return s;
         }
 
@@ -120,7 +120,7 @@ namespace GeoEngine.Core.GXNet
             GdbSymb s = Data.Find(name, type);
             if (s != null) return s.Handle;
             if (string.IsNullOrWhiteSpace(name) || Data.Find(name, 0) != null)
-                CSYS.Abort("Cannot create symbol \"" + name + "\".");
+                Session.Error("Cannot create symbol \"" + name + "\".");
             s = Data.Add(name, type == GdbSymb.LINE ? GdbSymb.LINE : GdbSymb.CHAN);
             if (s.IsLine) s.Category = category;
             else

@@ -1,6 +1,7 @@
 // Stand-in for the host's text file classes (not the real host API): CWA writes a text file,
 // CRA reads one line by line.
 using System;
+using StandIn;
 using System.IO;
 using System.Text;
 
@@ -33,7 +34,7 @@ namespace GeoEngine.Core.GXNet
 
         public static CRA Create(string file)
         {
-            if (!File.Exists(file)) CSYS.Abort("File \"" + file + "\" does not exist.");
+            if (!File.Exists(file)) Session.Error("File \"" + file + "\" does not exist.");
             return new CRA { lines = File.ReadAllLines(file) };
         }
 

@@ -70,5 +70,7 @@ namespace GeoEngine.Core.GXNet
         public const int DB_SYMB_LINE = 1;
         public const int DB_LOCK_READWRITE = 1;
         public const int DB_WAIT_INFINITY = -1;
+        /// <summary>CMVIEW.Create mode that keeps what the view holds.</summary>
+        public const int MVIEW_WRITEOLD = 2;
     }
 }

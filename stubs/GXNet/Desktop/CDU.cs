@@ -25,7 +25,7 @@ namespace Ixritra.Desktop.GXNet
                 if (index < 0 || index > rows) continue;
                 if (mode == 1)
                 {
-                    int n = Math.Min(count, rows - index);
+                    int n = System.Math.Min(count, rows - index);
                     if (n <= 0) continue;
                     if (c.Type < 0) d.Str.RemoveRange(index, n);
                     else d.Num.RemoveRange(index * d.Cols, n * d.Cols);
@@ -59,17 +59,20 @@ namespace Ixritra.Desktop.GXNet
                 db.GetChanVV(line, xChan, x);
                 db.GetChanVV(line, yChan, y);
                 int first = -1, last = -1;
-                for (int i = 0; i < Math.Min(x.iLength(), y.iLength()); i++)
+                for (int i = 0; i < System.Math.Min(x.iLength(), y.iLength()); i++)
                 {
                     if (CVV.IsDummy(x.Value(i)) || CVV.IsDummy(y.Value(i))) continue;
                     if (first < 0) first = i;
                     last = i;
                 }
                 if (first < 0 || (x.Value(first) == x.Value(last) && y.Value(first) == y.Value(last))) return CSYS.rDUMMY;
-                double deg = Math.Atan2(x.Value(last) - x.Value(first), y.Value(last) - y.Value(first)) * 180.0 / Math.PI;
+                double deg = System.Math.Atan2(x.Value(last) - x.Value(first), y.Value(last) - y.Value(first)) * 180.0 / System.Math.PI;
                 return deg < 0 ? deg + 360.0 : deg;
             }
         }
+
+        /// <summary>Runs an expression on the channels of a line.</summary>
+        public static void Math(CDB db, int line, CEXP exp) { exp.Run(db, line); }
 
         /// <summary>Copies every n-th value of a channel into another channel of the line.</summary>
         public static void Decimate(CDB db, int line, int inChan, int outChan, int n)
@@ -78,7 +81,7 @@ namespace Ixritra.Desktop.GXNet
             using (CVV outVV = CVV.CreateExt(db.iGetChanType(inChan), 0))
             {
                 db.GetChanVV(line, inChan, vv);
-                n = Math.Max(1, n);
+                n = System.Math.Max(1, n);
                 for (int i = 0, k = 0; i < vv.iLength(); i += n, k++)
                 {
                     string s = "";

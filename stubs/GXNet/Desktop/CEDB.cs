@@ -44,7 +44,7 @@ namespace Ixritra.Desktop.GXNet
             if (e == null)
             {
                 GdbData db = Databases.Open(file);
-                if (db == null) CSYS.Abort("Database \"" + file + "\" does not exist.");
+                if (db == null) Session.Error("Database \"" + file + "\" does not exist.");
                 e = new CEDB(db);
                 loaded.Add(e);
                 e.curLine = db.Lines.Select(l => l.Handle).DefaultIfEmpty(CDB.NULLSYMB).First();
@@ -71,7 +71,7 @@ namespace Ixritra.Desktop.GXNet
         /// <summary>The current database; the GX aborts when there is none.</summary>
         public static CEDB Current()
         {
-            if (current == null) CSYS.Abort("No database is open in the editor.");
+            if (current == null) Session.Error("No database is open in the editor.");
             return current;
         }
 
@@ -135,7 +135,7 @@ namespace Ixritra.Desktop.GXNet
 
         public int GetCurLineSymb()
         {
-            if (Data.Symb(curLine) == null) CSYS.Abort("There is no current line.");
+            if (Data.Symb(curLine) == null) Session.Error("There is no current line.");
             return curLine;
         }
 
@@ -150,7 +150,7 @@ namespace Ixritra.Desktop.GXNet
         public void SetCurLine(string name)
         {
             GdbSymb l = Data.Find(name, GdbSymb.LINE);
-            if (l == null) CSYS.Abort("Line \"" + name + "\" is not in the database.");
+            if (l == null) Session.Error("Line \"" + name + "\" is not in the database.");
             curLine = l.Handle;
         }
 

@@ -34,7 +34,10 @@ namespace StandIn
         /// <summary>Runs a GX that is not here, by its name ("name", "name.gx" or "name.GX").</summary>
         public static int Run(string name)
         {
-            string key = Path.GetFileNameWithoutExtension(name.Trim());
+            string key = name.Trim();
+            int paren = key.IndexOf('(');
+            if (paren > 0) key = key.Substring(paren + 1).TrimEnd(')').Split(';')[0];
+            else key = Path.GetFileNameWithoutExtension(key);
             Func<int> gx;
             if (gxs.TryGetValue(key, out gx))
                 return gx();

@@ -26,9 +26,11 @@ namespace StandIn
             {
                 Session.Print("GX", name);
                 Match m = DotNetName.Match(name);
-                if (!m.Success)
+                // A GX of an assembly that is not beside the host is one of the host's or the wider product's.
+                Assembly asm = m.Success ? FindAssembly(m.Groups[1].Value) : null;
+                if (asm == null)
                     return ExternalGX.Run(name);
-                Invoke(m.Groups[1].Value, m.Groups[2].Value, m.Groups[3].Value);
+                Invoke(asm, m.Groups[2].Value, m.Groups[3].Value);
                 return (int)(Session.Ending ?? GXEnd.Done);
             }
             catch (Exception e)
@@ -40,7 +42,7 @@ namespace StandIn
                 if (result == GXEnd.Failed)
                 {
                     LastFailure = e.Message;
-                    if (end == null) LastFailure = e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace;
+                    if (end == null && !(e is GXError)) LastFailure = e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace;
                     Session.Errors.Add(e.Message);
                 }
                 return (int)result;
@@ -51,18 +53,17 @@ namespace StandIn
             }
         }
 
-        static void Invoke(string dll, string typeName, string method)
+        /// <summary>The GX assembly: loaded already, or the file beside the host; null when neither.</summary>
+        static Assembly FindAssembly(string dll)
         {
-            string asmName = Path.GetFileNameWithoutExtension(dll);
-            Assembly asm = AppDomain.CurrentDomain.GetAssemblies()
-                .FirstOrDefault(a => string.Equals(a.GetName().Name, asmName, StringComparison.OrdinalIgnoreCase));
-            if (asm == null)
-            {
-                string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Path.GetFileName(dll));
-                if (!File.Exists(path))
-                    throw new GXEndException(GXEnd.Failed, "GX assembly not found: " + dll);
-                asm = Assembly.LoadFrom(path);
-            }
+            string name = Path.GetFileNameWithoutExtension(dll);
+            string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Path.GetFileName(dll));
+            return AppDomain.CurrentDomain.GetAssemblies().FirstOrDefault(a => string.Equals(a.GetName().Name, name, StringComparison.OrdinalIgnoreCase))
+                ?? (File.Exists(path) ? Assembly.LoadFrom(path) : null);
+        }
+
+        static void Invoke(Assembly asm, string typeName, string method)
+        {
             Type type = asm.GetType(typeName, false, true);
             if (type == null)
                 throw new GXEndException(GXEnd.Failed, "GX class not found: " + typeName);

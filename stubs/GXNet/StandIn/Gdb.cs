@@ -430,6 +430,7 @@ namespace StandIn
         public static GdbData Create(string file)
         {
             string path = FullPath(file);
+            if (string.IsNullOrWhiteSpace(file) || Directory.Exists(path)) Session.Error("\"" + file + "\" is not a database file name.");
             var db = new GdbData { Path = path };
             db.Write();
             open[path] = db;

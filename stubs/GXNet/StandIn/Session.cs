@@ -13,14 +13,24 @@ namespace StandIn
     public enum GXEnd { Done = 0, Failed = 1, Cancelled = -1 }
 
     /// <summary>Thrown by CSYS.Abort, Cancel and Exit to end the running GX.</summary>
-    public class GXEndException : Exception
+    public class GXEndException : ApplicationException
     {
         public readonly GXEnd End;
         public GXEndException(GXEnd end, string message) : base(message ?? "") { End = end; }
     }
 
+    /// <summary>An error of a host call (a missing file, symbol, map, ...): the GX may catch it;
+    /// when it does not, the GX fails with its message.</summary>
+    public class GXError : Exception
+    {
+        public GXError(string message) : base(message) { }
+    }
+
     public static class Session
     {
+        /// <summary>Raises an error of a host call.</summary>
+        public static void Error(string message) { throw new GXError(message); }
+
         static readonly StringComparer NoCase = StringComparer.OrdinalIgnoreCase;
         static Dictionary<string, Dictionary<string, string>> settings = NewSettings();
         static readonly Queue<bool> answers = new Queue<bool>();
@@ -54,6 +64,7 @@ namespace StandIn
             Ending = null;
             CurrentMap = null;
             StandIn.Databases.Reset();
+            Maps.Reset();
             LoadSettings(IniPath);
         }
 
