@@ -70,13 +70,15 @@ namespace GXTests
 
         public GdbData Gdb(string name) { return GdbData.Read(PathOf(name)); }
 
-        /// <summary>The values of a channel on a line or group of a database file.</summary>
-        public List<double> Values(string gdb, string line, string chan)
+        /// <summary>The data of a channel on a line or group of a database file (empty when it has none).</summary>
+        public GdbChanData Data(string gdb, string line, string chan)
         {
             GdbData db = Gdb(gdb);
-            GdbChanData d = db.Get(db.Find(line, GdbSymb.LINE).Handle, db.Find(chan, GdbSymb.CHAN).Handle, false);
-            return d == null ? new List<double>() : d.Num;
+            return db.Get(db.Find(line, GdbSymb.LINE).Handle, db.Find(chan, GdbSymb.CHAN).Handle, false) ?? new GdbChanData();
         }
+
+        /// <summary>The numbers of a channel on a line or group of a database file.</summary>
+        public List<double> Values(string gdb, string line, string chan) { return Data(gdb, line, chan).Num; }
 
         public string Setting(string group, string name)
         {

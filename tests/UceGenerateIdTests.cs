@@ -34,11 +34,7 @@ C 3
                            "--set", "UCEGENERATEID.STARTNUMBER=" + start, "--set", "UCEGENERATEID.OUTCHAN=NewID" };
         }
 
-        static string[] Ids(Host h, string line)
-        {
-            var db = h.Gdb("targets.gdb");
-            return db.Get(db.Find(line, 1).Handle, db.Find("NewID", 2).Handle, false).Str.ToArray();
-        }
+        static string[] Ids(Host h, string line) { return h.Data("targets.gdb", line, "NewID").Str.ToArray(); }
 
         [Fact]
         public void Batch_WritesPrefixIdAndNumber()
