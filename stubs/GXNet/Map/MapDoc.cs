@@ -143,7 +143,7 @@ namespace StandIn
             {
                 string line = raw.Trim();
                 if (line.Length == 0 || line.StartsWith("#")) continue;
-                List<KeyValuePair<string, bool>> t = Tokens(line);
+                List<KeyValuePair<string, bool>> t = TextFormat.Split(line);
                 string kind = t[0].Key.ToUpperInvariant();
                 if (kind == "VIEW")
                 {
@@ -208,35 +208,6 @@ namespace StandIn
             return s != null && double.TryParse(s.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out v) ? v : dflt;
         }
 
-        /// <summary>Blank-separated tokens with whether each was quoted; a quoted part after key= stays in that token.</summary>
-        static List<KeyValuePair<string, bool>> Tokens(string line)
-        {
-            var list = new List<KeyValuePair<string, bool>>();
-            int i = 0;
-            while (i < line.Length)
-            {
-                while (i < line.Length && char.IsWhiteSpace(line[i])) i++;
-                if (i >= line.Length) break;
-                var sb = new StringBuilder();
-                bool quoted = false, attr = false;
-                while (i < line.Length && !char.IsWhiteSpace(line[i]))
-                {
-                    char c = line[i];
-                    if (c == '=') attr = true;
-                    if (c != '"') { sb.Append(c); i++; continue; }
-                    quoted = true;
-                    for (i++; i < line.Length && line[i] != '"'; i++)
-                    {
-                        if (line[i] == '\\' && i + 1 < line.Length) { i++; sb.Append(line[i] == 'n' ? '\n' : line[i]); }
-                        else sb.Append(line[i]);
-                    }
-                    i++;
-                }
-                list.Add(new KeyValuePair<string, bool>(sb.ToString(), quoted && !attr));
-            }
-            return list;
-        }
-
         // ---- writing ----
 
         public void Write()
@@ -278,12 +249,7 @@ namespace StandIn
 
         static string Join(double[] b) { return string.Join(",", b.Select(F)); }
 
-        static string Quote(string s, bool always = false)
-        {
-            s = s ?? "";
-            if (!always && s.Length > 0 && s.IndexOfAny(new[] { ' ', '\t', '"', '\\', '#', '\n', '=' }) < 0) return s;
-            return "\"" + s.Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("\n", "\\n") + "\"";
-        }
+        static string Quote(string s, bool always = false) { return TextFormat.Quote(s, always); }
     }
 
     /// <summary>The maps the host has open: one MapDoc a file, read again when the file changed on disk.</summary>

@@ -283,47 +283,17 @@ namespace StandIn
 
         static double Num(string s) { return double.Parse(s, NumberStyles.Float, CultureInfo.InvariantCulture); }
 
-        /// <summary>Splits a line into blank-separated tokens; "..." is one token (\" and \\ inside).
-        /// A quoted part after name= belongs to that token.</summary>
-        public static List<string> Tokens(string line, out bool firstQuoted)
+        /// <summary>The tokens of a line (TextFormat.Split) and whether the first was quoted.</summary>
+        static List<string> Tokens(string line, out bool firstQuoted)
         {
-            var list = new List<string>();
-            firstQuoted = false;
-            int i = 0;
-            while (i < line.Length)
-            {
-                while (i < line.Length && char.IsWhiteSpace(line[i])) i++;
-                if (i >= line.Length) break;
-                var sb = new StringBuilder();
-                bool quoted = false;
-                while (i < line.Length && !char.IsWhiteSpace(line[i]))
-                {
-                    if (line[i] == '"')
-                    {
-                        quoted = true;
-                        i++;
-                        while (i < line.Length && line[i] != '"')
-                        {
-                            if (line[i] == '\\' && i + 1 < line.Length) i++;
-                            sb.Append(line[i++]);
-                        }
-                        i++;
-                    }
-                    else sb.Append(line[i++]);
-                }
-                if (list.Count == 0) firstQuoted = quoted;
-                list.Add(sb.ToString());
-            }
-            return list;
+            List<KeyValuePair<string, bool>> t = TextFormat.Split(line);
+            firstQuoted = t.Count > 0 && t[0].Value;
+            return t.Select(k => k.Key).ToList();
         }
 
         // ---- writing ----
 
-        public static string Quote(string s)
-        {
-            if (s.Length > 0 && s.IndexOfAny(new[] { ' ', '\t', '"', '\\', '#' }) < 0 && s != "*") return s;
-            return "\"" + s.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"";
-        }
+        static string Quote(string s) { return TextFormat.Quote(s); }
 
         static string Attr(string k, string v) { return " " + k + "=" + Quote(v); }
 
@@ -395,6 +365,49 @@ namespace StandIn
         static void WriteReg(StringBuilder sb, GdbSymb s)
         {
             foreach (var kv in s.Reg) sb.Append("REG ").Append(Quote(kv.Key + "=" + kv.Value)).Append('\n');
+        }
+    }
+
+    /// <summary>The tokens of the stand-in's text files (databases and maps).</summary>
+    public static class TextFormat
+    {
+        /// <summary>Blank-separated tokens with whether each was quoted: "..." is one token (\" \\ \n
+        /// inside); a quoted part after key= stays in that token, which does not count as quoted.</summary>
+        public static List<KeyValuePair<string, bool>> Split(string line)
+        {
+            var list = new List<KeyValuePair<string, bool>>();
+            int i = 0;
+            while (i < line.Length)
+            {
+                while (i < line.Length && char.IsWhiteSpace(line[i])) i++;
+                if (i >= line.Length) break;
+                var sb = new StringBuilder();
+                bool quoted = false, attr = false;
+                while (i < line.Length && !char.IsWhiteSpace(line[i]))
+                {
+                    char c = line[i];
+                    if (c == '=') attr = true;
+                    if (c != '"') { sb.Append(c); i++; continue; }
+                    quoted = true;
+                    for (i++; i < line.Length && line[i] != '"'; i++)
+                    {
+                        if (line[i] == '\\' && i + 1 < line.Length) { i++; sb.Append(line[i] == 'n' ? '\n' : line[i]); }
+                        else sb.Append(line[i]);
+                    }
+                    i++;
+                }
+                list.Add(new KeyValuePair<string, bool>(sb.ToString(), quoted && !attr));
+            }
+            return list;
+        }
+
+        /// <summary>A token as Split reads it back: quoted when it is empty, "*" or holds a blank,
+        /// quote, backslash, '#', '=' or line end (or always).</summary>
+        public static string Quote(string s, bool always = false)
+        {
+            s = s ?? "";
+            if (!always && s.Length > 0 && s != "*" && s.IndexOfAny(new[] { ' ', '\t', '"', '\\', '#', '\n', '=' }) < 0) return s;
+            return "\"" + s.Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("\n", "\\n") + "\"";
         }
     }
 
