@@ -5,6 +5,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 
 namespace StandIn
 {
@@ -19,6 +20,10 @@ namespace StandIn
             Add("ucedigitprof", () => Report("UXDETECT", "CALLED_FROM_UXO"));
             // Profile options (wider product): the stored options are taken as valid.
             Add("uxdprofopt", () => Report("UXDPROFOPT", "NO_DIALOG_IF_VALID"));
+            // Each ExternalGX.*.cs adds its GXs in a static method whose name starts with "Register".
+            foreach (MethodInfo m in typeof(ExternalGX).GetMethods(BindingFlags.Static | BindingFlags.NonPublic))
+                if (m.Name.StartsWith("Register") && m.GetParameters().Length == 0)
+                    m.Invoke(null, null);
         }
 
         static void Add(string name, Func<int> gx) { gxs[name] = gx; }
