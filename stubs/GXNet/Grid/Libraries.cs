@@ -40,18 +40,6 @@ namespace Ixritra.UXO.GXNet
         /// <summary>Threshold correction of X and Y from their backups. Plain for now: returns 0, data unchanged.</summary>
         public static int iThresholdCorr_DU(CDB db, int x, int y, int xBackup, int yBackup, double threshold) { return 0; }
     }
-
-    public static partial class CUXA
-    {
-        /// <summary>Starts the batch target fitter on the database (an outside program): prints that it would. Returns 0.</summary>
-        public static int iLaunchAddReviewBatch_DB(CDB db, CVV comments, CVV comments2, CVV channels, CVV channels1)
-        {
-            string name = "";
-            db.IGetName(0, ref name);
-            Session.Print("RUN", "batch target fitting of " + name);
-            return 0;
-        }
-    }
 }
 
 namespace Ixritra.PS.GXNet
@@ -61,9 +49,6 @@ namespace Ixritra.PS.GXNet
         /// <summary>Base station correction of a channel from the base table. Plain for now: returns, data unchanged.</summary>
         public static void IBaseMagCorrection_DU(CDB db, int magBase, int date, int time, int chan, int name, int fidTime, CLTB table,
             int magCol, int dateCol, int timeCol, int dateFormat, ref int error, ref double correction, ref double fid, ref string text, double tolerance) { }
-
-        /// <summary>Bins the survey database into cells. Plain for now: returns 0, data unchanged.</summary>
-        public static int iBinSite_DU(string gdb, ref double date, double cellSize, CPLY area) { return 0; }
 
         /// <summary>A shortest route through the nodes of a distance table. Plain for now: returns 0, no route.</summary>
         public static int iGetShortestPath_DU(int nodes, CVV distances, double option, CVV route) { return 0; }
