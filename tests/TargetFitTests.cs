@@ -72,9 +72,11 @@ X Y ID Mask
                 Assert.Equal(subset, h.Setting("UCEOBSMODMAP", "MODELLEDDB"));
                 Assert.Equal("Mask", h.Setting("UCEOBSMODMAP", "MASKCH"));
                 Assert.Equal("targets.gdb", h.Setting("UCEDISPLAYTARGETWINDOWS", "TARGETDB"));
-                // Line D0: the points near target 1 in bin order; model plus residual gives them back.
+                // Line D0: the points near target 1 in bin order; final is less the background (the
+                // median, 3.5), and model plus residual gives it back.
+                Assert.Equal(new double[] { 2, 9, 3, 12, 3, 4 }, h.Values(subset, "D0", "Mag"));
                 var fin = h.Values(subset, "D0", "Mag_final");
-                Assert.Equal(new double[] { 2, 9, 3, 12, 3, 4 }, fin);
+                Assert.Equal(new double[] { -1.5, 5.5, -0.5, 8.5, -0.5, 0.5 }, fin);
                 var sum = h.Values(subset, "D0", "Mag_model").Zip(h.Values(subset, "D0", "Mag_residual"), (m, r) => m + r);
                 Assert.Equal(fin, sum.Select(v => Math.Round(v, 9)));
             }

@@ -201,6 +201,7 @@ namespace Ixritra.GX.CS.SELLANO
                 {
                     bResult = false;
                     msg = "At least one channel should be selected.";
+                    strINIError += msg + "\n";
                     if (bUseErrorProvider)
                             ControlErrorProvider.SetError(m_lsbObservedChannels, msg);
                 }
@@ -214,6 +215,7 @@ namespace Ixritra.GX.CS.SELLANO
                 {
                     bResult = false;
                     msg = String.Format("Only between 1 and {0} parameters can be selected.", iMaxParams);
+                    strINIError += msg + "\n";
                     if (bUseErrorProvider)
                         ControlErrorProvider.SetError(m_lsbModelledParameters, msg);
                 }

@@ -19,8 +19,9 @@ namespace Ixritra.UXO.GXNet
         /// goes to the channels Fit_X, Fit_Y, Fit_Depth, Fit_Size (A), Fit_Coh (r² of the fit),
         /// Fit_Error (rms residual), Fit_Comments, Fit_Comments2 and Index2SubsetGDB of the target
         /// group (UXANALYZE TARGETGDB1, TARGETGROUP1); the points go to line D&lt;index&gt; of the
-        /// subset database &lt;target folder&gt;/&lt;survey&gt;_&lt;target&gt;_&lt;group&gt;.gdb with X, Y and
-        /// &lt;channel&gt;_final, _model and _residual, and its name to UXANALYZE SUBSETGDB1.
+        /// subset database &lt;target folder&gt;/&lt;survey&gt;_&lt;target&gt;_&lt;group&gt;.gdb with X, Y, the
+        /// channel, &lt;channel&gt;_final (less the background), _model (the curve) and _residual (final
+        /// less model), and its name to UXANALYZE SUBSETGDB1.
         /// Returns 0, or 1 when the target group or an observed channel is not there.</summary>
         public static int iLaunchAddReviewBatch_DB(CDB db, CVV comments, CVV comments2, CVV channels, CVV channels1)
         {
@@ -61,7 +62,7 @@ namespace Ixritra.UXO.GXNet
             sdb.XYZ[0] = "X"; sdb.XYZ[1] = "Y";
             var schans = new List<GdbSymb> { sdb.Add("X", GdbSymb.CHAN), sdb.Add("Y", GdbSymb.CHAN) };
             foreach (GdbSymb c in obs)
-                foreach (string part in new[] { "_final", "_model", "_residual" })
+                foreach (string part in new[] { "", "_final", "_model", "_residual" })
                     schans.Add(sdb.Add(c.Name + part, GdbSymb.CHAN));
 
             string[] names = { "Fit_X", "Fit_Y", "Fit_Depth", "Fit_Size", "Fit_Coh", "Fit_Error", "Index2SubsetGDB", "Fit_Comments", "Fit_Comments2" };
@@ -103,8 +104,9 @@ namespace Ixritra.UXO.GXNet
                         if (c == 0) fit = f;
                         for (int i = 0; i < near.Count; i++)
                         {
-                            double v = near[i][2 + c], m = f == null || CVV.IsDummy(v) ? CSYS.rDUMMY : Model(f, near[i][0], near[i][1]);
-                            lineData[i] = lineData[i].Concat(new[] { v, m, CVV.IsDummy(m) ? CSYS.rDUMMY : v - m }).ToArray();
+                            double v = near[i][2 + c], b = f == null || CVV.IsDummy(v) ? CSYS.rDUMMY : f[4];
+                            double m = CVV.IsDummy(b) ? b : f[2] * Shape(f, near[i][0], near[i][1]);
+                            lineData[i] = lineData[i].Concat(new[] { v, CVV.IsDummy(b) ? b : v - b, m, CVV.IsDummy(b) ? b : v - b - m }).ToArray();
                         }
                     }
                 }
