@@ -1231,7 +1231,7 @@ namespace Ixritra.GX.CS.SELLANO
                 if (iAdditionalChannelsCount > 0)
                 {
                     for (i = 0; i < iAdditionalChannelsCount; i++)
-                        CSYS.SetString("UCEANOMPICK", string.Format("CHAN{0}", i + 2), this.clbAdditionalChannels.CheckedItems[i].ToString());
+                        CSYS.SetString("UCEANOMPICK", string.Format("CHANNEL{0}", i + 2), this.clbAdditionalChannels.CheckedItems[i].ToString());
                 }
             }
             finally
@@ -1878,16 +1878,8 @@ namespace Ixritra.GX.CS.SELLANO
                 // ID
                 Ixritra.Desktop.GXNet.CVVU.Prune(VVid, VVDummy);
 
-                int m = 0;
-                // Surviving IDs are renumbered 0..m-1 after pruning and then shifted by iNewID.
-                // The appended IDs therefore follow the existing ones with no gaps from the
-                // removed duplicates.
-                for (i = 0; i < iLenCurrVV; i++)
-                {
-                    if (VVid.iGetInt(i) != CALL.IDUMMY)
-                        VVid.SetInt(i, m++);
-                }
-
+                // Surviving IDs keep their pick order and are shifted by iNewID, so each equals
+                // the ID marked on the survey line at its peak.
                 VV = CVV.Create(FE_VV.LONG);
                 hDB.GetChanVV(iLine, iIDChan, VV);
                 VVid.Trans(iNewID, 1); // Since the ID's are being added, adjust them

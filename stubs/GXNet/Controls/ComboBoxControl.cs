@@ -39,7 +39,7 @@ namespace Ixritra.GX.Controls
 
         public void Init(CLST lst, int mode)
         {
-            string keep = wanted ?? (SelectedIndex >= 0 ? strGetName() : null);
+            string keep = wanted ?? (SelectedIndex >= 0 ? strGetName() : string.IsNullOrEmpty(DefaultValue) ? null : DefaultValue);
             Items.Clear();
             foreach (var kv in lst.Items) Items.Add(new Item(kv.Key, kv.Value));
             if (keep != null) Choose(keep, false);

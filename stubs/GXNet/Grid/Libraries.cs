@@ -34,9 +34,6 @@ namespace Ixritra.UXO.GXNet
         /// <summary>Heading correction of a channel from a heading table. Plain for now: the output is not changed.</summary>
         public static void Head_DU(CDB db, int line, int input, int output, CTB table, double direction) { }
 
-        /// <summary>Width and half width of the peak at an index. Plain for now: returns 0, widths unchanged.</summary>
-        public static int iPeakWidth_VV(CVV x, CVV y, CVV data, int index, double baseLevel, ref double width, ref double halfWidth) { return 0; }
-
         /// <summary>Threshold correction of X and Y from their backups. Plain for now: returns 0, data unchanged.</summary>
         public static int iThresholdCorr_DU(CDB db, int x, int y, int xBackup, int yBackup, double threshold) { return 0; }
     }
