@@ -81,5 +81,61 @@ X Y Mag
                 Assert.Equal(new double[] { 1 }, h.Values("targets.gdb", "Picks", "Line"));
             }
         }
+            /// <summary>A 41 x 41 grid (1 m cells from 0,0): a positive bump of 100 at (20,24) and a negative one of -60 at (20,14).</summary>
+        static void WriteDipoleGrid(Host h)
+        {
+            var sb = new System.Text.StringBuilder("nx 41\nny 41\nx0 0\ny0 0\ndx 1\ndy 1\nrot 0\ndata\n");
+            for (int j = 0; j < 41; j++)
+                sb.AppendLine(string.Join(" ", Enumerable.Range(0, 41).Select(i =>
+                    (100 * System.Math.Exp(-((i - 20) * (i - 20) + (j - 24) * (j - 24)) / 8.0)
+                     - 60 * System.Math.Exp(-((i - 20) * (i - 20) + (j - 14) * (j - 14)) / 8.0)).ToString("R", System.Globalization.CultureInfo.InvariantCulture))));
+            h.Write("mag.grd", sb.ToString());
+        }
+
+        static string[] PeakDipoles(string more)
+        {
+            return ("--batch --set UCEPEAKDIPOLES.NEWGRID=0 --set UCEPEAKDIPOLES.GRIDFILE=mag.grd --set UCEPEAKDIPOLES.GRIDCELLSIZE=1 " +
+                    "--set UCEPEAKDIPOLES.MINPOSITIVEPEAKVALUE=50 --set UCEPEAKDIPOLES.SEARCHRADIUS=15 --set UCEPEAKDIPOLES.TARGETDB=targets.gdb " +
+                    "--set UCEPEAKDIPOLES.NEWGROUPNAME=Dipoles --set UCEPEAKDIPOLES.MAPFILE=dip.map " + more).Trim().Split(' ');
+        }
+
+        [Fact]
+        public void PeakDipoles_PairsPolesWithCrossoverOnNewMap()
+        {
+            using (var h = new Host())
+            {
+                WriteDipoleGrid(h);
+                Assert.Equal(0, h.Run("SELLANO.ucepeakdipoles", PeakDipoles("--set UCEPEAKDIPOLES.NEWMAP=1")));
+                Assert.Equal(new double[] { 24 }, h.Values("targets.gdb", "Dipoles", "Y_Positive_Peak"));
+                Assert.Equal(new double[] { 14 }, h.Values("targets.gdb", "Dipoles", "Y_Negative_Peak"));
+                Assert.Equal(-60, h.Values("targets.gdb", "Dipoles", "Z_Negative_Peak")[0], 2);
+                // The first half-cell step from the negative pole where the grid exceeds (100 - 60) / 2.
+                Assert.Equal(new double[] { 20.5 }, h.Values("targets.gdb", "Dipoles", "Y"));
+                Assert.Equal(new[] { "1" }, h.Data("targets.gdb", "Dipoles", "Target_ID").Str.ToArray());
+                string map = System.IO.File.ReadAllText(h.PathOf("dip.map"));
+                Assert.Contains("GROUP PeakPairs\n", map.Replace("\r", ""));
+                Assert.Contains("LINE 20,14 20,24", map);
+                Assert.Contains("GROUP Legend", map);
+                Assert.Equal("PeakPairs", h.Setting("UCEMOVEDIPOLES", "DIPOLEGROUP"));
+            }
+        }
+
+        [Fact]
+        public void PeakDipoles_ExistingGroupKeepsRowsWithTheirIds()
+        {
+            using (var h = new Host())
+            {
+                WriteDipoleGrid(h);
+                h.Write("dip.map", "VIEW Data paper=0,0,100,100 window=0,0,40,40\n");
+                h.Write("targets.gdb", "XYZ X Y -\nCHANNEL X double\nCHANNEL Y double\nCHANNEL Target_ID string:8\nCHANNEL Target_Mask long class=MASK\n" +
+                        "GROUP Dipoles\nDATA 0 1\nX Y Target_ID Target_Mask\n5 5 A 1\n19 21 B 1\n");
+                Assert.Equal(0, h.Run("SELLANO.ucepeakdipoles", PeakDipoles("--set UCEPEAKDIPOLES.NEWMAP=0")));
+                // A (no pair near it) keeps its place; B moves to the crossover of the pair.
+                Assert.Equal(new double[] { 5, 20 }, h.Values("targets.gdb", "Dipoles", "X"));
+                Assert.Equal(new double[] { 5, 20.5 }, h.Values("targets.gdb", "Dipoles", "Y"));
+                Assert.Equal(new double[] { D, 24 }, h.Values("targets.gdb", "Dipoles", "Y_Positive_Peak"));
+                Assert.Equal(new[] { "A", "B" }, h.Data("targets.gdb", "Dipoles", "Target_ID").Str.ToArray());
+            }
+        }
     }
 }

@@ -2746,10 +2746,9 @@ namespace Ixritra.GX.CS.SELLANO
                 VVNegativePeakY.Copy(vyTempNegPeak);
                 VVNegativePeakZ.Copy(vzTempNegPeak);
                 
-                this.RemoveDummy();
-
                 // The crossovers are worked out again because the arrays now follow the existing
-                // targets' order.
+                // targets' order. A target with no pair keeps its row, its dummy peaks and its own
+                // X/Y, so every row stays with its Target_ID.
                 iPassCount = VVPositivePeakX.iLength();
                 VVInflectionX.SetLen(iPassCount);
                 VVInflectionY.SetLen(iPassCount);
@@ -2760,7 +2759,12 @@ namespace Ixritra.GX.CS.SELLANO
                     double yn = VVNegativePeakY.rGetReal(i);
                     double zn = VVNegativePeakZ.rGetReal(i);
 
-
+                    if (-1E32 == VVPositivePeakX.rGetReal(i) || -1E32 == xn)
+                    {
+                        VVInflectionX.SetReal(i, VVExistingX.rGetReal(i));
+                        VVInflectionY.SetReal(i, VVExistingY.rGetReal(i));
+                        continue;
+                    }
 
                     double rInflectionX = -1E32, rInflectionY = -1E32;
                     this.CalcInflection(xn, yn, zn, VVPositivePeakX.rGetReal(i), VVPositivePeakY.rGetReal(i), zp, rSep, ref rInflectionX, ref rInflectionY);
