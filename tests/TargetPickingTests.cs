@@ -137,5 +137,37 @@ X Y Mag
                 Assert.Equal(new[] { "A", "B" }, h.Data("targets.gdb", "Dipoles", "Target_ID").Str.ToArray());
             }
         }
+            [Fact]
+        public void MoveDipoles_MovedPoleResampledAndCrossoverRecomputed()
+        {
+            using (var h = new Host())
+            {
+                WriteDipoleGrid(h);
+                Assert.Equal(0, h.Run("SELLANO.ucepeakdipoles", PeakDipoles("--set UCEPEAKDIPOLES.NEWMAP=1")));
+                // Pick the dipole, drag its positive pole from (20,24) to (20,26), then "Done".
+                using (Host.Drive(f => Host.Find<System.Windows.Forms.Button>(f, "m_btnOK").PerformClick()))
+                    Assert.Equal(0, h.Run("SELLANO.ucemovedipoles", "--map", "dip.map", "--pick", "20,24", "--pick", "20,24", "--pick", "20,26", "--pick", "NaN,NaN"));
+                Assert.Equal(new double[] { 26 }, h.Values("targets.gdb", "Dipoles", "Y_Positive_Peak"));
+                Assert.Equal(100 * System.Math.Exp(-0.5), h.Values("targets.gdb", "Dipoles", "Z_Positive_Peak")[0], 3);
+                Assert.Equal(new double[] { 14 }, h.Values("targets.gdb", "Dipoles", "Y_Negative_Peak"));
+                // The crossover: the first half-cell step up from the negative pole where the grid exceeds (60.65 - 60) / 2.
+                Assert.Equal(new double[] { 19 }, h.Values("targets.gdb", "Dipoles", "Y"));
+                Assert.Contains("SYMBOL 20,26", System.IO.File.ReadAllText(h.PathOf("dip.map")));
+            }
+        }
+            [Fact]
+        public void MoveDipoles_TargetsWithoutXChannelGiveTheMessage()
+        {
+            using (var h = new Host())
+            {
+                WriteDipoleGrid(h);
+                h.Write("dip.map", "VIEW Data paper=0,0,100,100 window=0,0,40,40\nGROUP PeakPairs\n");
+                h.Write("targets.gdb", "CHANNEL Target_ID string:8\nGROUP Dipoles\nDATA 0 1\nTarget_ID\nA\n");
+                using (Host.Drive(f => Host.Find<System.Windows.Forms.Button>(f, "m_btnOK").PerformClick()))
+                    Assert.Equal(1, h.Run("SELLANO.ucemovedipoles", "--set", "UCEMOVEDIPOLES.GDB=targets.gdb", "--set", "UCEMOVEDIPOLES.GDBGROUP=Dipoles",
+                        "--set", "UCEMOVEDIPOLES.MAP=dip.map", "--set", "UCEMOVEDIPOLES.DIPOLEGROUP=PeakPairs", "--set", "UCEMOVEDIPOLES.GRID=mag.grd"));
+                Assert.Contains("The X channel was not found in the database.", h.Err);
+            }
+        }
     }
 }

@@ -33,6 +33,9 @@ namespace Ixritra.GX.Controls
         protected virtual void InitializeForm()
         {
             if (ControlErrorProvider == null) ControlErrorProvider = new GeoErrorProvider { ContainerControl = this };
+            // An INI component whose ContainerControl the dialog does not set is the dialog's own too.
+            foreach (var f in GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public))
+                if (typeof(INI).IsAssignableFrom(f.FieldType) && f.GetValue(this) is INI && !Inis.Contains((INI)f.GetValue(this))) Inis.Add((INI)f.GetValue(this));
             foreach (INI ini in Inis) ini.RefreshControls();
         }
 
