@@ -73,7 +73,7 @@ namespace Ixritra.GX.CS.SELLANO
             string value = string.Empty;
             if (lstParameters.ContainsKey(setId) && lstParameters[setId].ContainsKey(columnName))
             {
-                value = lstParameters[setId][columnName];
+                value = lstParameters[setId][columnName].Replace("''", "'");
             }
             return value;
         }
