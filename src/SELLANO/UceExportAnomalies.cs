@@ -81,7 +81,9 @@ namespace Ixritra.GX.CS.SELLANO
             DataGridViewComboBoxCell channelCell;
             string channelName;
 
-            foreach (DataGridViewRow row in dgv.Rows)
+            // A copy of the rows is enumerated: under Mono a change to a combo cell's items ends
+            // the enumeration of the grid's own row collection.
+            foreach (DataGridViewRow row in dgv.Rows.Cast<DataGridViewRow>().ToList())
             {
                 channelCell = (DataGridViewComboBoxCell)row.Cells[1];
                 // The current choice is remembered before the item list is rebuilt. It is restored

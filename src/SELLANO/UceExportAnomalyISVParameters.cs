@@ -139,6 +139,12 @@ namespace Ixritra.GX.CS.SELLANO
                 {
                     result = this.ShowDialog();
                 }
+                else
+                {
+                    // Without the dialog the Load handler is raised here, so the settings and
+                    // the grid mapping are loaded before Save.
+                    this.OnLoad(EventArgs.Empty);
+                }
             }
             catch (ApplicationException e)
             {

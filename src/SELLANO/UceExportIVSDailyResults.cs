@@ -93,7 +93,9 @@ namespace Ixritra.GX.CS.SELLANO
             DataGridViewComboBoxCell comboBoxCell = null;
             string selectedText = string.Empty;
 
-            foreach (DataGridViewRow row in dgv.Rows)
+            // A copy of the rows is enumerated: under Mono a change to a combo cell's items ends
+            // the enumeration of the grid's own row collection.
+            foreach (DataGridViewRow row in dgv.Rows.Cast<DataGridViewRow>().ToList())
             {
                 selectionCell = (DataGridViewComboBoxCell)row.Cells[0];
                 // Rows without a selection are left untouched.

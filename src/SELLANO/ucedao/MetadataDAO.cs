@@ -150,7 +150,7 @@ namespace Ixritra.GX.CS.SELLANO.ucedao
             result = new DateTime();
             // If this parse fails, the date and time are built from their parts. "2010-08-20" and
             // "14:31:22" split into 2010, 8, 20 and 14, 31, 22.
-            bool  isParsed = DateTime.TryParse("{0}T{1}" + dateAttr.Value + timeAttr.Value, out result);
+            bool  isParsed = DateTime.TryParse(string.Format("{0}T{1}", dateAttr.Value, timeAttr.Value), out result);
                 
             // If the parse fails and either value has fewer than three parts, the default DateTime
             // is returned.
