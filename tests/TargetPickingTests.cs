@@ -169,5 +169,74 @@ X Y Mag
                 Assert.Contains("The X channel was not found in the database.", h.Err);
             }
         }
+            static string[] Analyse(string more)
+        {
+            return ("--set UCEANALYSETARGET.TARGETGDB=targets.gdb --set UCEANALYSETARGET.TARGETGROUP=Targets --set UCEANALYSETARGET.TARGETID=Target_ID " +
+                    "--set UCEANALYSETARGET.TARGETMASK=Target_Mask --set UCEANALYSETARGET.SIZECALC=Monopole --set UCEANALYSETARGET.POLYSPEC=Create_new " +
+                    "--set UCEANALYSETARGET.WINDOWSIZE=10 --set UCEANALYSETARGET.DIRECTORY=plys --set UCEANALYSETARGET.POLYGONPREFIX=win " + more).Trim().Split(' ')
+                    .Select(a => a.Replace("Create_new", "Create new").Replace("User_defined", "User defined")).ToArray();
+        }
+
+        const string AnalyseTargets = "XYZ X Y -\nCHANNEL X double\nCHANNEL Y double\nCHANNEL Target_ID string:8\nCHANNEL Target_Mask long class=MASK\n" +
+                                      "GROUP Targets\nDATA 0 1\nX Y Target_ID Target_Mask\n10 10 T1 1\n3 3 T2 0\n";
+
+        [Fact]
+        public void AnalyseTarget_SignalOfGridWindowAboveUserBackground()
+        {
+            using (var h = new Host())
+            {
+                // A plus-shaped anomaly (9 in the middle, 4 around it) on a zero grid.
+                h.Write("mag.grd", "nx 21\nny 21\nx0 0\ny0 0\ndx 1\ndy 1\nrot 0\ndata\n" + string.Join("\n", Enumerable.Range(0, 21).Select(j =>
+                    string.Join(" ", Enumerable.Range(0, 21).Select(i => i == 10 && j == 10 ? "9" : System.Math.Abs(i - 10) + System.Math.Abs(j - 10) == 1 ? "4" : "0")))));
+                h.Write("targets.gdb", AnalyseTargets);
+                System.IO.Directory.CreateDirectory(h.PathOf("plys"));
+                Assert.Equal(0, h.Run("SELLANO.uceanalysetarget", Analyse("--batch --set UCEANALYSETARGET.SURVEYFILE=mag.grd --set UCEANALYSETARGET.BGMODE=User_defined " +
+                                                                        "--set UCEANALYSETARGET.BACKGROUND=0 --set UCEANALYSETARGET.NOISE=1")));
+                // Signal strength: the sum of (value - background)^2 in the window, 81 + 4 * 16; the masked T2 is left out.
+                Assert.Equal(new double[] { 145, D }, h.Values("targets.gdb", "Targets", "Signal_Strength_mag"));
+                Assert.True(h.Values("targets.gdb", "Targets", "SNR_mag")[0] > 0);
+                Assert.True(h.Values("targets.gdb", "Targets", "Size_mag")[0] > 0);
+                Assert.True(System.IO.File.Exists(h.PathOf("plys/win_Targets_T1.ply")));
+                Assert.False(System.IO.File.Exists(h.PathOf("plys/win_Targets_T2.ply")));
+                Assert.Contains("name=\"UCEANALYSETARGET::BGMODE\" value=\"User defined\"", System.IO.File.ReadAllText(h.PathOf("targets.gdb.xml")));
+                Assert.Equal("Target_ID", h.Setting("UCEDISPLAYTARGETWINDOWS", "IDCHANNEL"));
+            }
+        }
+
+        const string NoiseSurvey = "XYZ X Y -\nCHANNEL X double\nCHANNEL Y double\nCHANNEL Mag double\nLINE L0 selected=1\nDATA 0 1\nX Y Mag\n" +
+                                   "0 0 1\n1 0 3\n2 0 1\n3 0 3\n4 0 1\n5 0 3\n";
+
+        [Fact]
+        public void AnalyseTarget_BatchBackgroundNeedsSignalWidth()
+        {
+            using (var h = new Host())
+            {
+                h.Write("survey.gdb", NoiseSurvey);
+                h.Write("targets.gdb", AnalyseTargets);
+                Assert.Equal(1, h.Run("SELLANO.uceanalysetarget", Analyse("--batch --set UCEANALYSETARGET.SURVEYFILE=survey.gdb --set UCEANALYSETARGET.SENSORCH=Mag " +
+                                                                        "--set UCEANALYSETARGET.BGMODE=Batch")));
+                Assert.Contains("Unable to get background statistics.", h.Err);
+            }
+        }
+
+        [Fact]
+        public void AnalyseTarget_NoiseWindowButtonFillsNoise()
+        {
+            using (var h = new Host())
+            {
+                h.Write("survey.gdb", NoiseSurvey);
+                h.Write("targets.gdb", AnalyseTargets);
+                string noise = null, background = null;
+                using (Host.Drive(f => Host.Find<System.Windows.Forms.Button>(f, "btnNoiseWnd").PerformClick(),
+                                  f => { noise = Host.Find<Ixritra.GX.Controls.EditRealControl>(f, "tbNoise").Text; Host.Find<System.Windows.Forms.Button>(f, "btnCalculate").PerformClick(); },
+                                  f => { background = Host.Find<Ixritra.GX.Controls.EditRealControl>(f, "tbBackgroundValue").Text; f.Close(); }))
+                    h.Run("SELLANO.uceanalysetarget", Analyse("--set UCEANALYSETARGET.SURVEYFILE=survey.gdb --set UCEANALYSETARGET.BGMODE=User_defined --set UCEANALYSETARGET.SIGNALWIDTH=2"));
+                // The standard deviation of 1, 3, 1, 3, 1, 3.
+                Assert.Equal(System.Math.Sqrt(1.2), double.Parse(noise, System.Globalization.CultureInfo.InvariantCulture), 3);
+                // "Calculate Bkg" smooths with the host's Savitzky-Golay filter file and fills the background.
+                Assert.DoesNotContain("could not be found", h.Out);
+                Assert.True(double.Parse(background, System.Globalization.CultureInfo.InvariantCulture) > 2);
+            }
+        }
     }
 }

@@ -455,7 +455,7 @@ namespace Ixritra.GX.CS.SELLANO
             this.btnNoiseWnd.TabIndex = 6;
             this.btnNoiseWnd.Text = "Noise Wnd";
             this.btnNoiseWnd.UseVisualStyleBackColor = true;
-            this.btnNoiseWnd.MouseCaptureChanged += new System.EventHandler(this.btnNoiseWnd_Click);
+            this.btnNoiseWnd.Click += new System.EventHandler(this.btnNoiseWnd_Click);
             // 
             // rbUserDefined
             // 

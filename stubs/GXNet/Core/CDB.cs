@@ -56,7 +56,7 @@ namespace GeoEngine.Core.GXNet
             Data.Dirty = false;
         }
 
-        public void Sync() { Data.Write(); }
+        public void Sync() { Data.Write(); Metadata.Record(Data.Path); }
 
         public void AddComment(string name, string value, int indent) { Data.Comments.Add(name + ": " + value); }
 

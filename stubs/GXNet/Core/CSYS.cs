@@ -281,9 +281,9 @@ namespace GeoEngine.Core.GXNet
         /// <summary>Seconds as decimal hours.</summary>
         public static double rSecondstoTime(double seconds) { return seconds / 3600.0; }
 
-        // ---- lineage (recorded by the host for metadata: nothing is kept here) ----
+        // ---- lineage (recorded by the host for metadata: the parameters go to StandIn.Metadata) ----
 
-        public static void AddLineageParameter(string name, string value) { }
+        public static void AddLineageParameter(string name, string value) { StandIn.Metadata.Parameters.Add(new System.Collections.Generic.KeyValuePair<string, string>(name, value)); }
         public static void ClearLineageSources() { }
         public static void RemoveLineageSource(string source) { }
     }

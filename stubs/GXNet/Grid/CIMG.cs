@@ -65,7 +65,7 @@ namespace GeoEngine.Core.GXNet
         }
 
         /// <summary>Brings the metadata of a grid up to date: the grid file holds it all here.</summary>
-        public static void Sync(string file) { }
+        public static void Sync(string file) { Metadata.Record(file); }
 
         public void Dispose()
         {

@@ -30,6 +30,8 @@ namespace StandIn
                 Assembly asm = m.Success ? FindAssembly(m.Groups[1].Value) : null;
                 if (asm == null)
                     return ExternalGX.Run(name);
+                Metadata.CurrentGX = name;
+                Metadata.Parameters.Clear();
                 Invoke(asm, m.Groups[2].Value, m.Groups[3].Value);
                 return (int)(Session.Ending ?? GXEnd.Done);
             }
