@@ -238,5 +238,48 @@ X Y Mag
                 Assert.True(double.Parse(background, System.Globalization.CultureInfo.InvariantCulture) > 2);
             }
         }
+            static string[] TargetWindows(string more)
+        {
+            return ("--set UCEDISPLAYTARGETWINDOWS.TARGETDB=targets.gdb --set UCEDISPLAYTARGETWINDOWS.MASKCHANNEL=Target_Mask " +
+                    "--set UCEDISPLAYTARGETWINDOWS.IDCHANNEL=Target_ID --set UCEDISPLAYTARGETWINDOWS.MAP=tw.map --set UCEDISPLAYTARGETWINDOWS.SURVEYDB=survey.gdb " +
+                    "--set UCEDISPLAYTARGETWINDOWS.CHANNEL=Mag --set UCEDISPLAYTARGETWINDOWS.WINDOWSIZE=4 --set UCEDISPLAYTARGETWINDOWS.DIRECTORY=plys " +
+                    "--set UCEDISPLAYTARGETWINDOWS.POLYGONPREFIX=win --set UCEDISPLAYTARGETWINDOWS.LABELWINDOWSWITHID=1 --set UCEDISPLAYTARGETWINDOWS.CREATEPOLYGON=1 " +
+                    "--set UCEDISPLAYTARGETWINDOWS.GROUP=Targets " + more).Trim().Split(' ');
+        }
+
+        [Fact]
+        public void DisplayTargetWindows_WindowsOfUnmaskedTargetsOnNewMapAndFiles()
+        {
+            using (var h = new Host())
+            {
+                h.Write("survey.gdb", "XYZ X Y -\nCHANNEL X double\nCHANNEL Y double\nCHANNEL Mag double\nLINE L0 selected=1\nDATA 0 1\nX Y Mag\n0 0 1\n20 0 2\n" +
+                                      "LINE L1 selected=1\nDATA 0 1\nX Y Mag\n0 20 3\n20 20 4\n");
+                h.Write("targets.gdb", AnalyseTargets);
+                System.IO.Directory.CreateDirectory(h.PathOf("plys"));
+                Assert.Equal(0, h.Run("SELLANO.ucedisplaytargetwindows", TargetWindows("--batch --set UCEDISPLAYTARGETWINDOWS.NEWMAP=1 --set UCEDISPLAYTARGETWINDOWS.NEWPOLYGON=1")));
+                string map = System.IO.File.ReadAllText(h.PathOf("tw.map"));
+                Assert.Contains("GROUP Tgt_Targets_T1", map);
+                Assert.Contains("RECT 8,8 12,12", map);
+                Assert.Contains("TEXT \"T1\"", map);
+                Assert.DoesNotContain("Tgt_Targets_T2", map);
+                Assert.Equal("polygon 8 8 12 8 12 12 8 12", string.Join(" ", System.IO.File.ReadAllLines(h.PathOf("plys/win_Targets_T1.ply")).Select(l => l.Trim())));
+                Assert.False(System.IO.File.Exists(h.PathOf("plys/win_Targets_T2.ply")));
+                // Drawn again from the polygon files into the existing map.
+                Assert.Equal(0, h.Run("SELLANO.ucedisplaytargetwindows", TargetWindows("--batch --set UCEDISPLAYTARGETWINDOWS.NEWMAP=0 --set UCEDISPLAYTARGETWINDOWS.NEWPOLYGON=0")));
+                Assert.Contains("POLYGON 8,8 12,8 12,12 8,12", System.IO.File.ReadAllText(h.PathOf("tw.map")));
+            }
+        }
+
+        [Fact]
+        public void DisplayTargetWindows_CancelKeepsTheChosenGroups()
+        {
+            using (var h = new Host())
+            {
+                h.Write("targets.gdb", AnalyseTargets);
+                using (Host.Drive())
+                    h.Run("SELLANO.ucedisplaytargetwindows", TargetWindows(""));
+                Assert.Equal("Targets", h.Setting("UCEDISPLAYTARGETWINDOWS", "GROUP"));
+            }
+        }
     }
 }

@@ -710,6 +710,7 @@ namespace Ixritra.GX.CS.SELLANO
                     CSYS.GtString("UCEDISPLAYTARGETWINDOWS", "WINDOWSIZE", ref sWindowSize);
                     CSYS.GtString("UCEDISPLAYTARGETWINDOWS", "DIRECTORY", ref sPolygonDirectory);
                     CSYS.GtString("UCEDISPLAYTARGETWINDOWS", "POLYGONPREFIX", ref sPolyPrefix);
+                    CSYS.GtString("UCEDISPLAYTARGETWINDOWS", "GROUP", ref sSelectedGroup);
 
                     if (string.IsNullOrEmpty(sPolygonDirectory))
                     {
