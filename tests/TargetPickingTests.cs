@@ -247,16 +247,21 @@ X Y Mag
                     "--set UCEDISPLAYTARGETWINDOWS.GROUP=Targets " + more).Trim().Split(' ');
         }
 
+        static void WriteWindowInputs(Host h)
+        {
+            h.Write("survey.gdb", "XYZ X Y -\nCHANNEL X double\nCHANNEL Y double\nCHANNEL Mag double\nLINE L0 selected=1\nDATA 0 1\nX Y Mag\n0 0 1\n20 0 2\n" +
+                                      "LINE L1 selected=1\nDATA 0 1\nX Y Mag\n0 20 3\n20 20 4\n");
+            h.Write("targets.gdb", AnalyseTargets);
+            System.IO.Directory.CreateDirectory(h.PathOf("plys"));
+            Assert.Equal(0, h.Run("SELLANO.ucedisplaytargetwindows", TargetWindows("--batch --set UCEDISPLAYTARGETWINDOWS.NEWMAP=1 --set UCEDISPLAYTARGETWINDOWS.NEWPOLYGON=1")));
+        }
+
         [Fact]
         public void DisplayTargetWindows_WindowsOfUnmaskedTargetsOnNewMapAndFiles()
         {
             using (var h = new Host())
             {
-                h.Write("survey.gdb", "XYZ X Y -\nCHANNEL X double\nCHANNEL Y double\nCHANNEL Mag double\nLINE L0 selected=1\nDATA 0 1\nX Y Mag\n0 0 1\n20 0 2\n" +
-                                      "LINE L1 selected=1\nDATA 0 1\nX Y Mag\n0 20 3\n20 20 4\n");
-                h.Write("targets.gdb", AnalyseTargets);
-                System.IO.Directory.CreateDirectory(h.PathOf("plys"));
-                Assert.Equal(0, h.Run("SELLANO.ucedisplaytargetwindows", TargetWindows("--batch --set UCEDISPLAYTARGETWINDOWS.NEWMAP=1 --set UCEDISPLAYTARGETWINDOWS.NEWPOLYGON=1")));
+                WriteWindowInputs(h);
                 string map = System.IO.File.ReadAllText(h.PathOf("tw.map"));
                 Assert.Contains("GROUP Tgt_Targets_T1", map);
                 Assert.Contains("RECT 8,8 12,12", map);
@@ -279,6 +284,22 @@ X Y Mag
                 using (Host.Drive())
                     h.Run("SELLANO.ucedisplaytargetwindows", TargetWindows(""));
                 Assert.Equal("Targets", h.Setting("UCEDISPLAYTARGETWINDOWS", "GROUP"));
+            }
+        }
+            [Fact]
+        public void RedefineTargetWindow_MovedVertexRewritesFileAndMap()
+        {
+            using (var h = new Host())
+            {
+                WriteWindowInputs(h);
+                // Click inside T1's window, [Yes] to move vertices: corner (8,8) to (7,6), then "Done"; no more picks ends the run.
+                using (Host.Drive(f => Host.Find<System.Windows.Forms.Button>(f, "btnOK").PerformClick()))
+                    Assert.Equal(0, h.Run("SELLANO.uceredefinetargetwindow", "--answer", "yes", "--pick", "10,10", "--pick", "8.2,8.1", "--pick", "7,6", "--pick", "NaN,NaN"));
+                Assert.Equal("polygon 7 6 12 8 12 12 8 12", string.Join(" ", System.IO.File.ReadAllLines(h.PathOf("plys/win_Targets_T1.ply")).Select(l => l.Trim())));
+                string map = System.IO.File.ReadAllText(h.PathOf("tw.map"));
+                Assert.Contains("POLYGON 7,6 12,8 12,12 8,12", map);
+                Assert.DoesNotContain("RECT 8,8 12,12", map);
+                Assert.DoesNotContain("HighlightGroup", map);
             }
         }
     }
