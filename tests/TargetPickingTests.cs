@@ -302,5 +302,17 @@ X Y Mag
                 Assert.DoesNotContain("HighlightGroup", map);
             }
         }
+            [Fact]
+        public void GenerateId_CombinationNumbersOnAcrossLines()
+        {
+            using (var h = new Host())
+            {
+                h.Write("targets.gdb", "CHANNEL Grid string:8\nCHANNEL ID long\nLINE T1\nDATA 0 1\nGrid ID\nNW 12\nLINE T2\nDATA 0 1\nGrid ID\nNW 12\nNW 12\n");
+                Assert.Equal(0, h.Run("SELLANO.ucegenerateid", "--batch", "--set", "UCEGENERATEID.CURDB=targets.gdb", "--set", "UCEGENERATEID.GRDCHAN=Grid",
+                    "--set", "UCEGENERATEID.SUFCHAN=ID", "--set", "UCEGENERATEID.STARTNUMBER=1", "--set", "UCEGENERATEID.OUTCHAN=NewID", "--set", "UCEGENERATEID.FILEPTH=" + h.Dir));
+                Assert.Equal(new[] { "NW_12_0001" }, h.Data("targets.gdb", "T1", "NewID").Str.ToArray());
+                Assert.Equal(new[] { "NW_12_0002", "NW_12_0003" }, h.Data("targets.gdb", "T2", "NewID").Str.ToArray());
+            }
+        }
     }
 }

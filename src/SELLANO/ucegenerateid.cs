@@ -631,31 +631,9 @@ namespace Ixritra.GX.CS.SELLANO
                         if (!cGrid.Equals("") && !cSuff.Equals(""))
 							output = cGrid + "_" + cSuff;
 
-						// The first sample of each line always adds a new entry to strGrd, even
-						// when that combination was already seen on an earlier line, so its
-						// counter restarts at the start number and later lookups match the first
-						// entry, not the new one.
-						if (i == 0)
-						{
-							strGrd.Add(output);
-							if (iScan >= 0)
-							{
-								iStart = iScan;
-								cOutput = (Convert.ToString(iStart)).PadLeft(4, '0');
-							}
-							else
-								cOutput = "";
-							strStart.Add(cOutput);
-
-							if (output.Equals(""))
-								NewVal = 0;
-							else
-								NewVal = (strGrd.Count - 1);							
-						}
-						else
-						{
 							int j;
-							// Linear search for the combination; j ends equal to strGrd.Count when
+							// Linear search for the combination, over all lines, so each combination
+							// numbers on across lines; j ends equal to strGrd.Count when
 							// nothing matches, which is why NewVal can be set to j after the new
 							// entry is appended.
 							for (j = 0; j < strGrd.Count; j++)
@@ -681,7 +659,6 @@ namespace Ixritra.GX.CS.SELLANO
 								NewVal = j;
 
 							}							
-						}
 
                         // Builds the output from the stored combination and its current counter.
                         // Example: prefix "A", target "7", counter "0003" gives "A_7_0003"; an
