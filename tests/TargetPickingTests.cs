@@ -314,5 +314,21 @@ X Y Mag
                 Assert.Equal(new[] { "NW_12_0002", "NW_12_0003" }, h.Data("targets.gdb", "T2", "NewID").Str.ToArray());
             }
         }
+            [Fact]
+        public void PostDigAnalyse_UnsubstantiatedDigsPassBelowThreshold()
+        {
+            using (var h = new Host())
+            {
+                h.Write("digs.gdb", "CHANNEL Status string:32\nCHANNEL Amp double\nLINE D1 selected=1\nDATA 0 1\nStatus Amp\n" +
+                                    "\"Not Recovered\" 5\n\"No contact\" 20\nRecovered 3\nNR 12\nnc 9\nLINE D2 selected=0\nDATA 0 1\nStatus Amp\nNR 1\n");
+                Assert.Equal(0, h.Run("SELLANO.ucepostdiganalyse", "--batch", "--set", "UCEDIGANALYSE.CURDB=digs.gdb", "--set", "UCEDIGANALYSE.STATCHAN=Status",
+                    "--set", "UCEDIGANALYSE.AMPCHAN=Amp", "--set", "UCEDIGANALYSE.THRESHOLD=10", "--set", "UCEDIGANALYSE.OUTCHAN=Result"));
+                // "Recovered" is not graded.
+                string[] result = h.Data("digs.gdb", "D1", "Result").Str.ToArray();
+                Assert.Equal(new[] { "Pass", "Fail", "Fail", "Pass" }, new[] { result[0], result[1], result[3], result[4] });
+                Assert.DoesNotContain(result[2], new[] { "Pass", "Fail" });
+                Assert.Empty(h.Data("digs.gdb", "D2", "Result").Str);
+            }
+        }
     }
 }
