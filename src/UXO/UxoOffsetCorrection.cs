@@ -224,6 +224,7 @@ namespace Ixritra.GX.CS.UXO
                             // Lines giving fewer than 10 non-zero steps are not trusted for the
                             // estimate, and the search moves on to the next selected line.
                             if (n3 < 10) {
+                                smpIntrvl = 0.0;
                                 iLine = db.NextSelLine(iLine);
                                 continue;
                             }

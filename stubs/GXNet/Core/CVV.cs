@@ -198,13 +198,14 @@ namespace GeoEngine.Core.GXNet
             }
         }
 
-        /// <summary>this = a - b, element by element.</summary>
-        public void Subtract(CVV a, CVV b) { Combine(1, a, -1, b); }
+        /// <summary>result = this - b, element by element.</summary>
+        public void Subtract(CVV b, CVV result) { result.Combine(1, this, -1, b); }
 
-        public void Add(CVV a, CVV b) { Combine(1, a, 1, b); }
+        /// <summary>result = this + b, element by element.</summary>
+        public void Add(CVV b, CVV result) { result.Combine(1, this, 1, b); }
 
-        /// <summary>this = fa * a + fb * b, element by element.</summary>
-        public void Add2(double fa, CVV a, double fb, CVV b) { Combine(fa, a, fb, b); }
+        /// <summary>result = fa * this + fb * b, element by element.</summary>
+        public void Add2(double fa, CVV b, double fb, CVV result) { result.Combine(fa, this, fb, b); }
 
         void Combine(double fa, CVV a, double fb, CVV b)
         {

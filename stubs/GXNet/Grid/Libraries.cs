@@ -37,8 +37,6 @@ namespace Ixritra.UXO.GXNet
         /// <summary>Width and half width of the peak at an index. Plain for now: returns 0, widths unchanged.</summary>
         public static int iPeakWidth_VV(CVV x, CVV y, CVV data, int index, double baseLevel, ref double width, ref double halfWidth) { return 0; }
 
-        /// <summary>Threshold correction of X and Y from their backups. Plain for now: returns 0, data unchanged.</summary>
-        public static int iThresholdCorr_DU(CDB db, int x, int y, int xBackup, int yBackup, double threshold) { return 0; }
     }
 
     public static partial class CUXA
