@@ -1090,7 +1090,7 @@ namespace Ixritra.GX.CS.UXO
 			this.ini.GroupName = "UXO_REMOVE_BACKGROUND_MAG";
             this.ini.GSColorParameters = new Ixritra.GX.Controls.GSColorParameter[0];
             intParameter1.BuddyControl = this.m_editBackgroundWavelength;
-            intParameter1.DefaultValue = -32767;
+            intParameter1.DefaultValue = -2147483647;
 			intParameter1.HelpDescription = "(none)";
 			intParameter1.Name = "BACKGROUND_WAVELENGTH";
             this.ini.IntParameters = new Ixritra.GX.Controls.IntParameter[] {
