@@ -278,6 +278,28 @@ Target_ID Mask
         const double CSYSDummy = -1e32;
 
         [Fact]
+        public void RefreshTargetList_Dialog_AnotherSurveyDatabase_SelectsItsSavedIDChannel()
+        {
+            using (var h = new Host())
+            {
+                string gdb = "CHANNEL MagL double\nCHANNEL MagL_Target_ID long\nLINE L10\nDATA 0 1\nMagL MagL_Target_ID\n10 1\n";
+                h.Write("survey.gdb", gdb);
+                h.Write("survey2.gdb", gdb);
+                h.Write("targets.gdb", Targets);
+                string id = null;
+                using (Host.Drive(f =>
+                {
+                    Host.Find<FileEditControl>(f, "feSurveyDatabase").SetFilePath(h.PathOf("survey2.gdb"));
+                    id = Host.Find<ComboBoxControl>(f, "cmbTargetIDChannel").strGetName();
+                    Host.Find<ButtonControl>(f, "m_btnOK").PerformClick();
+                }))
+                    Assert.Equal(0, h.Run("UXO.UxoRefreshTargetList", TargetSettings.Concat(new[] { "--db", "survey.gdb", "--set", "UXDIGIT.TARGETIDCHAN=MagL_Target_ID" }).ToArray()));
+                Assert.Equal("MagL_Target_ID", id);
+                Assert.Equal(new double[] { 10, CSYSDummy, CSYSDummy }, h.Values("targets.gdb", "Targets", "MagL"));
+            }
+        }
+
+        [Fact]
         public void ModelTargetsXYChannelsDlg_TheFourChannelsMustDiffer()
         {
             string error = null;

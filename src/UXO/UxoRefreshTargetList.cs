@@ -538,9 +538,9 @@ namespace Ixritra.GX.CS.UXO
                 }
                 this.cmbTargetIDChannel.Init(nameList, 0);
                 string savedChannel = string.Empty;
-                CSYS.GtString(this.iniSurvey.GroupName, "CHAN1", ref savedChannel);
-                // The saved CHAN1 is selected only if it is still in the list, otherwise the combo
-                // keeps its default.
+                CSYS.GtString(this.iniSurvey.GroupName, "TARGETIDCHAN", ref savedChannel);
+                // The saved ID channel is selected only if it is still in the list, otherwise the
+                // combo keeps its default.
                 Item item = new Item(savedChannel, savedChannel);
                 if (this.cmbTargetIDChannel.Items.Contains(item))
                 {
