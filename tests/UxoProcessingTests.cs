@@ -85,8 +85,20 @@ X Y MagL MagR Alt Depth
                 Assert.All(h.Values("survey.gdb", "L10", "YR"), v => Near(-0.75, v));
                 Assert.All(h.Values("survey.gdb", "L20", "XL"), v => Near(-0.75, v));
                 Assert.Equal(new double[] { 0, 0, 2, 2, 4, 4, 6, 6 }, h.Values("survey.gdb", "L10", "X"));
-                Assert.False(h.Gdb("survey.gdb").Chans.Any(c => c.Name.Contains("BackUp")));
+                Assert.DoesNotContain(h.Gdb("survey.gdb").Chans, c => c.Name.Contains("BackUp"));
                 Assert.Equal("XR", h.Setting("UXQUASIANALYTIC", "RIGHTMAGX"));
+            }
+        }
+
+        [Fact]
+        public void OffsetCorrection_NoLineLongEnoughToEstimateTheThreshold_AsksForOne()
+        {
+            using (Host h = WithSurvey())
+            {
+                // Both lines have fewer than the 10 steps the estimate needs, so none is made.
+                Assert.Equal(1, h.Run("UXO.UxoOffsetCorrection", Batch("UXOOFFSETMULT", Offsets.Take(4).ToArray())));
+                Assert.Contains("Sampling threshold", h.Err);
+                Assert.Null(h.Gdb("survey.gdb").Find("XL", StandIn.GdbSymb.CHAN));
             }
         }
 
