@@ -33,9 +33,6 @@ namespace Ixritra.UXO.GXNet
 
         /// <summary>Heading correction of a channel from a heading table. Plain for now: the output is not changed.</summary>
         public static void Head_DU(CDB db, int line, int input, int output, CTB table, double direction) { }
-
-        /// <summary>Threshold correction of X and Y from their backups. Plain for now: returns 0, data unchanged.</summary>
-        public static int iThresholdCorr_DU(CDB db, int x, int y, int xBackup, int yBackup, double threshold) { return 0; }
     }
 
     public static partial class CUXA
