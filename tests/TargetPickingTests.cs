@@ -200,6 +200,12 @@ X Y Mag
                 Assert.False(System.IO.File.Exists(h.PathOf("plys/win_Targets_T2.ply")));
                 Assert.Contains("name=\"UCEANALYSETARGET::BGMODE\" value=\"User defined\"", System.IO.File.ReadAllText(h.PathOf("targets.gdb.xml")));
                 Assert.Equal("Target_ID", h.Setting("UCEDISPLAYTARGETWINDOWS", "IDCHANNEL"));
+                // Targets whose ID can't name a polygon file are skipped, each time it comes, and named once.
+                h.Write("targets.gdb", AnalyseTargets.Replace("3 3 T2 0", "10 10 A/1 1\n10 10 A/1 1"));
+                Assert.Equal(0, h.Run("SELLANO.uceanalysetarget", Analyse("--batch --set UCEANALYSETARGET.SURVEYFILE=mag.grd --set UCEANALYSETARGET.BGMODE=User_defined " +
+                                                                        "--set UCEANALYSETARGET.BACKGROUND=0 --set UCEANALYSETARGET.NOISE=1")));
+                Assert.Equal(new double[] { 145, D, D }, h.Values("targets.gdb", "Targets", "Signal_Strength_mag"));
+                Assert.Contains("[A/1]\n", h.Out);
             }
         }
 

@@ -3559,9 +3559,10 @@ namespace Ixritra.GX.CS.SELLANO
                     hIDChannel.IGetString(k, ref strTargetID);
 
                     // Accumulate targets with invalid file name characters in their ids
-                    if (strTargetID.IndexOfAny(Path.GetInvalidFileNameChars()) != -1 && !invalidChanNames.Contains(strTargetID))
+                    if (strTargetID.IndexOfAny(Path.GetInvalidFileNameChars()) != -1)
                     {
-                        invalidChanNames.Add(strTargetID);
+                        if (!invalidChanNames.Contains(strTargetID))
+                            invalidChanNames.Add(strTargetID);
                         continue;		// continue with next target in list
                     }
 
