@@ -217,11 +217,13 @@ X Y Mag
         {
             using (var h = new Host())
             {
-                h.Write("survey.gdb", NoiseSurvey);
+                // Lines left "sorted..." by earlier runs are deleted first.
+                h.Write("survey.gdb", NoiseSurvey.Replace("LINE L0", "LINE sortedA\nLINE sortedB\nLINE L0"));
                 h.Write("targets.gdb", AnalyseTargets);
                 Assert.Equal(1, h.Run("SELLANO.uceanalysetarget", Analyse("--batch --set UCEANALYSETARGET.SURVEYFILE=survey.gdb --set UCEANALYSETARGET.SENSORCH=Mag " +
                                                                         "--set UCEANALYSETARGET.BGMODE=Batch")));
                 Assert.Contains("Unable to get background statistics.", h.Err);
+                Assert.DoesNotContain("sorted", System.IO.File.ReadAllText(h.PathOf("survey.gdb")));
             }
         }
 

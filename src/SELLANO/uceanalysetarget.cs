@@ -2108,6 +2108,7 @@ namespace Ixritra.GX.CS.SELLANO
                         m_hDB.LockSymb(Line, (int)ELockType.Write, -1);
                         m_hDB.DeleteSymb(Line);
                         Line = m_hDB.FirstSelLine();
+                        continue;
                     }
                     Line = m_hDB.NextSelLine(Line);
                 }
