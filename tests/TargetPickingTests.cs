@@ -121,6 +121,18 @@ X Y Mag
         }
 
         [Fact]
+        public void PeakDipoles_SeparationNotAboveCellSizeGivesMessage()
+        {
+            using (var h = new Host())
+            {
+                WriteDipoleGrid(h);
+                Assert.Equal(1, h.Run("SELLANO.ucepeakdipoles", PeakDipoles("--set UCEPEAKDIPOLES.NEWMAP=1 --set UCEPEAKDIPOLES.SEARCHRADIUS=0.5")));
+                Assert.Contains("The maximum dipole separation (0.5) must be greater than the grid cell size (1)", h.Err);
+                Assert.False(System.IO.File.Exists(h.PathOf("dip.map")));
+            }
+        }
+
+        [Fact]
         public void PeakDipoles_ExistingGroupKeepsRowsWithTheirIds()
         {
             using (var h = new Host())
@@ -280,6 +292,10 @@ X Y Mag
                 // Drawn again from the polygon files into the existing map.
                 Assert.Equal(0, h.Run("SELLANO.ucedisplaytargetwindows", TargetWindows("--batch --set UCEDISPLAYTARGETWINDOWS.NEWMAP=0 --set UCEDISPLAYTARGETWINDOWS.NEWPOLYGON=0")));
                 Assert.Contains("POLYGON 8,8 12,8 12,12 8,12", System.IO.File.ReadAllText(h.PathOf("tw.map")));
+                // An existing map with no "Data" view.
+                h.Write("base.map", "VIEW Base paper=0,0,100,100\n");
+                Assert.Equal(1, h.Run("SELLANO.ucedisplaytargetwindows", TargetWindows("--batch --set UCEDISPLAYTARGETWINDOWS.NEWMAP=0 --set UCEDISPLAYTARGETWINDOWS.MAP=base.map")));
+                Assert.Contains("There is no \"Data\" view in the current map.", h.Out);
             }
         }
 
@@ -300,14 +316,15 @@ X Y Mag
             using (var h = new Host())
             {
                 WriteWindowInputs(h);
-                // Click inside T1's window, [Yes] to move vertices: corner (8,8) to (7,6), then "Done"; no more picks ends the run.
+                // A click outside every window, then inside T1's, [Yes] to move vertices: corner (8,8) to (7,6), then "Done"; no more picks ends the run.
                 using (Host.Drive(f => Host.Find<System.Windows.Forms.Button>(f, "btnOK").PerformClick()))
-                    Assert.Equal(0, h.Run("SELLANO.uceredefinetargetwindow", "--answer", "yes", "--pick", "10,10", "--pick", "8.2,8.1", "--pick", "7,6", "--pick", "NaN,NaN"));
+                    Assert.Equal(0, h.Run("SELLANO.uceredefinetargetwindow", "--answer", "yes", "--pick", "0,0", "--pick", "10,10", "--pick", "8.2,8.1", "--pick", "7,6", "--pick", "NaN,NaN"));
                 Assert.Equal("polygon 7 6 12 8 12 12 8 12", string.Join(" ", System.IO.File.ReadAllLines(h.PathOf("plys/win_Targets_T1.ply")).Select(l => l.Trim())));
                 string map = System.IO.File.ReadAllText(h.PathOf("tw.map"));
                 Assert.Contains("POLYGON 7,6 12,8 12,12 8,12", map);
                 Assert.DoesNotContain("RECT 8,8 12,12", map);
                 Assert.DoesNotContain("HighlightGroup", map);
+                Assert.Contains("You either did not click inside a target window", h.Out);
             }
         }
             [Fact]
