@@ -138,14 +138,14 @@ namespace Ixritra.GX.CS.SELLANO
             foreach (DataGridViewRow row in dgv.Rows)
             {
                 accessColumnCell = (DataGridViewTextBoxCell)row.Cells[1];
-                if (accessColumnCell.Value != null && accessColumnCell.Value.ToString() == EASTING_COLUMN && string.IsNullOrEmpty(accessColumnCell.Value.ToString()))
+                if (accessColumnCell.Value != null && accessColumnCell.Value.ToString() == EASTING_COLUMN && string.IsNullOrEmpty(Convert.ToString(row.Cells[2].Value)))
                 {
                     comboBox = (DataGridViewComboBoxCell)row.Cells[2];
                     if (comboBox.Items.Contains(easting))
                         comboBox.Value = easting;
                 }
 
-                if (accessColumnCell.Value != null && accessColumnCell.Value.ToString() == NORTHING_COLUMN && string.IsNullOrEmpty(accessColumnCell.Value.ToString()))
+                if (accessColumnCell.Value != null && accessColumnCell.Value.ToString() == NORTHING_COLUMN && string.IsNullOrEmpty(Convert.ToString(row.Cells[2].Value)))
                 {
                     comboBox = (DataGridViewComboBoxCell)row.Cells[2];
                     if (comboBox.Items.Contains(northing))
@@ -205,8 +205,6 @@ namespace Ixritra.GX.CS.SELLANO
             string LDATABASE_ID;
             string LDATASET_TYPE;
             uceutils.GetFileNameAndExtension(this.databaseFedit.strFilePath(), out LDATABASE_ID, out LDATASET_TYPE);
-            this.uceDAO.Add(0, "Dataset_ID", LDATABASE_ID);
-            this.uceDAO.Add(0, "DatasetType", LDATASET_TYPE);
 
             string targetName = this.groupCmb.strGetValue();
 
@@ -303,6 +301,8 @@ namespace Ixritra.GX.CS.SELLANO
                             // The DAO is re-initialised against the Access database once per
                             // record, before that record's values are added and inserted.
                             this.uceDAO.Init(uceutils.GetAccessDatabase());
+                            this.uceDAO.Add(aCount, "Dataset_ID", LDATABASE_ID);
+                            this.uceDAO.Add(aCount, "DatasetType", LDATASET_TYPE);
                             foreach (String aColName in columnsAccess.Keys)
                             {
                                 if (columnsFromGDB[aColName])
