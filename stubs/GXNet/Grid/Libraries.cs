@@ -33,12 +33,6 @@ namespace Ixritra.UXO.GXNet
 
         /// <summary>Heading correction of a channel from a heading table. Plain for now: the output is not changed.</summary>
         public static void Head_DU(CDB db, int line, int input, int output, CTB table, double direction) { }
-
-        /// <summary>Width and half width of the peak at an index. Plain for now: returns 0, widths unchanged.</summary>
-        public static int iPeakWidth_VV(CVV x, CVV y, CVV data, int index, double baseLevel, ref double width, ref double halfWidth) { return 0; }
-
-        /// <summary>Threshold correction of X and Y from their backups. Plain for now: returns 0, data unchanged.</summary>
-        public static int iThresholdCorr_DU(CDB db, int x, int y, int xBackup, int yBackup, double threshold) { return 0; }
     }
 }
 
@@ -55,33 +49,5 @@ namespace Ixritra.PS.GXNet
 
         /// <summary>1 when the point is outside the polygons, 0 when inside.</summary>
         public static int iClipPoint_PLY(CPLY ply, double x, double y) { return ply.Inside(x, y) ? 0 : 1; }
-
-        /// <summary>Adds to the statistics the values of channel s on the selected lines at the points
-        /// farther than the radius from every target (tx, ty). Returns 0.</summary>
-        public static int iMaskTargets_DU(CDB db, int x, int y, int s, int mode, CVV tx, CVV ty, double radius, string mask, ref CST st)
-        {
-            using (CVV xv = CVV.Create(1, 0))
-            using (CVV yv = CVV.Create(1, 0))
-            using (CVV sv = CVV.Create(1, 0))
-                for (int line = db.FirstSelLine(); db.iIsLineValid(line) == 1; line = db.NextSelLine(line))
-                {
-                    db.GetChanVV(line, x, xv);
-                    db.GetChanVV(line, y, yv);
-                    db.GetChanVV(line, s, sv);
-                    for (int i = 0; i < sv.iLength(); i++)
-                    {
-                        double a = xv.rGetReal(i), b = yv.rGetReal(i);
-                        if (CVV.IsDummy(a) || CVV.IsDummy(b)) continue;
-                        bool near = false;
-                        for (int k = 0; k < tx.iLength() && !near; k++)
-                        {
-                            double dx = tx.rGetReal(k) - a, dy = ty.rGetReal(k) - b;
-                            near = !CVV.IsDummy(tx.rGetReal(k)) && !CVV.IsDummy(ty.rGetReal(k)) && dx * dx + dy * dy <= radius * radius;
-                        }
-                        if (!near) st.DataReal(sv.rGetReal(i));
-                    }
-                }
-            return 0;
-        }
     }
 }
