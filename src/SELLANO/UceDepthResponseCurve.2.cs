@@ -204,9 +204,8 @@ namespace Ixritra.GX.CS.SELLANO
                         ExportMap(mapName);
                     }
 
-                    // The list is cleared for the next map yet stored by reference here. It must
-                    // hold a fresh list per map, or every entry will show the last map's profiles.
-                    logList.Add(mapName, niceProfileList);
+                    // A copy per map: the list itself is cleared for the next map.
+                    logList.Add(mapName, new List<string>(niceProfileList));
                 }
             }
 

@@ -69,7 +69,7 @@ namespace Ixritra.GX.CS.SELLANO
                 map = ce.Lock();
 
                 db = CDB.Open(tempDbName, "SUPER", "");
-                int line = db.FirstSelLine();
+                int line = db.FindSymb("D0", GeoEngine.Core.GXNet.Constants.DB_SYMB_LINE);
 
                 tempMst = CMSTK.Create();
                 CSTK tempStk = tempMst.AddSTK();
@@ -238,8 +238,8 @@ namespace Ixritra.GX.CS.SELLANO
                     }
                 }
 
-                // All stacks are drawn in a single call against the first selected line of the
-                // temporary database.
+                // All stacks are drawn in a single call against line D0 of the temporary
+                // database, the line CreateTempDb writes (a new database also holds line L0).
                 CUSACE.DrawProfile_MSTK(tempMst, db, line, map);
 
                 // Applied after drawing, so the stack view takes the depth unit and factor.
@@ -396,7 +396,8 @@ namespace Ixritra.GX.CS.SELLANO
                 channels = CLST.Create(4096);
                 dbCurve.ChanLST(channels);
 
-                int line = dbCurve.FirstSelLine();
+                // Line D0 holds the curves (a new database also holds line L0).
+                int line = dbCurve.FindSymb("D0", GeoEngine.Core.GXNet.Constants.DB_SYMB_LINE);
                 dbCurve.LockSymb(line, GeoEngine.Core.GXNet.Constants.DB_LOCK_READWRITE, GeoEngine.Core.GXNet.Constants.DB_WAIT_INFINITY);
 
                 dataVV = CVV.Create(1, 0);

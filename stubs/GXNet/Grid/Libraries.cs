@@ -28,9 +28,6 @@ namespace Ixritra.UXO.GXNet
             return 1;
         }
 
-        /// <summary>Draws the profiles of the stack from a line into the map (view "STACK_0").</summary>
-        public static void DrawProfile_MSTK(CMSTK mstk, CDB db, int line, CMAP map) { mstk.Draw(db, line, map); }
-
         /// <summary>Heading correction of a channel from a heading table. Plain for now: the output is not changed.</summary>
         public static void Head_DU(CDB db, int line, int input, int output, CTB table, double direction) { }
     }

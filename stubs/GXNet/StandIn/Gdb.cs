@@ -452,11 +452,11 @@ namespace StandIn
 
         public static void Forget(GdbData db) { open.Remove(db.Path); }
 
-        /// <summary>Writes every database with edits not yet on disk.</summary>
+        /// <summary>Writes every database with edits not yet on disk (not those whose file a GX deleted).</summary>
         public static void Flush()
         {
             foreach (GdbData db in open.Values)
-                if (db.Dirty) db.Write();
+                if (db.Dirty && File.Exists(db.Path)) db.Write();
         }
     }
 }
