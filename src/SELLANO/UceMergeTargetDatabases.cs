@@ -1146,7 +1146,7 @@ namespace Ixritra.GX.CS.SELLANO
                 if (btnFromChannel.Checked)
                 {
                     string[] db_group = (cmbMergeTargetPosition.strGetName()).Split(new char[] {'/'});
-                    db = GetDbIndex(db_group[0], db_group[1]);
+                    db = selectedDBs.IndexOfKey(GetDbIndex(db_group[0], db_group[1]));
                 }
 
                 noOfRecords = targetList.Count;
@@ -1812,12 +1812,12 @@ namespace Ixritra.GX.CS.SELLANO
 
                     for (int i = 0; i < noOfSelectedDBs; i++)
                     {
-                        uceutils.QCReportContent(pWA, String.Format("Database {0}", (i + 1)), (int)ReportFontEnum.Heading1);
-                        uceutils.QCReportContent(pWA, lblTargetDB.Text, lstTargetDBs[i].Name, (int)ReportFontEnum.Heading2);
-                        uceutils.QCReportContent(pWA, lblTargetGroup.Text, lstTargetDBs[i].Group, (int)ReportFontEnum.Heading2); 
-                        uceutils.QCReportContent(pWA, lblIDChannel.Text, lstTargetDBs[i].IDChannel, (int)ReportFontEnum.Heading2);
-                        uceutils.QCReportContent(pWA, lblMaskChannel.Text, lstTargetDBs[i].MaskChannel, (int)ReportFontEnum.Heading2);
-                        uceutils.QCReportContent(pWA, lblOtherChannels.Text, lstTargetDBs[i].DataChannels, (int)ReportFontEnum.Heading2);
+                        uceutils.QCReportContent(pWA, String.Format("Database {0}", (selectedDBs.Keys[i] + 1)), (int)ReportFontEnum.Heading1);
+                        uceutils.QCReportContent(pWA, lblTargetDB.Text, lstTargetDBs[selectedDBs.Keys[i]].Name, (int)ReportFontEnum.Heading2);
+                        uceutils.QCReportContent(pWA, lblTargetGroup.Text, lstTargetDBs[selectedDBs.Keys[i]].Group, (int)ReportFontEnum.Heading2); 
+                        uceutils.QCReportContent(pWA, lblIDChannel.Text, lstTargetDBs[selectedDBs.Keys[i]].IDChannel, (int)ReportFontEnum.Heading2);
+                        uceutils.QCReportContent(pWA, lblMaskChannel.Text, lstTargetDBs[selectedDBs.Keys[i]].MaskChannel, (int)ReportFontEnum.Heading2);
+                        uceutils.QCReportContent(pWA, lblOtherChannels.Text, lstTargetDBs[selectedDBs.Keys[i]].DataChannels, (int)ReportFontEnum.Heading2);
                         pWA.NewLine();
                     }
 
@@ -1855,12 +1855,15 @@ namespace Ixritra.GX.CS.SELLANO
         private void LoadChannels()
         {
             CEDB iEDB = CEDB.Load(outputDB);
-            // The merged group is made current again at the end. The cluster group is loaded too,
-            // even when no clustering ran.
+            // The merged group is made current again at the end. The cluster group is loaded too
+            // when clustering ran.
             iEDB.SetCurLine(outputGroup);
             iEDB.LoadAllChans();
-            iEDB.SetCurLine(String.Format("{0}_cluster", outputGroup));
-            iEDB.LoadAllChans();
+            if (txtClusteringRadius.dGetValue() != Defines.rDUMMY)
+            {
+                iEDB.SetCurLine(String.Format("{0}_cluster", outputGroup));
+                iEDB.LoadAllChans();
+            }
             iEDB.SetCurLine(outputGroup);
         }
 

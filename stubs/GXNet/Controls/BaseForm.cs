@@ -34,7 +34,10 @@ namespace Ixritra.GX.Controls
         {
             if (ControlErrorProvider == null) ControlErrorProvider = new GeoErrorProvider { ContainerControl = this };
             foreach (INI ini in Inis) ini.RefreshControls();
+            Initialized = true;
         }
+
+        internal bool Initialized { get; private set; }
 
         /// <summary>Validates with the error provider.</summary>
         public bool bValidateDialog()

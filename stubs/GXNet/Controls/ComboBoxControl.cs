@@ -39,7 +39,8 @@ namespace Ixritra.GX.Controls
 
         public void Init(CLST lst, int mode)
         {
-            string keep = wanted ?? (SelectedIndex >= 0 ? strGetName() : null);
+            // A default set before the list is filled is chosen, unless a stored value waits (callers set it so).
+            string keep = wanted ?? (!string.IsNullOrEmpty(DefaultValue) ? DefaultValue : SelectedIndex >= 0 ? strGetName() : null);
             Items.Clear();
             foreach (var kv in lst.Items) Items.Add(new Item(kv.Key, kv.Value));
             if (keep != null) Choose(keep, false);

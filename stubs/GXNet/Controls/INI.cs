@@ -23,9 +23,20 @@ namespace Ixritra.GX.Controls
         public INI(IContainer container) { if (container != null) container.Add(this); }
 
         public string GroupName { get; set; }
-        public StringParameter[] StringParameters { get; set; }
-        public IntParameter[] IntParameters { get; set; }
-        public RealParameter[] RealParameters { get; set; }
+        StringParameter[] strings;
+        IntParameter[] ints;
+        RealParameter[] reals;
+        public StringParameter[] StringParameters { get { return strings; } set { strings = value; Late(value); } }
+        public IntParameter[] IntParameters { get { return ints; } set { ints = value; Late(value); } }
+        public RealParameter[] RealParameters { get { return reals; } set { reals = value; Late(value); } }
+
+        /// <summary>Parameters given once the dialog loaded its settings are loaded into their controls then.</summary>
+        void Late(Parameter[] ps)
+        {
+            var form = container as BaseForm;
+            if (form != null && form.Initialized && ps != null)
+                foreach (Parameter p in ps.Where(p => p.BuddyControl is IParam)) Load(p, false);
+        }
         public GSColorParameter[] GSColorParameters { get; set; }
 
         /// <summary>The dialog; a BaseForm loads its INI components in InitializeForm.</summary>

@@ -1,6 +1,7 @@
 // Stand-in for the host's database class, continued (not the real host API): copies between
 // channels and databases, single values, sizes and comments.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using StandIn;
@@ -119,6 +120,11 @@ namespace GeoEngine.Core.GXNet
 
     public partial class CVA
     {
-        public void SetString(int row, int col, string value) { SetReal(row, col, CVV.ParseReal(value)); }
+        /// <summary>Strings of a string array, by row * width + column.</summary>
+        internal readonly Dictionary<int, string> Strs = new Dictionary<int, string>();
+
+        public void SetString(int row, int col, string value) { SetReal(row, col, CVV.ParseReal(value)); if (row >= 0 && col >= 0 && col < iWidth()) Strs[row * iWidth() + col] = value ?? ""; }
+
+        internal string GetStr(int row, int col) { string s; return Strs.TryGetValue(row * iWidth() + col, out s) ? s : ""; }
     }
 }

@@ -404,7 +404,8 @@ namespace GeoEngine.Core.GXNet
             var d = new GdbChanData { Start = va.rGetFidStart(), Incr = va.rGetFidIncr(), Cols = Math.Max(1, c.Array) };
             for (int r = 0; r < va.iLen(); r++)
                 for (int k = 0; k < d.Cols; k++)
-                    d.Num.Add(k < va.iWidth() ? va.rGetReal(r, k) : CSYS.rDUMMY);
+                    if (c.Type < 0) d.Str.Add(k < va.iWidth() ? va.GetStr(r, k) : "");
+                    else d.Num.Add(k < va.iWidth() ? va.rGetReal(r, k) : CSYS.rDUMMY);
             Data.Data[GdbData.Key(line, chan)] = d;
             Data.Dirty = true;
         }

@@ -58,7 +58,7 @@ namespace StandIn
         public List<double> Num = new List<double>();
         public List<string> Str = new List<string>();
         public int Cols = 1;
-        public int Rows { get { return Str.Count > 0 ? Str.Count : Num.Count / Math.Max(1, Cols); } }
+        public int Rows { get { return (Str.Count > 0 ? Str.Count : Num.Count) / Math.Max(1, Cols); } }
     }
 
     public class GdbData
@@ -350,9 +350,11 @@ namespace StandIn
                         var row = new List<string>();
                         foreach (var t in block)
                         {
-                            if (t.Item1.Type < 0) row.Add(t.Item2.Str[r] == "" ? "*" : Quote(t.Item2.Str[r]));
-                            else for (int k = 0; k < t.Item2.Cols; k++)
-                                row.Add(Value(t.Item2.Num[r * t.Item2.Cols + k]));
+                            for (int k = 0; k < t.Item2.Cols; k++)
+                            {
+                                int at = r * t.Item2.Cols + k;
+                                row.Add(t.Item1.Type >= 0 ? Value(t.Item2.Num[at]) : t.Item2.Str[at] == "" ? "*" : Quote(t.Item2.Str[at]));
+                            }
                         }
                         sb.Append(string.Join(" ", row)).Append('\n');
                     }
