@@ -71,5 +71,49 @@ X Y ID Amp
                 Assert.False(System.IO.File.Exists(h.PathOf("out.gdb")));
             }
         }
+            /// <summary>Six targets on a line (mask 1), one point that is no target (mask 0) and one inside
+        /// the cultural mask, a box that stands between x=20 and x=30 and reaches less far north.</summary>
+        static Host WithSurvey(string maskOfNoTarget)
+        {
+            var h = new Host();
+            h.Write("s.gdb", "XYZ X Y -\nCHANNEL X double\nCHANNEL Y double\nCHANNEL Mask double\nLINE L1\nDATA 0 1\nX Y Mask\n" +
+                "30 0 1\n0 0 1\n50 0 1\n10 0 1\n20 5 " + maskOfNoTarget + "\n40 0 1\n20 0 1\n25 0 1\n");
+            h.Write("cult.ply", "polygon\n22 -3\n28 -3\n28 2\n22 2\n");
+            h.Write("path.map", "VIEW Data paper=0,0,200,100 window=-20,-20,80,30\n");
+            return h;
+        }
+
+        static string[] Tsp(params string[] more)
+        {
+            return new[] { "--db", "s.gdb", "--line", "L1", "--batch", "--set", "UCETSP.DATABASE=s.gdb", "--set", "UCETSP.LINESTOPROCESS=Selected lines",
+                "--set", "UCETSP.MASKCHANNEL=Mask", "--set", "UCETSP.CULTMASK=cult.ply", "--set", "UCETSP.OUTPUTCHANNEL=Rank", "--set", "UCETSP.OUTPUTFILE=path.csv",
+                "--set", "UCETSP.MAP=path.map", "--set", "UCETSP.STARTPOINT=1", "--set", "UCETSP.ENDPOINT=1", "--set", "UCETSP.STARTPOINT_X=-10",
+                "--set", "UCETSP.STARTPOINT_Y=0", "--set", "UCETSP.ENDPOINT_X=60", "--set", "UCETSP.ENDPOINT_Y=0" }.Concat(more).ToArray();
+        }
+
+        [Fact]
+        public void Tsp_Batch_RanksTargetsFromStartToEndAndDetoursAroundTheMask()
+        {
+            using (Host h = WithSurvey("0"))
+            {
+                Assert.Equal(0, h.Run("SELLANO.ucetsp", Tsp("--set", "UCETSP.SORT=0")));
+                Assert.Equal(new double[] { 4, 1, 6, 2, -1e32, 5, 3, -1e32 }, h.Values("s.gdb", "L1", "Rank"));
+                Assert.Equal(new double[] { 1, 1, 1, 1, 0, 1, 1, 1 }, h.Values("s.gdb", "L1", "Mask"));
+                Assert.Equal(new[] { "X", "Y", "Mask", "Rank" }, h.Gdb("s.gdb").Chans.Select(c => c.Name));
+                Assert.Contains("Line: L1\nRank,X,Y\n1,0,0\n2,10,0\n3,20,0\n4,30,0\n", System.IO.File.ReadAllText(h.PathOf("path.csv")).Replace("\r", ""));
+                Assert.Contains("PATH \"\" 0,0 10,0 10,0 20,0 20,0 22,2 28,2 30,0 30,0 40,0", System.IO.File.ReadAllText(h.PathOf("path.map")));
+            }
+        }
+
+        [Fact]
+        public void Tsp_Batch_RefusesAMaskValueAboveOne()
+        {
+            using (Host h = WithSurvey("2"))
+            {
+                Assert.Equal(1, h.Run("SELLANO.ucetsp", Tsp()));
+                Assert.Contains("Mask channel cannot include values greater than 1.", h.Err);
+                Assert.Equal(2, h.Values("s.gdb", "L1", "Mask")[4]);
+            }
+        }
     }
 }

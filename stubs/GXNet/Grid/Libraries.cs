@@ -63,12 +63,6 @@ namespace Ixritra.PS.GXNet
         /// <summary>Bins the survey database into cells. Plain for now: returns 0, data unchanged.</summary>
         public static int iBinSite_DU(string gdb, ref double date, double cellSize, CPLY area) { return 0; }
 
-        /// <summary>A shortest route through the nodes of a distance table. Plain for now: returns 0, no route.</summary>
-        public static int iGetShortestPath_DU(int nodes, CVV distances, double option, CVV route) { return 0; }
-
-        /// <summary>1 when the point is outside the polygons, 0 when inside.</summary>
-        public static int iClipPoint_PLY(CPLY ply, double x, double y) { return ply.Inside(x, y) ? 0 : 1; }
-
         /// <summary>Adds to the statistics the values of channel s on the selected lines at the points
         /// farther than the radius from every target (tx, ty). Returns 0.</summary>
         public static int iMaskTargets_DU(CDB db, int x, int y, int s, int mode, CVV tx, CVV ty, double radius, string mask, ref CST st)
