@@ -260,7 +260,7 @@ namespace Ixritra.GX.CS.SELLANO
             // 
             // lblTarget
             // 
-            this.lblTarget.BuddyControl = this.fedTransect;
+            this.lblTarget.BuddyControl = this.fedTarget;
             this.lblTarget.Location = new System.Drawing.Point(16, 330);
             this.lblTarget.Margin = new System.Windows.Forms.Padding(0, 0, 3, 0);
             this.lblTarget.Name = "lblTarget";

@@ -645,9 +645,7 @@ namespace Ixritra.GX.CS.SELLANO
                         fileWriter.WriteLine("{0}.{1}\t{2}", "Area", "NumPoints", len);
                         for (int j = 0; j < len; j++)
                         {
-                            // X and Y are written with no separator, relying on the 16-wide
-                            // padding of NumToString.
-                            fileWriter.WriteLine("{0}{1}", NumToString(xVV.rGetReal(j)), NumToString(yVV.rGetReal(j)));
+                            fileWriter.WriteLine("{0} {1}", NumToString(xVV.rGetReal(j)), NumToString(yVV.rGetReal(j)));
                         }
                     }
                 }
@@ -801,9 +799,7 @@ namespace Ixritra.GX.CS.SELLANO
 
                             StringBuilder builder = new StringBuilder();
 
-                            // Target rows put X and Y together with no separator. They rely on the
-                            // 16-wide left padding from NumToString to keep the two numbers apart.
-                            builder.AppendFormat("{0}{1}", NumToString(x), NumToString(y));
+                            builder.AppendFormat("{0} {1} ", NumToString(x), NumToString(y));
 
                             if (len != 0)
                             {

@@ -50,7 +50,8 @@ namespace Ixritra.GX.Controls
         internal override string Check(string text)
         {
             bool exists = File.Exists(strFilePath());
-            if (!exists && (FileMustExist == FileMustExistEnum.MustExist || FileMustExist == FileMustExistEnum.Optional))
+            // A file opened for saving is to be written: it need not exist yet.
+            if (!exists && FileOpenSave != FileOpenSaveEnum.OpenForSave && (FileMustExist == FileMustExistEnum.MustExist || FileMustExist == FileMustExistEnum.Optional))
                 return "The file \"" + strFilePath() + "\" does not exist.";
             return null;
         }

@@ -1,6 +1,7 @@
 // Stand-ins for host GXs that the shortest target path and the VSP export and import start by
-// name (not the real GXs): copy, polymask and sortal on the selected lines of the current
-// database, in their plainest form.
+// name (not the real GXs), in their plainest form: copy, polymask and sortal on the selected lines
+// of the current database; expshp and importarc write and read the stand-in's plain text shape
+// files (GXNet/Grid/CSHP.cs).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -16,6 +17,8 @@ namespace StandIn
             Add("copy", CopyChan);
             Add("polymask", PolyMask);
             Add("sortal", SortAll);
+            Add("expshp", ExpShp);
+            Add("importarc", ImportArc);
         }
 
         static string VspSetting(string group, string name) { return (Session.Get(group, name) ?? "").Trim(); }
@@ -107,6 +110,95 @@ namespace StandIn
             g.Dirty = true;
             Session.Print("  sortal", key.Name);
             return 0;
+        }
+
+        /// <summary>EXPSHP: a point shape file FILE of the current database: an item a row of the selected
+        /// lines, at its current X/Y, with the shown channels as fields.</summary>
+        static int ExpShp()
+        {
+            CEDB edb = CEDB.Current();
+            GdbData g = edb.Data;
+            GdbSymb x = Channel(g, "expshp", g.XYZ[0]), y = Channel(g, "expshp", g.XYZ[1]);
+            List<GdbSymb> chans = edb.Shown.Select(n => g.Find(n, GdbSymb.CHAN)).Where(c => c != null).ToList();
+            using (CSHP shp = CSHP.Create(VspSetting("EXPSHP", "FILE"), 1))
+            {
+                int[] fields = chans.Select(c => c.Type < 0 ? shp.iAddStringField(c.Name, c.Width) : shp.iAddRealField(c.Name, c.Decimals)).ToArray();
+                foreach (GdbSymb line in g.Lines.Where(l => l.Selected))
+                {
+                    GdbChanData xs = g.Get(line.Handle, x.Handle, false), ys = g.Get(line.Handle, y.Handle, false);
+                    if (xs == null || ys == null) continue;
+                    for (int r = 0; r < Math.Min(xs.Rows, ys.Rows); r++)
+                    {
+                        for (int i = 0; i < chans.Count; i++)
+                        {
+                            GdbChanData d = g.Get(line.Handle, chans[i].Handle, false);
+                            bool has = d != null && r < d.Rows;
+                            if (chans[i].Type < 0) shp.SetString(fields[i], has ? d.Str[r * d.Cols] : "");
+                            else shp.SetReal(fields[i], has ? d.Num[r * d.Cols] : CSYS.rDUMMY);
+                        }
+                        shp.SetPoint(xs.Num[r], ys.Num[r]);
+                        shp.WriteItem();
+                    }
+                }
+            }
+            Session.Print("  expshp", VspSetting("EXPSHP", "FILE"));
+            return 0;
+        }
+
+        /// <summary>IMPORTARC: the shape file FILES into database DB (when DBOUT is 1): line L0 with a
+        /// channel a field and X/Y (the fields X and Y, else the first point of each shape) as current
+        /// X/Y; and into map MAP (when MAPOUT is 1): each shape in group of the file's name of view Data.</summary>
+        static int ImportArc()
+        {
+            string file = VspSetting("IMPORTARC", "FILES").Split(';')[0].Trim();
+            List<KeyValuePair<string, bool>> fields;
+            List<string[]> items;
+            List<double[]> shapes;
+            string prj;
+            CSHP.Read(file, out fields, out items, out shapes, out prj);
+            if (VspSetting("IMPORTARC", "DBOUT") == "1")
+            {
+                GdbData g = Databases.Create(VspSetting("IMPORTARC", "DB"));
+                GdbSymb line = g.Add("L0", GdbSymb.LINE);
+                var columns = fields.Select(f => f.Key).ToList();
+                foreach (string xy in new[] { "X", "Y" })
+                    if (!columns.Contains(xy, StringComparer.OrdinalIgnoreCase)) { columns.Add(xy); fields.Add(new KeyValuePair<string, bool>(xy, false)); }
+                for (int i = 0; i < fields.Count; i++)
+                {
+                    GdbSymb c = g.Add(fields[i].Key, GdbSymb.CHAN);
+                    var d = g.Get(line.Handle, c.Handle, true);
+                    for (int r = 0; r < items.Count; r++)
+                    {
+                        string v = i < items[r].Length ? items[r][i] : c.Name.Equals("X", StringComparison.OrdinalIgnoreCase) ? Point(shapes, r, 0) : Point(shapes, r, 1);
+                        if (fields[i].Value) d.Str.Add(v == "*" ? "" : v);
+                        else d.Num.Add(CVV.ParseReal(v));
+                    }
+                    if (fields[i].Value) { c.Type = -Math.Max(1, d.Str.Select(v => v.Length).DefaultIfEmpty(1).Max()); c.Width = -c.Type; }
+                    if (prj != "" && (c.Name.Equals("X", StringComparison.OrdinalIgnoreCase) || c.Name.Equals("Y", StringComparison.OrdinalIgnoreCase))) c.Reg["IPJ"] = "m,1," + prj;
+                }
+                g.XYZ[0] = g.Find("X", GdbSymb.CHAN).Name;
+                g.XYZ[1] = g.Find("Y", GdbSymb.CHAN).Name;
+                g.Write();
+            }
+            if (VspSetting("IMPORTARC", "MAPOUT") == "1")
+            {
+                MapDoc map = Maps.Create(VspSetting("IMPORTARC", "MAP"));
+                MapGroup group = map.AddView("Data").Add(System.IO.Path.GetFileNameWithoutExtension(file));
+                foreach (double[] p in shapes)
+                {
+                    var rec = new MapRec { Kind = p.Length > 2 ? "POLYGON" : "SYMBOL" };
+                    rec.Pts.AddRange(p);
+                    group.Recs.Add(rec);
+                }
+                map.Write();
+            }
+            Session.Print("  importarc", file);
+            return 0;
+        }
+
+        static string Point(List<double[]> shapes, int item, int k)
+        {
+            return item < shapes.Count && shapes[item].Length > k ? shapes[item][k].ToString("R", System.Globalization.CultureInfo.InvariantCulture) : "*";
         }
     }
 }
