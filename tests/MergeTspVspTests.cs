@@ -115,5 +115,90 @@ X Y ID Amp
                 Assert.Equal(2, h.Values("s.gdb", "L1", "Mask")[4]);
             }
         }
+
+        /// <summary>Two transect lines, three COG points and two targets, one of them 10 km west.</summary>
+        static Host WithVspDatabases()
+        {
+            var h = new Host();
+            h.Write("transect.gdb", "XYZ X Y -\nCHANNEL X double units=m\nREG Width=4\nREG WidthUnits=1\nCHANNEL Y double units=m\n" +
+                "LINE L0\nDATA 0 1\nX Y\n0 0\n100 0\nLINE L1\nDATA 0 1\nX Y\n0 50\n100 50\n");
+            h.Write("cog.gdb", "XYZ X Y -\nCHANNEL X double units=m\nCHANNEL Y double units=m\nCHANNEL Amp double\n" +
+                "LINE L0\nDATA 0 1\nX Y Amp\n10 10 1.5\n20 10 2.5\n30 10 3.5\n");
+            h.Write("target.gdb", "XYZ X Y -\nCHANNEL X double units=m\nCHANNEL Y double units=m\nCHANNEL Resp double\nCHANNEL Name string:8\n" +
+                "GROUP Targets\nDATA 0 1\nX Y Resp Name\n-10000000 20 7.25 t1\n60 30 8.5 t2\n");
+            return h;
+        }
+
+        static string[] Export(params string[] more)
+        {
+            return new[] { "--set", "UCEVSP.OUTPUTDATAFILE=out.vsp", "--set", "UCEVSP.TRANSECT=transect.gdb", "--set", "UCEVSP.COG=cog.gdb",
+                "--set", "UCEVSP.TARGET=target.gdb", "--set", "UCEVSP.COGCHANNELS=Amp", "--set", "UCEVSP.TARGETCHANNELS=Resp;Name" }.Concat(more).ToArray();
+        }
+
+        /// <summary>The rows of a text section of a VSP file, split into their blank-separated values.</summary>
+        static string[][] Section(Host h, string name)
+        {
+            string[] lines = System.IO.File.ReadAllLines(h.PathOf("out.vsp"));
+            return lines.SkipWhile(l => !l.Contains("VSP-UXO-" + name + " ")).Skip(1).TakeWhile(l => !l.StartsWith("!"))
+                .Where(l => !l.Contains("\t")).Select(l => l.Split(new[] { ' ' }, System.StringSplitOptions.RemoveEmptyEntries)).ToArray();
+        }
+
+        [Fact]
+        public void VspExport_Dialog_WritesHullTransectCogAndTargetRows()
+        {
+            using (Host h = WithVspDatabases())
+            {
+                using (Host.Drive(f => Host.Find<Button>(f, "m_btnOK").PerformClick()))
+                    Assert.Equal(0, h.Run("SELLANO.UceVspExport", Export()));
+                Assert.Equal(new[] { "-10000000.000000", "20.000000" }, Section(h, "AREA-TXT")[0]);
+                Assert.Equal(5, Section(h, "AREA-TXT").Length);
+                Assert.Equal(new[] { "0.000000", "50.000000", "100.000000", "50.000000" }, Section(h, "TRANSECT-TXT")[1]);
+                Assert.Equal(new[] { "20.000000", "10.000000", "30.000000", "10.000000", "2.500000" }, Section(h, "COG-TXT")[1]);
+                Assert.Equal(new[] { "-10000000.000000", "20.000000", "t1", "7.250000" }, Section(h, "TARGET-TXT")[0]);
+                Assert.Equal("Name;Resp", h.Setting("UCEVSP", "TARGETCHANNELS"));
+            }
+        }
+
+        [Fact]
+        public void VspExport_Batch_RefusesAMissingTargetDatabase()
+        {
+            using (Host h = WithVspDatabases())
+            {
+                Assert.Equal(1, h.Run("SELLANO.UceVspExport", Export("--batch", "--set", "UCEVSP.TARGET=none.gdb")));
+                Assert.Contains("Name: The file \"none.gdb\" does not exist.", h.Err);
+                Assert.False(System.IO.File.Exists(h.PathOf("out.vsp")));
+            }
+        }
+
+        [Fact]
+        public void VspImport_Dialog_GivesBackTheExportedPointsThroughShapeFileSections()
+        {
+            using (Host h = WithVspDatabases())
+            {
+                Assert.Equal(0, h.Run("SELLANO.UceVspExport", Export("--batch", "--set", "UCEVSP.TRANSECTSHP=1", "--set", "UCEVSP.TARGETSHP=1")));
+                using (Host.Drive(f => Host.Find<Button>(f, "m_btnOK").PerformClick()))
+                    Assert.Equal(0, h.Run("SELLANO.UceVspImport", "--set", "UCEVSP.INPUTDATAFILE=out.vsp", "--set", "MONTAJ.DEFAULT_EDITOR=editor"));
+                Assert.Equal(new double[] { 0, 100 }, h.Values("out_Transect.gdb", "L1", "X"));
+                Assert.Equal(new double[] { 50, 50 }, h.Values("out_Transect.gdb", "L1", "Y"));
+                Assert.Equal(new double[] { 10, 20, 30 }, h.Values("cog_COG.gdb", "L0", "X"));
+                Assert.Equal(new double[] { -10000000, 60 }, h.Values("out_Target.gdb", "L0", "X"));
+                Assert.Equal(new double[] { 7.25, 8.5 }, h.Values("out_Target.gdb", "L0", "Resp"));
+                Assert.Contains("SYMBOL 60,30", System.IO.File.ReadAllText(h.PathOf("out_Target.map")));
+                Assert.Contains("polygon\n-10000000 20\n0 0\n", System.IO.File.ReadAllText(h.PathOf("Area 1.ply")));
+                Assert.Contains("Target imported into \"out_Target.gdb\"", System.IO.File.ReadAllText(h.PathOf("UceVspImport.txt")));
+                Assert.Contains("editor UceVspImport.txt", h.Out);
+            }
+        }
+
+        [Fact]
+        public void VspImport_Batch_RefusesASectionWithoutFormat()
+        {
+            using (Host h = new Host())
+            {
+                h.Write("bad.vsp", "!!!!!!!!!!^^^^^^^^^^ VSP-UXO-TARGET ^^^^^^^^^^!!!!!!!!!!\n1 2\n");
+                Assert.Equal(1, h.Run("SELLANO.UceVspImport", "--batch", "--set", "UCEVSP.INPUTDATAFILE=bad.vsp"));
+                Assert.Contains("Each section of the data file should contain:", h.Err);
+            }
+        }
     }
 }
