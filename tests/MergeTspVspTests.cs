@@ -106,6 +106,21 @@ X Y ID Amp
         }
 
         [Fact]
+        public void Tsp_Dialog_TakesStartAndEndFromPicksOnTheDisplayedLine()
+        {
+            using (Host h = WithSurvey("0"))
+            {
+                var args = Tsp("--set", "UCETSP.LINESTOPROCESS=Displayed line", "--set", "UCETSP.STARTPOINT_X=0", "--set", "UCETSP.ENDPOINT_X=0",
+                    "--pick", "-10,0", "--pick", "60,0").Where(a => a != "--batch").ToArray();
+                using (Host.Drive(f => Host.Find<Button>(f, "m_btnOK").PerformClick(), f => f.Close(),
+                    f => f.Controls.OfType<Button>().First(b => b.Text.Contains("Yes")).PerformClick()))
+                    Assert.Equal(0, h.Run("SELLANO.ucetsp", args));
+                Assert.Equal(new double[] { 4, 1, 6, 2, -1e32, 5, 3, -1e32 }, h.Values("s.gdb", "L1", "Rank"));
+                Assert.Equal("60", h.Setting("UCETSP", "ENDPOINT_X"));
+            }
+        }
+
+        [Fact]
         public void Tsp_Batch_RefusesAMaskValueAboveOne()
         {
             using (Host h = WithSurvey("2"))
