@@ -39,8 +39,7 @@ namespace Ixritra.GX.Controls
 
         public void Init(CLST lst, int mode)
         {
-            // A default set before the list is filled is chosen, unless a stored value waits (callers set it so).
-            string keep = wanted ?? (!string.IsNullOrEmpty(DefaultValue) ? DefaultValue : SelectedIndex >= 0 ? strGetName() : null);
+            string keep = wanted ?? (SelectedIndex >= 0 ? strGetName() : string.IsNullOrEmpty(DefaultValue) ? null : DefaultValue);
             Items.Clear();
             foreach (var kv in lst.Items) Items.Add(new Item(kv.Key, kv.Value));
             if (keep != null) Choose(keep, false);
