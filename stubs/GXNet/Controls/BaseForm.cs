@@ -37,7 +37,10 @@ namespace Ixritra.GX.Controls
             foreach (var f in GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public))
                 if (typeof(INI).IsAssignableFrom(f.FieldType) && f.GetValue(this) is INI && !Inis.Contains((INI)f.GetValue(this))) Inis.Add((INI)f.GetValue(this));
             foreach (INI ini in Inis) ini.RefreshControls();
+            Initialized = true;
         }
+
+        internal bool Initialized { get; private set; }
 
         /// <summary>Validates with the error provider.</summary>
         public bool bValidateDialog()

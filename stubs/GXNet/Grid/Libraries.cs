@@ -40,11 +40,5 @@ namespace Ixritra.PS.GXNet
         /// <summary>Base station correction of a channel from the base table. Plain for now: returns, data unchanged.</summary>
         public static void IBaseMagCorrection_DU(CDB db, int magBase, int date, int time, int chan, int name, int fidTime, CLTB table,
             int magCol, int dateCol, int timeCol, int dateFormat, ref int error, ref double correction, ref double fid, ref string text, double tolerance) { }
-
-        /// <summary>A shortest route through the nodes of a distance table. Plain for now: returns 0, no route.</summary>
-        public static int iGetShortestPath_DU(int nodes, CVV distances, double option, CVV route) { return 0; }
-
-        /// <summary>1 when the point is outside the polygons, 0 when inside.</summary>
-        public static int iClipPoint_PLY(CPLY ply, double x, double y) { return ply.Inside(x, y) ? 0 : 1; }
     }
 }
