@@ -603,6 +603,9 @@ namespace Ixritra.GX.CS.SELLANO
             {
                 clbGate.Items.Add(gate);
             }
+            // The gate rows of a shown tab follow the new instrument's gates.
+            if (tabControlMain.TabPages.Contains(tabTargetDatabase)) Load_Target_Database(fedTargetDatabase.strFilePath());
+            if (tabControlMain.TabPages.Contains(tabUserEntry1)) LoadTab_User_Entry1();
             Gate_CheckWithParameter();
 
             // the unit name in the gate list (from the UXO) should be homogeneous

@@ -220,8 +220,8 @@ namespace Ixritra.GX.CS.SELLANO
                     if (!String.IsNullOrEmpty(param)) param = "/" + param + "/";
 
                     dgvGateT.Rows.Clear();
-                    // Four gate rows are always built; the last is labelled "Gate 4 [D] (mV)".
-                    for (int i = 0; i < 4; i++)
+                    // One row a gate of the instrument's workbook, in the order of clbGate.
+                    for (int i = 0; i < clbGate.Items.Count; i++)
                     {
                         DataGridViewRow newRow = new DataGridViewRow();
                         newRow.Visible = false;
@@ -235,7 +235,7 @@ namespace Ixritra.GX.CS.SELLANO
                         txtCell.Style.SelectionBackColor = txtCell.Style.BackColor;
                         txtCell.Style.SelectionForeColor = txtCell.Style.ForeColor;
 
-                        txtCell.Value = (i < 3) ? "Gate " + (i + 1).ToString() + " (mV)" : "Gate 4 [D] (mV)";
+                        txtCell.Value = clbGate.Items[i].ToString();
                         DataGridViewComboBoxCell cmbCell = new DataGridViewComboBoxCell();
                         newRow.Cells.Add(cmbCell);
                         string selected = string.Empty;
@@ -253,8 +253,7 @@ namespace Ixritra.GX.CS.SELLANO
                         dgvGateT.Rows.Add(newRow);
                     }
 
-                    // Rows are matched to gates by position, so clbGate must hold no more than the
-                    // four rows built above; unchecked gates keep their row but hide it.
+                    // Rows are matched to gates by position; unchecked gates keep their row but hide it.
                     for (int i = 0; i < clbGate.Items.Count; i++)
                     {
                         dgvGateT.Rows[i].Visible = clbGate.GetItemChecked(i);
@@ -306,9 +305,9 @@ namespace Ixritra.GX.CS.SELLANO
 
             CSYS.GtString(this.ini.GroupName, userEntry1ResponseChannelGXParameter, ref param);
             dgvGateST.Rows.Clear();
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < clbGate.Items.Count; i++)
             {
-                string gate = (i < 3) ? "Gate " + (i + 1).ToString() + " (mV)" : "Gate 4 [D] (mV)";
+                string gate = clbGate.Items[i].ToString();
                 DataGridViewRow newRow = new DataGridViewRow();
                 newRow.Visible = false;
                 newRow.Height = 24;
