@@ -240,6 +240,13 @@ namespace Ixritra.GX.CS.SELLANO
 		[CGXAttribute("")]
 		public void Run()
 		{
+			/* Get defaults */
+			CSYS.GtString("HEADING", "TABLE",  ref szTable);
+			CSYS.GtString("HEADING", "X",  ref szXCh);
+			CSYS.GtString("HEADING", "Y",  ref szYCh);
+			CSYS.GtString("HEADING", "IN",  ref szInCh);
+			CSYS.GtString("HEADING", "OUT",  ref szOutCh);
+
 			if (CSYS.iInteractive() == 1)
 			{
 				try
@@ -258,13 +265,6 @@ namespace Ixritra.GX.CS.SELLANO
 						cmbOutCh.Items.Add(szName);
 					}	
 						
-					/* Get defaults */
-					CSYS.GtString("HEADING", "TABLE",  ref szTable);
-					CSYS.GtString("HEADING", "X",  ref szXCh);
-					CSYS.GtString("HEADING", "Y",  ref szYCh);
-					CSYS.GtString("HEADING", "IN",  ref szInCh);
-					CSYS.GtString("HEADING", "OUT",  ref szOutCh);
-
 					//get working directory
 					CSYS.IGetPath(121, ref m_szDirectory);
 
@@ -308,9 +308,7 @@ namespace Ixritra.GX.CS.SELLANO
 			}
 			else
 			{
-				// Without a dialog the settings come from the field defaults, which are all empty
-				// here, so the channel checks in Execute abort unless the fields were filled
-				// first.
+				// Without a dialog the settings are the saved HEADING defaults.
 				Execute();
 				this.Close();
 			}

@@ -31,8 +31,6 @@ namespace Ixritra.UXO.GXNet
         /// <summary>Draws the profiles of the stack from a line into the map (view "STACK_0").</summary>
         public static void DrawProfile_MSTK(CMSTK mstk, CDB db, int line, CMAP map) { mstk.Draw(db, line, map); }
 
-        /// <summary>Heading correction of a channel from a heading table. Plain for now: the output is not changed.</summary>
-        public static void Head_DU(CDB db, int line, int input, int output, CTB table, double direction) { }
 
         /// <summary>Width and half width of the peak at an index. Plain for now: returns 0, widths unchanged.</summary>
         public static int iPeakWidth_VV(CVV x, CVV y, CVV data, int index, double baseLevel, ref double width, ref double halfWidth) { return 0; }
