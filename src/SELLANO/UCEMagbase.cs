@@ -952,7 +952,7 @@ namespace Ixritra.GX.CS.SELLANO
       }
       // The date field is optional. It is rejected only when an index is selected but its text is
       // empty.
-      if( m_iBaseDate > -1   && cbDateField.SelectedItem.ToString().Length<1)
+      if( m_iBaseDate > -1   && (m_iInt == 1 ? cbDateField.SelectedItem.ToString() : m_strBaseDate).Length<1)
       {
         CSYS.Abort("Date field does not exist in basemag file.");
       } 
@@ -1132,6 +1132,8 @@ namespace Ixritra.GX.CS.SELLANO
       {
         incp = 1;
       }
+      // Table row of VV index j: iRow0 + incp * j.
+      int iRow0 = i;
 
       for (j = 0; j < num1; j++)
       {
@@ -1743,7 +1745,7 @@ namespace Ixritra.GX.CS.SELLANO
           for (j = 0; j < num1; j++)
           {
             dt_mg = cvv1.rGetReal(j);
-            clTabBase.SetReal(j, this.m_iBaseMag, dt_mg);
+            clTabBase.SetReal(iRow0 + incp * j, this.m_iBaseMag, dt_mg);
           }
 
           sm.UnLockSymb(symb);
@@ -1769,23 +1771,14 @@ namespace Ixritra.GX.CS.SELLANO
 
 
       sm = s2.Lock();
-      // The channel list is rebuilt from the list selection. The correction loop is driven by the
-      // selection, not by the saved string.
-      m_strInMagChs = "";
-      iInpChs = lbInpCh.SelectedIndices.Count;
-      for (i = 0; i < iInpChs; i++)
-      {
-        tmp2 = lbInpCh.SelectedItems[i].ToString();
-        m_strInMagChs = m_strInMagChs + tmp2;
-        if (i < iInpChs - 1)
-          m_strInMagChs = m_strInMagChs + ",";
-      }
+      // The input channels: the list selection when interactive, the saved list otherwise.
+      iInpChs = arrInChans.Length;
 
 
       //start basemag correction
       for (j = 0; j < iInpChs; j++)
       {
-        tmp2 = lbInpCh.SelectedItems[j].ToString();
+        tmp2 = arrInChans[j];
 
         symbMagBase = sm.FindSymb(tmp2, 2);
         sm.LockSymb(symbMagBase, 1, -1);
@@ -1851,7 +1844,7 @@ namespace Ixritra.GX.CS.SELLANO
 
       for (j = 0; j < iInpChs; j++)
       {
-        tmp2 = lbInpCh.SelectedItems[j].ToString();
+        tmp2 = arrInChans[j];
         s2.LoadChan(tmp2);
         s2.LoadChan(outputchs[j]);
         channum = s2.iFindChannelColumn(outputchs[j]);
@@ -1868,10 +1861,10 @@ namespace Ixritra.GX.CS.SELLANO
       for (j = 0; j < num1; j++)
       {
         bc_flb = cvv1.rGetReal(j);
-        clTabBase.SetReal(j, this.m_iBaseMag, bc_flb);
+        clTabBase.SetReal(iRow0 + incp * j, this.m_iBaseMag, bc_flb);
         fidmg = cvv2.rGetReal(j);
         CSTR.IFormatTime(fidmg, ref strTime, 12, 2, 1);
-        clTabBase.SetString(j, this.m_iBaseTime, strTime);
+        clTabBase.SetString(iRow0 + incp * j, this.m_iBaseTime, strTime);
         if(j*100/num1 %5 == 0)
           CSYS.ProgUpdate(j*100/num1);
       }
@@ -1886,7 +1879,7 @@ namespace Ixritra.GX.CS.SELLANO
             {
               fidmg = cvvDate.rGetReal(j);
               CSTR.IFormatDate(fidmg, ref strDate, 12, 1);
-              clTabBase.SetString(j, this.m_iBaseDate, strDate);
+              clTabBase.SetString(iRow0 + incp * j, this.m_iBaseDate, strDate);
             }
             break;
           case 6:
@@ -1894,7 +1887,7 @@ namespace Ixritra.GX.CS.SELLANO
             {
               fidmg = cvvDate.rGetReal(j);
               CSTR.IFormatDate(fidmg, ref strDate, 12, 2);
-              clTabBase.SetString(j, this.m_iBaseDate, strDate);
+              clTabBase.SetString(iRow0 + incp * j, this.m_iBaseDate, strDate);
             }
             break;
           case 7:
@@ -1902,7 +1895,7 @@ namespace Ixritra.GX.CS.SELLANO
             {
               fidmg = cvvDate.rGetReal(j);
               CSTR.IFormatDate(fidmg, ref strDate, 12, 3);
-              clTabBase.SetString(j, this.m_iBaseDate, strDate);
+              clTabBase.SetString(iRow0 + incp * j, this.m_iBaseDate, strDate);
             }
             break;
           case 0:
@@ -1910,7 +1903,7 @@ namespace Ixritra.GX.CS.SELLANO
             {
               fidmg = cvvDate.rGetReal(j);
               CSTR.IFormatR(fidmg, ref strDate, 18, 16);
-              clTabBase.SetString(j, this.m_iBaseDate, strDate);
+              clTabBase.SetString(iRow0 + incp * j, this.m_iBaseDate, strDate);
             }
             break;
           // An unknown format stops here before Save, so the base file is left unchanged.

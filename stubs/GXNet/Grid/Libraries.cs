@@ -56,10 +56,6 @@ namespace Ixritra.PS.GXNet
 {
     public static partial class CCSLIB
     {
-        /// <summary>Base station correction of a channel from the base table. Plain for now: returns, data unchanged.</summary>
-        public static void IBaseMagCorrection_DU(CDB db, int magBase, int date, int time, int chan, int name, int fidTime, CLTB table,
-            int magCol, int dateCol, int timeCol, int dateFormat, ref int error, ref double correction, ref double fid, ref string text, double tolerance) { }
-
         /// <summary>Bins the survey database into cells. Plain for now: returns 0, data unchanged.</summary>
         public static int iBinSite_DU(string gdb, ref double date, double cellSize, CPLY area) { return 0; }
 
