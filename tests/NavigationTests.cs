@@ -37,6 +37,47 @@ Time Mag
         }
 
         [Fact]
+        public void NavCorr_AllLines_MasksBadFixesZerosAndRepeatsAndMapsBothPaths()
+        {
+            using (var h = new Host())
+            {
+                h.Write("nav.gdb",
+@"XYZ X Y -
+CHANNEL X double
+CHANNEL Y double
+CHANNEL Time double
+CHANNEL FQ double
+LINE L1 selected=0
+DATA 0 1
+X Y Time FQ
+100 200 1.0 4
+150 260 1.1 1
+102 204 1.2 4
+0 0 1.3 4
+104 208 1.3 4
+104 208 1.6 4
+106 212 1.7 4
+");
+                int code = h.Run("SELLANO.ucenavcorr", "--batch", "--db", "nav.gdb", "--set", "UCENAVCORR.GDB=nav.gdb", "--set", "UCENAVCORR.LINES=A",
+                    "--set", "UCENAVCORR.FQCH=FQ", "--set", "UCENAVCORR.FQMIN=2", "--set", "UCENAVCORR.FQMAX=5", "--set", "UCENAVCORR.TIMECH=Time",
+                    "--set", "UCENAVCORR.CORRPOSZERO=1", "--set", "UCENAVCORR.CORRPOSREP=1", "--set", "UCENAVCORR.REPLACEPTS=1");
+                Assert.Equal(0, code);
+                // the bad fix (FQ 1), the zero and the repeated position and time interpolated
+                Assert.Equal(new[] { 100, 101, 102, 103, 104, 105, 106.0 }, h.Values("nav.gdb", "L1", "X"));
+                Assert.Equal(new[] { 200, 202, 204, 206, 208, 210, 212.0 }, h.Values("nav.gdb", "L1", "Y"));
+                Assert.Equal(new[] { 1.0, 1.1, 1.2, 1.3, 1.45, 1.6, 1.7 }, h.Values("nav.gdb", "L1", "Time").Select(v => System.Math.Round(v, 6)));
+                Assert.Equal(new[] { 100, 150, 102, 0, 104, 104, 106.0 }, h.Values("nav.gdb", "L1", "_X_NavCorr"));
+                Assert.Equal(new[] { 4, -1, 4, 4, 4, 4, 4.0 }, h.Values("nav.gdb", "L1", "FQ_corr"));
+                Assert.False(h.Gdb("nav.gdb").Find("L1", StandIn.GdbSymb.LINE).Selected);
+                string map = System.IO.File.ReadAllText(h.PathOf("nav_navcorr.map"));
+                Assert.Contains("GROUP UCEPATH_nav_Orig hidden=1", map);
+                Assert.Contains("GROUP UCEPATH_nav_Corr\nPATH \"L1\" 100,200 101,202 102,204 103,206 104,208 105,210 106,212", map.Replace("\r", ""));
+                Assert.Contains("GROUP SYMB_nav_Corr", map);
+                Assert.Contains("TEXT \"Corrected Path\"", map);
+            }
+        }
+
+        [Fact]
         public void Heading_Batch_AddsTheTableCorrectionByDirection()
         {
             using (var h = new Host())

@@ -255,7 +255,7 @@ namespace Ixritra.GX.CS.SELLANO
                 }
 
                 //P      "Displayed, Selected or All(ALL) lines.",
-                String sLines = m_cmbLines.strGetName();
+                String sLines = m_cmbLines.strGetValue();
                 m_strXbCh = m_cmbXBackupChannel.strGetName();
                 m_strYbCh = m_cmbYBackupChannel.strGetName();
 

@@ -15,7 +15,10 @@ namespace GeoEngine.Core.GXNet
         const string LineTypes = "LBTRSPD";
 
         internal readonly GdbData Data;
-        readonly List<bool[]> savedSelections = new List<bool[]>();
+        // Saved selections belong to the database, so a handle outlives the lock that made it.
+        static readonly System.Runtime.CompilerServices.ConditionalWeakTable<GdbData, List<bool[]>> selections =
+            new System.Runtime.CompilerServices.ConditionalWeakTable<GdbData, List<bool[]>>();
+        List<bool[]> savedSelections { get { return selections.GetOrCreateValue(Data); } }
 
         internal CDB(GdbData data) { Data = data; }
 
