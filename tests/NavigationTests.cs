@@ -78,6 +78,47 @@ X Y Time FQ
         }
 
         [Fact]
+        public void Repeatability_FromRepeatLines_FlagsOutliersAndKeepsTheRepeatGridSetting()
+        {
+            using (var h = new Host())
+            {
+                h.Write("orig.grd", "nx 3\nny 2\nx0 0\ny0 0\ndx 10\ndy 10\nrot 0\ndata\n10 20 100\n40 * 200\n");
+                h.Write("rep.gdb",
+@"XYZ X Y -
+CHANNEL X double
+CHANNEL Y double
+CHANNEL Mag double
+LINE L1
+DATA 0 1
+X Y Mag
+0 0 11
+10 0 28
+20 0 104
+LINE L2
+DATA 0 1
+X Y Mag
+0 10 40
+10 10 5
+20 10 230
+");
+                const string G = "UCEPROCREPEATABILTY.";
+                int code = h.Run("SELLANO.uceprocrepeatability", "--batch", "--db", "rep.gdb", "--set", G + "ORIGINALGRID=orig.grd",
+                    "--set", G + "REPEATGRID=old.grd", "--set", G + "USEREPEATGRID=0", "--set", G + "CHAN=Mag", "--set", G + "LINES=S",
+                    "--set", G + "AMPLITUDETOL=5", "--set", G + "PERCENTTOL=10", "--set", G + "BOUNDARY=50", "--set", G + "MAP=rep.map");
+                Assert.Equal(0, code);
+                Assert.Equal("old.grd", h.Setting("UCEPROCREPEATABILTY", "REPEATGRID"));
+                Assert.Equal(h.PathOf("rep.gdb"), h.Setting("UCEPROCREPEATABILTY", "REPEATGDB"));
+                // differences -1 -8 -4 / 0 * -30: 8 at 20 is over 5, 30 at 200 is over 10 %
+                string map = System.IO.File.ReadAllText(h.PathOf("rep.map"));
+                string[] outliers = map.Split('\n').SkipWhile(l => !l.StartsWith("GROUP Outliers")).Skip(1).TakeWhile(l => l.StartsWith("SYMBOL"))
+                    .Select(l => l.Split(' ')[1]).ToArray();
+                Assert.Equal(new[] { "10,0", "20,10" }, outliers);
+                Assert.Contains("TEXT \"Percentage of outliers\"", map);
+                Assert.Contains("TEXT \"40.0\"", map);
+            }
+        }
+
+        [Fact]
         public void Heading_Batch_AddsTheTableCorrectionByDirection()
         {
             using (var h = new Host())

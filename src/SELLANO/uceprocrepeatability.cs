@@ -143,7 +143,7 @@ namespace Ixritra.GX.CS.SELLANO
                         hEDB.IGetName(ref strName);
                         // The current database name is written to the INI before the path control
                         // is filled, so the dialog shows the open database.
-                        CSYS.SetString(ini.GroupName, "REPEATGRID", strName);
+                        CSYS.SetString(ini.GroupName, "REPEATGDB", strName);
                         m_fedRepeatGDB.SetFilePath(strName);
                     }
                     catch { }

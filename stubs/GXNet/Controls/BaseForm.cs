@@ -33,6 +33,9 @@ namespace Ixritra.GX.Controls
         protected virtual void InitializeForm()
         {
             if (ControlErrorProvider == null) ControlErrorProvider = new GeoErrorProvider { ContainerControl = this };
+            // An INI component of the dialog counts as its own even when its ContainerControl is not set.
+            foreach (var f in GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public))
+                if (f.GetValue(this) is INI own && !Inis.Contains(own)) Inis.Add(own);
             foreach (INI ini in Inis) ini.RefreshControls();
         }
 

@@ -1,6 +1,7 @@
 // Stand-in for the host's file and folder edit controls (not the real host API): a text box with
 // a browse button ("..."), which opens the WinForms file (or folder) dialog with the filters named.
-// A file must exist unless FileMustExist says otherwise; the path is the text as typed.
+// A file must exist unless FileMustExist says otherwise (or, when it is not set, the file is one to
+// save); the path is the text as typed.
 using System;
 using System.IO;
 using System.Linq;
@@ -15,11 +16,16 @@ namespace Ixritra.GX.Controls
         {
             Button.Text = "...";
             Button.Visible = true;
-            FileMustExist = FileMustExistEnum.MustExist;
         }
 
         public FileFilters[] Filters { get; set; }
-        public FileMustExistEnum FileMustExist { get; set; }
+        FileMustExistEnum? mustExist;
+        /// <summary>Unless set, a file to open must exist and a file to save need not.</summary>
+        public FileMustExistEnum FileMustExist
+        {
+            get { return mustExist ?? (FileOpenSave == FileOpenSaveEnum.Save ? FileMustExistEnum.No : FileMustExistEnum.MustExist); }
+            set { mustExist = value; }
+        }
         public FileMustBeWriteableEnum FileMustBeWriteable { get; set; }
         public FileOpenSaveEnum FileOpenSave { get; set; }
         /// <summary>The title of the browse dialog.</summary>
