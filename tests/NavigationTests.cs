@@ -25,14 +25,17 @@ Time Mag
 ");
                 // base 48000 + 1 nT/s from 10:00:00; mean 48013.5
                 h.Write("day1.bas", "Base station day 1\nMAGBASE TIME\n48000 10:00:00\n48009 10:00:09\n48018 10:00:18\n48027 10:00:27\n");
-                int code = h.Run("SELLANO.uceMagbase", "--batch", "--db", "survey.gdb", "--set", "UCEMAGBASE.BASEFILE=day1.bas",
+                string did = AccessDb.Create(h);
+                int code = h.Run("SELLANO.uceMagbase", "--batch", "--db", "survey.gdb", "--set", "UCESETUP.DIDDB=" + did, "--set", "UCEMAGBASE.BASEFILE=day1.bas",
                     "--set", "UCEMAGBASE.TIMECH=Time", "--set", "UCEMAGBASE.RMAGCH=Mag", "--set", "UCEMAGBASE.CMAGCH=Mag_bas",
                     "--set", "UCEMAGBASE.BASEFIELD=0", "--set", "UCEMAGBASE.BASEFIELDNAME=MAGBASE", "--set", "UCEMAGBASE.TIMEFIELD=1",
                     "--set", "UCEMAGBASE.TOL=5");
                 Assert.Equal(0, code);
                 Assert.Equal(new[] { 48000, 48004.5, 48014.4 }, h.Values("survey.gdb", "L1", "MAGBASE").Select(v => System.Math.Round(v, 6)));
                 Assert.Equal(new[] { 50013.5, 50019, 50029.1 }, h.Values("survey.gdb", "L1", "Mag_bas").Select(v => System.Math.Round(v, 6)));
-                Assert.Equal("Mag", h.Setting("UCEMAGBASE", "RMAGCH"));
+                Assert.Equal(new[] { "survey|GDB|Base Station Correction|Input channel(s)=Mag; Output channel(s)=Mag_bas; Date channel=; Time channel=Time; "
+                    + "Base station file=day1.bas; Despike base station data=Yes" },
+                    AccessDb.Rows(did, "SELECT Dataset_ID, DatasetType, Process_Method, Process_Parameter FROM Data_Processing"));
             }
         }
 
