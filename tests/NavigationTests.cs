@@ -122,6 +122,45 @@ X Y Mag
         }
 
         [Fact]
+        public void Latency_Batch_ShiftsXYBackByTheDelayAndMapsBothPaths()
+        {
+            using (var h = new Host())
+            {
+                h.Write("lat.gdb",
+@"XYZ X Y -
+CHANNEL X double
+CHANNEL Y double
+CHANNEL Time double
+CHANNEL Mag double
+LINE L1
+DATA 0 1
+X Y Time Mag
+0 0 10.000 1
+10 5 10.001 2
+20 10 10.002 3
+30 15 10.003 4
+");
+                string did = AccessDb.Create(h);
+                // 1.8 s is half a sample (0.001 h): each position is the one half a sample earlier
+                int code = h.Run("SELLANO.ucelatency", "--batch", "--set", "UCESETUP.DIDDB=" + did, "--set", "UCELATENCY.DATABASE=lat.gdb",
+                    "--set", "UCELATENCY.REFERENCELATENCYCHANNEL=Time", "--set", "UCELATENCY.DELAY=1.8", "--set", "UCELATENCY.APPLYLATENCY=1",
+                    "--set", "UCELATENCY.DISPLAYMAP=1", "--set", "UCELATENCY.MAP=out.map", "--set", "UCELATENCY.DISPLAYPROFILES=1",
+                    "--set", "UCELATENCY.CHANNEL=Mag", "--set", "UCELATENCY.DISPLAYGRID=0");
+                Assert.Equal(0, code);
+                Assert.Equal(new[] { D, 5, 15, 25 }, h.Values("lat.gdb", "L1", "X").Select(v => System.Math.Round(v, 6)));
+                Assert.Equal(new[] { D, 2.5, 7.5, 12.5 }, h.Values("lat.gdb", "L1", "Y").Select(v => System.Math.Round(v, 6)));
+                Assert.Equal(new[] { 0, 10, 20, 30.0 }, h.Values("lat.gdb", "L1", "_X_Latency"));
+                Assert.Equal(1, h.Gdb("lat.gdb").Find("_X_Latency", StandIn.GdbSymb.CHAN).Protect);
+                string map = System.IO.File.ReadAllText(h.PathOf("out.map"));
+                Assert.Contains("GROUP UCELATENCY_orig_PATH", map);
+                Assert.Contains("GROUP UCELATENCY_corr_PATH", map);
+                Assert.Contains("GROUP PROF_corr_lat_Mag", map);
+                Assert.Equal(new[] { "lat|Instrument Latency Correction|Reference latency channel=Time; Delay=1.8; Map name=out.map" },
+                    AccessDb.Rows(did, "SELECT Dataset_ID, Process_Method, Process_Parameter FROM Data_Processing"));
+            }
+        }
+
+        [Fact]
         public void Heading_Batch_AddsTheTableCorrectionByDirection()
         {
             using (var h = new Host())

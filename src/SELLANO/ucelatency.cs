@@ -614,19 +614,19 @@ namespace Ixritra.GX.CS.SELLANO
 			intParameter1.BuddyControl = this.chbApplyLatency;
 			intParameter1.DefaultValue = 1;
 			intParameter1.HelpDescription = "(none)";
-			intParameter1.Name = "APPLYLATENCYFLAG";
+			intParameter1.Name = "APPLYLATENCY";
 			intParameter2.BuddyControl = this.chbDisplayMap;
 			intParameter2.DefaultValue = 1;
 			intParameter2.HelpDescription = "(none)";
-			intParameter2.Name = "DISPLAYMAPFLAG";
+			intParameter2.Name = "DISPLAYMAP";
 			intParameter3.BuddyControl = this.chbDisplayGrid;
 			intParameter3.DefaultValue = 1;
 			intParameter3.HelpDescription = "(none)";
-			intParameter3.Name = "DISPLAYGRIDFLAG";
+			intParameter3.Name = "DISPLAYGRID";
 			intParameter4.BuddyControl = this.chbDisplayProfiles;
 			intParameter4.DefaultValue = 1;
 			intParameter4.HelpDescription = "(none)";
-			intParameter4.Name = "DISPLAYPROFILESFLAG";
+			intParameter4.Name = "DISPLAYPROFILES";
 			this.ini.IntParameters = new Ixritra.GX.Controls.IntParameter[] {
 				intParameter1,
 				intParameter2,
@@ -740,6 +740,8 @@ namespace Ixritra.GX.CS.SELLANO
 					iMode = 0;
 
 					GetOldParameters();
+					// The map named in the settings, as the dialog takes it from tbMap.
+					if (tbMap.strFilePath().Length > 0) sMap = tbMap.strFilePath();
 					GetSiteDB(sDatabase);
 
 					// Get the X and Y channels

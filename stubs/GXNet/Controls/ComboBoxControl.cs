@@ -39,7 +39,8 @@ namespace Ixritra.GX.Controls
 
         public void Init(CLST lst, int mode)
         {
-            string keep = wanted ?? (SelectedIndex >= 0 ? strGetName() : null);
+            // With no choice, the default is chosen when the list holds it.
+            string keep = wanted ?? (SelectedIndex >= 0 ? strGetName() : null) ?? (string.IsNullOrEmpty(DefaultValue) ? null : DefaultValue);
             Items.Clear();
             foreach (var kv in lst.Items) Items.Add(new Item(kv.Key, kv.Value));
             if (keep != null) Choose(keep, false);
