@@ -161,6 +161,30 @@ X Y Time Mag
         }
 
         [Fact]
+        public void Mistakes_GiveTheirMessages()
+        {
+            using (var h = new Host())
+            {
+                h.Write("s.gdb", "XYZ X Y -\nCHANNEL X double\nCHANNEL Y double\nCHANNEL Time double\nCHANNEL Mag double\nLINE L1\nDATA 0 1\nX Y Time Mag\n0 0 10 1\n1 0 10 2\n");
+                h.Write("day1.bas", "48000 10:00:00\n48009 10:00:09\n");
+                Assert.Equal(1, h.Run("SELLANO.uceheading", "--batch", "--db", "s.gdb", "--set", "HEADING.TABLE=day1.bas",
+                    "--set", "HEADING.X=X", "--set", "HEADING.Y=X", "--set", "HEADING.IN=Mag", "--set", "HEADING.OUT=Mag_head"));
+                Assert.Contains("X and Y Reference Channels must be different.", h.Err);
+                h.Run("SELLANO.uceMagbase", "--batch", "--db", "s.gdb", "--set", "UCEMAGBASE.BASEFILE=day1.bas", "--set", "UCEMAGBASE.TIMECH=Time",
+                    "--set", "UCEMAGBASE.RMAGCH=Mag", "--set", "UCEMAGBASE.CMAGCH=Mag", "--set", "UCEMAGBASE.BASEFIELD=0", "--set", "UCEMAGBASE.BASEFIELDNAME=B", "--set", "UCEMAGBASE.TIMEFIELD=1");
+                Assert.Contains("Input data and output data channels must be different.", h.Out);
+                h.Run("SELLANO.ucelatency", "--batch", "--set", "UCELATENCY.DATABASE=s.gdb", "--set", "UCELATENCY.REFERENCELATENCYCHANNEL=Time",
+                    "--set", "UCELATENCY.DELAY=1", "--set", "UCELATENCY.DISPLAYMAP=0");
+                Assert.Contains("The time channel values MUST be increasing.", h.Out);
+                Assert.Equal(1, h.Run("SELLANO.ucenavcorr", "--batch", "--db", "s.gdb", "--set", "UCENAVCORR.GDB=s.gdb", "--set", "UCENAVCORR.X=X"));
+                Assert.Contains("The current X channel is the same as the backup X channel.", h.Err);
+                Assert.Equal(1, h.Run("SELLANO.uceprocrepeatability", "--batch", "--set", "UCEPROCREPEATABILTY.ORIGINALGRID=none.grd",
+                    "--set", "UCEPROCREPEATABILTY.REPEATGRID=none.grd", "--set", "UCEPROCREPEATABILTY.MAP=r.map"));
+                Assert.Contains("none.grd\" does not exist.", h.Err);
+            }
+        }
+
+        [Fact]
         public void Heading_Batch_AddsTheTableCorrectionByDirection()
         {
             using (var h = new Host())
