@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Windows.Forms;
 using Xunit;
 
 namespace GXTests
@@ -8,23 +9,42 @@ namespace GXTests
     {
         const double D = -1e32;
 
+        /// <summary>A survey (Time in hours, Mag) and a base file of 48000 + 1 nT/s from 10:00:00 (mean 48013.5).</summary>
+        static void WriteBaseStation(Host h)
+        {
+            h.Write("survey.gdb", "CHANNEL Time double\nCHANNEL Mag double\nLINE L1\nDATA 0 1\nTime Mag\n10 50000\n10.00125 50010\n10.004 50030\n");
+            h.Write("day1.bas", "Base station day 1\nMAGBASE TIME\n48000 10:00:00\n48009 10:00:09\n48018 10:00:18\n48027 10:00:27\n");
+        }
+
+        [Fact]
+        public void Magbase_Dialog_ShowsTheSavedTimeChannelAndCorrectsThePickedChannel()
+        {
+            using (var h = new Host())
+            {
+                WriteBaseStation(h);
+                string time = null;
+                using (Host.Drive(f =>
+                {
+                    time = Host.Find<ComboBox>(f, "cbTime").Text;
+                    Host.Find<ListBox>(f, "lbmagbaseFile").SelectedIndex = 1;   // the header line
+                    Host.Find<ComboBox>(f, "cbMagField").SelectedIndex = 0;
+                    Host.Find<ComboBox>(f, "cbTimeField").SelectedIndex = 1;
+                    Host.Find<ListBox>(f, "lbInpCh").SelectedItem = "Mag";
+                    Host.Find<Button>(f, "btok").PerformClick();
+                }))
+                    h.Run("SELLANO.uceMagbase", "--db", "survey.gdb", "--set", "UCEMAGBASE.BASEFILE=" + h.PathOf("day1.bas"),
+                        "--set", "UCEMAGBASE.TIMECH=Time", "--set", "UCEMAGBASE.TOL=5");
+                Assert.Equal("time", time);
+                Assert.Equal(new[] { 50013.5, 50019, 50029.1 }, h.Values("survey.gdb", "L1", "Mag_bas").Select(v => System.Math.Round(v, 6)));
+            }
+        }
+
         [Fact]
         public void Magbase_Batch_CorrectsTheSavedChannelsWithTheBaseStation()
         {
             using (var h = new Host())
             {
-                h.Write("survey.gdb",
-@"CHANNEL Time double
-CHANNEL Mag double
-LINE L1
-DATA 0 1
-Time Mag
-10 50000
-10.00125 50010
-10.004 50030
-");
-                // base 48000 + 1 nT/s from 10:00:00; mean 48013.5
-                h.Write("day1.bas", "Base station day 1\nMAGBASE TIME\n48000 10:00:00\n48009 10:00:09\n48018 10:00:18\n48027 10:00:27\n");
+                WriteBaseStation(h);
                 string did = AccessDb.Create(h);
                 int code = h.Run("SELLANO.uceMagbase", "--batch", "--db", "survey.gdb", "--set", "UCESETUP.DIDDB=" + did, "--set", "UCEMAGBASE.BASEFILE=day1.bas",
                     "--set", "UCEMAGBASE.TIMECH=Time", "--set", "UCEMAGBASE.RMAGCH=Mag", "--set", "UCEMAGBASE.CMAGCH=Mag_bas",

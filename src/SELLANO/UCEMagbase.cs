@@ -2427,9 +2427,7 @@ namespace Ixritra.GX.CS.SELLANO
           if (strVal != strchannel2 && strVal != strchannel3)
           {
             lb.Items.Add(strVal);
-            // The comparison uses the lowercased name, so a saved name containing capitals is not
-            // preselected.
-            if (strVal == strchannel)
+            if (strVal == strchannel.ToLower())
               num = lb.Items.Count - 1;
           }
         }
