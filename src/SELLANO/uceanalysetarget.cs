@@ -455,7 +455,7 @@ namespace Ixritra.GX.CS.SELLANO
             this.btnNoiseWnd.TabIndex = 6;
             this.btnNoiseWnd.Text = "Noise Wnd";
             this.btnNoiseWnd.UseVisualStyleBackColor = true;
-            this.btnNoiseWnd.MouseCaptureChanged += new System.EventHandler(this.btnNoiseWnd_Click);
+            this.btnNoiseWnd.Click += new System.EventHandler(this.btnNoiseWnd_Click);
             // 
             // rbUserDefined
             // 
@@ -2108,6 +2108,7 @@ namespace Ixritra.GX.CS.SELLANO
                         m_hDB.LockSymb(Line, (int)ELockType.Write, -1);
                         m_hDB.DeleteSymb(Line);
                         Line = m_hDB.FirstSelLine();
+                        continue;
                     }
                     Line = m_hDB.NextSelLine(Line);
                 }
@@ -3559,9 +3560,10 @@ namespace Ixritra.GX.CS.SELLANO
                     hIDChannel.IGetString(k, ref strTargetID);
 
                     // Accumulate targets with invalid file name characters in their ids
-                    if (strTargetID.IndexOfAny(Path.GetInvalidFileNameChars()) != -1 && !invalidChanNames.Contains(strTargetID))
+                    if (strTargetID.IndexOfAny(Path.GetInvalidFileNameChars()) != -1)
                     {
-                        invalidChanNames.Add(strTargetID);
+                        if (!invalidChanNames.Contains(strTargetID))
+                            invalidChanNames.Add(strTargetID);
                         continue;		// continue with next target in list
                     }
 

@@ -59,7 +59,7 @@ namespace GeoEngine.Core.GXNet
             Data.Dirty = false;
         }
 
-        public void Sync() { Data.Write(); }
+        public void Sync() { Data.Write(); Metadata.Record(Data.Path); }
 
         public void AddComment(string name, string value, int indent) { Data.Comments.Add(name + ": " + value); }
 
@@ -407,7 +407,8 @@ namespace GeoEngine.Core.GXNet
             var d = new GdbChanData { Start = va.rGetFidStart(), Incr = va.rGetFidIncr(), Cols = Math.Max(1, c.Array) };
             for (int r = 0; r < va.iLen(); r++)
                 for (int k = 0; k < d.Cols; k++)
-                    d.Num.Add(k < va.iWidth() ? va.rGetReal(r, k) : CSYS.rDUMMY);
+                    if (c.Type < 0) d.Str.Add(k < va.iWidth() ? va.GetStr(r, k) : "");
+                    else d.Num.Add(k < va.iWidth() ? va.rGetReal(r, k) : CSYS.rDUMMY);
             Data.Data[GdbData.Key(line, chan)] = d;
             Data.Dirty = true;
         }
