@@ -27,18 +27,5 @@ namespace Ixritra.UXO.GXNet
             name = s;
             return 1;
         }
-
-        /// <summary>Heading correction of a channel from a heading table. Plain for now: the output is not changed.</summary>
-        public static void Head_DU(CDB db, int line, int input, int output, CTB table, double direction) { }
-    }
-}
-
-namespace Ixritra.PS.GXNet
-{
-    public static partial class CCSLIB
-    {
-        /// <summary>Base station correction of a channel from the base table. Plain for now: returns, data unchanged.</summary>
-        public static void IBaseMagCorrection_DU(CDB db, int magBase, int date, int time, int chan, int name, int fidTime, CLTB table,
-            int magCol, int dateCol, int timeCol, int dateFormat, ref int error, ref double correction, ref double fid, ref string text, double tolerance) { }
     }
 }
