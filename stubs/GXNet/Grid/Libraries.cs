@@ -1,6 +1,6 @@
-// Stand-ins for routines of the wider product's libraries (not the real libraries): CUSACE and
-// CUXA (UXO tools) and CCSLIB (processing library). Where a routine does a job's own computation
-// its body is still plain where it says so: it returns success and leaves the data as it was.
+// Stand-ins for routines of the wider product's libraries (not the real libraries): CUSACE (UXO
+// tools). The routines that do a job's own computation (CUSACE, CUXA, CCSLIB) are in files of
+// their own beside this one: CUSACE.*.cs, CUXA.*.cs, CCSLIB.*.cs.
 using System;
 using System.IO;
 using GeoEngine.Core.GXNet;
