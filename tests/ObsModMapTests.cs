@@ -8,7 +8,7 @@ namespace GXTests
 {
     public class ObsModMapTests
     {
-        // Target 1 (index 0) fitted on four points at the corners of a unit square; target 2 masked.
+        // Target 1 (index 0) fitted on four points at the corners of a unit square and one at (2, 0); target 2 masked.
         static Host Modelled()
         {
             var h = new Host();
@@ -41,6 +41,7 @@ X Y Mag Mag_final Mag_model Mag_residual
 1 0 4 3 2.5 0.5
 0 1 6 5 5 0
 1 1 8 7 6 1
+2 0 3 2 2 0
 LINE D1
 DATA 0 1
 X Y Mag Mag_final Mag_model Mag_residual
@@ -63,9 +64,10 @@ X Y Mag Mag_final Mag_model Mag_residual
             using (Host h = Modelled())
             {
                 Assert.Equal(0, h.Run("SELLANO.uceobsmodmap", Args("Fit_Depth")));
-                // Cells of 0.5 from (0, 0); at (0.5, 0) the inverse-distance mean of 1, 3, 5, 7 is 25.6/9.6.
+                // Cells of sqrt(0.4) from (0, 0), five across to reach x = 2; at (0.632, 0) the inverse-distance mean of 1, 3, 5, 7, 2.
                 string[] grid = File.ReadAllLines(h.PathOf("_wrk/grds/modelled_Mag_final_1.grd"));
-                Assert.Equal(8 / 3.0, double.Parse(grid[grid.ToList().IndexOf("data") + 1].Split(' ')[1]), 9);
+                Assert.Equal("nx 5", grid[0]);
+                Assert.Equal(2.95161575, double.Parse(grid[grid.ToList().IndexOf("data") + 1].Split(' ')[1]), 8);
                 Assert.True(File.Exists(h.PathOf("_wrk/grds/modelled_Mag_residual_1.grd")));
                 string map = File.ReadAllText(h.PathOf("_wrk/maps/modelled_Mag_1.map"));
                 Assert.Contains("modelled_Mag_model_1.grd", map);

@@ -206,7 +206,7 @@ namespace GeoEngine.Core.GXNet
                 cs = Math.Sqrt(area / pts.Count);
                 if (x1 - x0 <= 0 || y1 - y0 <= 0) cs = Math.Max(Math.Max(x1 - x0, y1 - y0) / Math.Max(1, pts.Count - 1), 1);
             }
-            var g = new CIMG { X0 = x0, Y0 = y0, Dx = cs, Dy = cs, Nx = (int)Math.Floor((x1 - x0) / cs + 1e-9) + 1, Ny = (int)Math.Floor((y1 - y0) / cs + 1e-9) + 1 };
+            var g = new CIMG { X0 = x0, Y0 = y0, Dx = cs, Dy = cs, Nx = (int)Math.Ceiling((x1 - x0) / cs - 1e-9) + 1, Ny = (int)Math.Ceiling((y1 - y0) / cs - 1e-9) + 1 };   // cells to the far edge
             if (ipj != null) GridIpj.Take(ipj, ref g.IpjName, ref g.Units, ref g.UnitFactor);
             g.Z = CIMG.Filled(g.Nx * g.Ny);
             double reach = 4 * cs;
