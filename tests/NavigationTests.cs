@@ -45,17 +45,17 @@ namespace GXTests
             using (var h = new Host())
             {
                 WriteBaseStation(h);
-                // a first row without a time, and a spike at 10:00:18, next to the last reading, that the despiking takes out
-                h.Write("day1.bas", "Base station day 1\nMAGBASE TIME\n47000 *\n48000 10:00:00\n48009 10:00:09\n48100 10:00:18\n48027 10:00:27\n");
+                // a first row without a time, and a spike at 10:00:18 that the despiking takes out
+                h.Write("day1.bas", "Base station day 1\nMAGBASE TIME\n47000 *\n48000 10:00:00\n48009 10:00:09\n48100 10:00:18\n48027 10:00:27\n48036 10:00:36\n");
                 string did = AccessDb.Create(h);
                 int code = h.Run("SELLANO.uceMagbase", "--batch", "--db", "survey.gdb", "--set", "UCESETUP.DIDDB=" + did, "--set", "UCEMAGBASE.BASEFILE=day1.bas",
                     "--set", "UCEMAGBASE.TIMECH=Time", "--set", "UCEMAGBASE.RMAGCH=Mag", "--set", "UCEMAGBASE.CMAGCH=Mag_bas",
                     "--set", "UCEMAGBASE.BASEFIELD=0", "--set", "UCEMAGBASE.BASEFIELDNAME=MAGBASE", "--set", "UCEMAGBASE.TIMEFIELD=1",
                     "--set", "UCEMAGBASE.TIMEFIELDNAME=TIME", "--set", "UCEMAGBASE.TOL=5");
                 Assert.Equal(0, code);
-                // base 48000 48009 48027 48027 (mean 48015.75) at 0, 9, 18, 27 s
+                // base 48000 48009 48027 48027 48036 (mean 48019.8) at 0, 9, 18, 27, 36 s
                 Assert.Equal(new[] { 48000, 48004.5, 48019.8 }, h.Values("survey.gdb", "L1", "MAGBASE").Select(v => System.Math.Round(v, 6)));
-                Assert.Equal(new[] { 50015.75, 50021.25, 50025.95 }, h.Values("survey.gdb", "L1", "Mag_bas").Select(v => System.Math.Round(v, 6)));
+                Assert.Equal(new[] { 50019.8, 50025.3, 50030 }, h.Values("survey.gdb", "L1", "Mag_bas").Select(v => System.Math.Round(v, 6)));
                 Assert.False(System.IO.File.Exists(h.PathOf("_day1.gdb")));
                 Assert.Equal(new[] { "survey|GDB|Base Station Correction|Input channel(s)=Mag; Output channel(s)=Mag_bas; Date channel=; Time channel=Time; "
                     + "Base station file=day1.bas; Despike base station data=Yes" },

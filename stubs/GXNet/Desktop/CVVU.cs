@@ -258,8 +258,7 @@ namespace Ixritra.Desktop.GXNet
             for (int i = 0; i < v.Length; i++)
             {
                 var win = new List<double>();
-                int h = Math.Min(half, Math.Min(i, v.Length - 1 - i));   // centred on i, narrower at the ends
-                for (int k = i - h; k <= i + h; k++) if (!Dum(v[k])) win.Add(v[k]);
+                for (int k = Math.Max(0, i - half); k <= Math.Min(v.Length - 1, i + half); k++) if (!Dum(v[k])) win.Add(v[k]);
                 if (win.Count == 0 || Dum(v[i])) continue;
                 win.Sort();
                 double med = win[win.Count / 2];
