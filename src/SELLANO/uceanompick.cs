@@ -1231,7 +1231,7 @@ namespace Ixritra.GX.CS.SELLANO
                 if (iAdditionalChannelsCount > 0)
                 {
                     for (i = 0; i < iAdditionalChannelsCount; i++)
-                        CSYS.SetString("UCEANOMPICK", string.Format("CHANNEL{0}", i + 2), this.clbAdditionalChannels.CheckedItems[i].ToString());
+                        CSYS.SetString("UCEANOMPICK", string.Format("CHAN{0}", i + 2), this.clbAdditionalChannels.CheckedItems[i].ToString());
                 }
             }
             finally

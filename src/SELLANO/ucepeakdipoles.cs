@@ -2724,8 +2724,8 @@ namespace Ixritra.GX.CS.SELLANO
                         found = true;
                     }
 
-                    // A target with no match, or one whose mask value is not 1, gets dummies so
-                    // RemoveDummy drops it.
+                    // A target with no match, or one whose mask value is not 1, gets dummy peaks
+                    // (its row is kept).
                     if (!found || (this.bMaskExists && this.VVMask.iGetInt(i) != 1))
                     {
                         vxTempPeak.SetReal(i, -1E32);
