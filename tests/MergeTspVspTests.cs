@@ -51,6 +51,9 @@ X Y ID Amp
                 Assert.Equal(new double[] { 6, 50, 100 }, h.Values("out.gdb", "M_cluster", "X"));
                 Assert.Equal("1;2", h.Data("out.gdb", "M_cluster", "Multi_Matched").Str[0]);
                 Assert.Equal(new[] { "b1", "b2" }, h.Data("out.gdb", "M_cluster", "ID_3_a").Str.Take(2));
+                Assert.Contains("Database 3\n      Name : b.gdb", System.IO.File.ReadAllText(h.PathOf("Process.log")).Replace("\r", ""));
+                // Without clustering there is no cluster group to show.
+                Assert.Equal(0, h.Run("SELLANO.UceMergeTargetDatabases", "--batch", "--set", "UCEMERGETARGETDATABASES.CLUSTERINGRADIUS=", "--set", "UCEMERGETARGETDATABASES.OUTPUTGROUP=N"));
             }
         }
 

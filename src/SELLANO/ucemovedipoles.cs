@@ -1150,18 +1150,15 @@ namespace Ixritra.GX.CS.SELLANO
             }
             finally
             {
-                // Cleanup (the map is not loaded when the run stopped before it)
-                if (hEMAP != null)
-                {
-                    hMAP = hEMAP.Lock();
-                    hDataView = CMVIEW.Create(hMAP, "Data", 2);
-                    hDataView.DeleteGroup(m_sTempProfileGroup);
-                    hDataView.DeleteGroup(m_sTempMovLineGroup);
-                    hDataView.Dispose();
-                    hEMAP.UnLock();
-                    hMAP.Dispose();
-                    hEMAP.Redraw();
-                }
+                // Cleanup
+                hMAP = hEMAP.Lock();
+                hDataView = CMVIEW.Create(hMAP, "Data", 2);
+                hDataView.DeleteGroup(m_sTempProfileGroup);
+                hDataView.DeleteGroup(m_sTempMovLineGroup);
+                hDataView.Dispose();
+                hEMAP.UnLock();
+                hMAP.Dispose();
+                hEMAP.Redraw();
 
                 // Each VV may still be null if an abort happened before it was created.
                 if (hTargetIDVV != null)
