@@ -147,6 +147,8 @@ X Y Mag
                 Assert.Equal(new double[] { 5, 20.5 }, h.Values("targets.gdb", "Dipoles", "Y"));
                 Assert.Equal(new double[] { D, 24 }, h.Values("targets.gdb", "Dipoles", "Y_Positive_Peak"));
                 Assert.Equal(new[] { "A", "B" }, h.Data("targets.gdb", "Dipoles", "Target_ID").Str.ToArray());
+                // Only the pair is drawn.
+                Assert.DoesNotContain("*,*", System.IO.File.ReadAllText(h.PathOf("dip.map")));
             }
         }
             [Fact]

@@ -1481,6 +1481,8 @@ namespace Ixritra.GX.CS.SELLANO
             //////////////////////////////////////////////////////////////////
             //010 - Display Peaks on a MAP
             //           
+            // Only the paired rows are drawn (an existing group keeps its unpaired targets).
+            this.RemoveDummy();
             if (sMap.Length > 0)
                 DisplayAllPeaks(VVInflectionX, VVInflectionY, VVPositivePeakX, VVPositivePeakY, VVNegativePeakX, VVNegativePeakY);
 
