@@ -103,10 +103,12 @@ X Y MagL MagR Alt Depth
         }
 
         [Fact]
-        public void OffsetCorrection_Dialog_LeftAndRightXTheSame_StaysOpenWithTheError()
+        public void OffsetCorrection_LeftAndRightXTheSame_BatchAbortsWithTheError_DialogStaysOpen()
         {
             using (Host h = WithSurvey())
             {
+                Assert.Equal(1, h.Run("UXO.UxoOffsetCorrection", Batch("UXOOFFSETMULT", Offsets.Concat(new[] { "RIGHT_X_CHANNEL=XL" }).ToArray())));
+                Assert.Contains("Left X and Right X channel names can not be the same.", h.Err);
                 string error = null;
                 using (OkThenError("cmbRightXChannel", f => Host.Find<ComboBoxControl>(f, "cmbRightXChannel").SetName("XL"), e => error = e))
                     Assert.Equal(0, h.Run("UXO.UxoOffsetCorrection", Opt("UXOOFFSETMULT", Offsets)));
@@ -140,10 +142,12 @@ X Y MagL MagR Alt Depth
         }
 
         [Fact]
-        public void CorrectLineElevation_Dialog_OutputNamedAsInput_StaysOpenWithTheError()
+        public void CorrectLineElevation_OutputNamedAsInput_BatchAbortsWithTheError_DialogStaysOpen()
         {
             using (Host h = WithSurvey())
             {
+                Assert.Equal(1, h.Run("UXO.UxoCorrectLineElevation", Batch("UXO_CORRECT_LINE_ELEVATION", Elevation.Concat(new[] { "OUTPUT_CHANNEL_NAME_LEFT=MagL" }).ToArray())));
+                Assert.Contains("Pick a name different from the channel to correct.", h.Err);
                 string error = null;
                 // The output (MagL) exists, so the dialog also asks to overwrite: the question is closed.
                 using (Host.Drive(
@@ -179,10 +183,12 @@ X Y MagL MagR Alt Depth
         }
 
         [Fact]
-        public void LevelMagSensors_Dialog_LeftSameAsRight_StaysOpenWithTheError()
+        public void LevelMagSensors_LeftSameAsRight_BatchAbortsWithTheError_DialogStaysOpen()
         {
             using (Host h = WithSurvey())
             {
+                Assert.Equal(1, h.Run("UXO.UxoLevelMagSensors", Batch("UXO_LEVEL_MAG_SENSORS", "LEFT_SENSOR=MagL", "RIGHT_SENSOR=MagL", "OUTPUT_RIGHT_SENSOR=MagR_Lev")));
+                Assert.Contains("The same channel name was chosen", h.Err);
                 string error = null;
                 using (OkThenError("m_cmbRightSensor", f => Host.Find<ComboBoxControl>(f, "m_cmbRightSensor").SetName("MagL"), e => error = e))
                     Assert.Equal(0, h.Run("UXO.UxoLevelMagSensors", Opt("UXO_LEVEL_MAG_SENSORS", "LEFT_SENSOR=MagL", "RIGHT_SENSOR=MagR", "OUTPUT_RIGHT_SENSOR=MagR_Lev")));
@@ -238,7 +244,7 @@ X Y MagL MagR Alt Depth
         }
 
         [Fact]
-        public void ConvertTVGDatabase_EachLineBecomesALeftAndARightLine()
+        public void ConvertTVGDatabase_EachLineBecomesALeftAndARightLine_RepeatedChannelAborts()
         {
             using (Host h = WithSurvey())
             {
@@ -250,6 +256,8 @@ X Y MagL MagR Alt Depth
                 Assert.Equal(h.Values("survey.gdb", "L10", "YR"), h.Values("tvg.gdb", "L10.2", "Y"));
                 Assert.Equal(h.Values("survey.gdb", "L10", "Alt"), h.Values("tvg.gdb", "L10.2", "Alt"));
                 Assert.Equal(h.Values("survey.gdb", "L10", "MagL"), h.Values("tvg.gdb", "L10.1", "Mag"));
+                Assert.Equal(1, h.Run("UXO.UxoConvertTVGDatabase", Batch("UXO_CONVERT_TVG", "RIGHTMAGCHANNEL=MagL")));
+                Assert.Contains("There are some duplicates in the input channels.", h.Err);
             }
         }
 

@@ -224,8 +224,7 @@ namespace Ixritra.GX.CS.UXO
                     bRetVal = false;
                     strError = "Pick a name different from the channel to correct.";
                     ControlErrorProvider.SetError(m_cmbOutputChannelNameLeft, strError);
-                    if (bUseErrorProvider)
-                        strINIError += m_cmbOutputChannelNameLeft.FormatINIErrorString(strError);
+                    strINIError += m_cmbOutputChannelNameLeft.FormatINIErrorString(strError);
                 }
 
                 // Check Right
@@ -237,8 +236,7 @@ namespace Ixritra.GX.CS.UXO
                     bRetVal = false;
                     strError = "Pick a name different from the channel to correct.";
                     ControlErrorProvider.SetError(m_cmbOutputChannelNameRight, strError);
-                    if (bUseErrorProvider)
-                        strINIError += m_cmbOutputChannelNameRight.FormatINIErrorString(strError);
+                    strINIError += m_cmbOutputChannelNameRight.FormatINIErrorString(strError);
                 }
 
                 // The overwrite prompt appears only in interactive mode. A non-interactive run

@@ -575,10 +575,7 @@ namespace Ixritra.GX.CS.UXO
                     bValid = false;
                     string error = "Input a name different than the TVG database.";
                     this.ControlErrorProvider.SetError(fedOutputDatabase, error);
-                    if (bUseErrorProvider)
-                    {
-                        strINIError += this.fedOutputDatabase.FormatINIErrorString(error);
-                    }
+                    strINIError += this.fedOutputDatabase.FormatINIErrorString(error);
                 }
 
                 // Six distinct names are required because each selection maps to its own target
@@ -601,10 +598,7 @@ namespace Ixritra.GX.CS.UXO
                     // The duplicate error is attached to a single combo, whichever pair actually
                     // repeats.
                     this.ControlErrorProvider.SetError(cmbRightYChannel, error);
-                    if (bUseErrorProvider)
-                    {
-                        strINIError += this.cmbRightYChannel.FormatINIErrorString(error);
-                    }
+                    strINIError += this.cmbRightYChannel.FormatINIErrorString(error);
                 }
             }
 

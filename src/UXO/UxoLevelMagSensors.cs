@@ -191,6 +191,7 @@ namespace Ixritra.GX.CS.UXO
 							strINIError += m_cmbOutputRightSensor.FormatINIErrorString(strError) + "\n";
 						}
 					}
+					else strINIError += m_cmbOutputRightSensor.FormatINIErrorString(strError) + "\n";
 				}
 
 				#region Channel Exists Check.

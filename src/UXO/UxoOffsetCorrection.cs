@@ -331,11 +331,8 @@ namespace Ixritra.GX.CS.UXO
                 {
                     base.ControlErrorProvider.SetError(cmbLeftXChannel, sLXRX);
                     base.ControlErrorProvider.SetError(cmbRightXChannel, sLXRX);
-                    if( bUseErrorProvider )
-                    {
-                        strINIError += cmbLeftXChannel.FormatINIErrorString(sLXRX);
-                        strINIError += cmbRightXChannel.FormatINIErrorString(sLXRX);
-                    }
+                    strINIError += cmbLeftXChannel.FormatINIErrorString(sLXRX);
+                    strINIError += cmbRightXChannel.FormatINIErrorString(sLXRX);
                     bDone = false;
                 }
 
@@ -343,11 +340,8 @@ namespace Ixritra.GX.CS.UXO
                 {
                     base.ControlErrorProvider.SetError(cmbLeftYChannel, sLYRY);
                     base.ControlErrorProvider.SetError(cmbRightYChannel, sLYRY);
-                    if( bUseErrorProvider )
-                    {
-                        strINIError += cmbLeftYChannel.FormatINIErrorString(sLYRY);
-                        strINIError += cmbRightYChannel.FormatINIErrorString(sLYRY);
-                    }
+                    strINIError += cmbLeftYChannel.FormatINIErrorString(sLYRY);
+                    strINIError += cmbRightYChannel.FormatINIErrorString(sLYRY);
                     bDone = false;
                 }
 
@@ -355,11 +349,8 @@ namespace Ixritra.GX.CS.UXO
                 {
                     base.ControlErrorProvider.SetError(cmbLeftXChannel, sLXLY);
                     base.ControlErrorProvider.SetError(cmbLeftYChannel, sLXLY);
-                    if( bUseErrorProvider )
-                    {
-                        strINIError += cmbLeftXChannel.FormatINIErrorString(sLXLY);
-                        strINIError += cmbLeftYChannel.FormatINIErrorString(sLXLY);
-                    }
+                    strINIError += cmbLeftXChannel.FormatINIErrorString(sLXLY);
+                    strINIError += cmbLeftYChannel.FormatINIErrorString(sLXLY);
                     bDone = false;
                 }
 
@@ -367,11 +358,8 @@ namespace Ixritra.GX.CS.UXO
                 {
                     base.ControlErrorProvider.SetError(cmbRightXChannel, sRXRY);
                     base.ControlErrorProvider.SetError(cmbRightYChannel, sRXRY);
-                    if( bUseErrorProvider )
-                    {
-                        strINIError += cmbRightXChannel.FormatINIErrorString(sRXRY);
-                        strINIError += cmbRightYChannel.FormatINIErrorString(sRXRY);
-                    }
+                    strINIError += cmbRightXChannel.FormatINIErrorString(sRXRY);
+                    strINIError += cmbRightYChannel.FormatINIErrorString(sRXRY);
                     bDone = false;
                 }
 
