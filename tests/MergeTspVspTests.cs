@@ -58,6 +58,18 @@ X Y ID Amp
         }
 
         [Fact]
+        public void Merge_Batch_LeavesOutTheMaskedTargetsOfTheFirstSlot()
+        {
+            using (Host h = WithTargetLists())
+            {
+                h.Write("a.gdb", Targets.Replace("GROUP", "CHANNEL Msk double\nGROUP").Replace("ID Amp\n", "ID Amp Msk\n") + "0 0 a1 10 1\n10 0 a2 20 *\n50 50 a3 30 1\n");
+                Assert.Equal(0, h.Run("SELLANO.UceMergeTargetDatabases", Merge("b.gdb", "--batch", "--set", "UCEMERGETARGETDATABASES.MASKCHANNEL=Msk|||")));
+                Assert.Equal(new[] { "a1", "", "a3", "" }, h.Data("out.gdb", "M", "ID_1").Str);
+                Assert.Equal(new double[] { 2, 1, 1, 1 }, h.Values("out.gdb", "M", "Number_of_Instances"));
+            }
+        }
+
+        [Fact]
         public void Merge_Dialog_RefusesTheSameDatabaseAndGroupTwice()
         {
             using (Host h = WithTargetLists())

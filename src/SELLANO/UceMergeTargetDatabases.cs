@@ -2581,8 +2581,10 @@ namespace Ixritra.GX.CS.SELLANO
 
                 uceutils.FillListControl(parent.cmbIDChannel, name, DbListTypeEnum.Channel, idChannel);
                 uceutils.FillListControl(parent.cmbMaskChannel, name, DbListTypeEnum.Channel, maskChannel);
-                // The blank first item allows choosing no mask channel.
+                // The blank first item allows choosing no mask channel; the chosen channel stays chosen.
+                object chosenMask = parent.cmbMaskChannel.SelectedItem;
                 parent.cmbMaskChannel.Items.Insert(0, "");
+                parent.cmbMaskChannel.SelectedItem = chosenMask;
             }
 
             /// <summary>
