@@ -51,6 +51,21 @@ X Y ID Amp
                 Assert.Equal(new double[] { 6, 50, 100 }, h.Values("out.gdb", "M_cluster", "X"));
                 Assert.Equal("1;2", h.Data("out.gdb", "M_cluster", "Multi_Matched").Str[0]);
                 Assert.Equal(new[] { "b1", "b2" }, h.Data("out.gdb", "M_cluster", "ID_3_a").Str.Take(2));
+                Assert.Contains("Database 3\n      Name : b.gdb", System.IO.File.ReadAllText(h.PathOf("Process.log")).Replace("\r", ""));
+                // Without clustering there is no cluster group to show.
+                Assert.Equal(0, h.Run("SELLANO.UceMergeTargetDatabases", "--batch", "--set", "UCEMERGETARGETDATABASES.CLUSTERINGRADIUS=", "--set", "UCEMERGETARGETDATABASES.OUTPUTGROUP=N"));
+            }
+        }
+
+        [Fact]
+        public void Merge_Batch_LeavesOutTheMaskedTargetsOfTheFirstSlot()
+        {
+            using (Host h = WithTargetLists())
+            {
+                h.Write("a.gdb", Targets.Replace("GROUP", "CHANNEL Msk double\nGROUP").Replace("ID Amp\n", "ID Amp Msk\n") + "0 0 a1 10 1\n10 0 a2 20 *\n50 50 a3 30 1\n");
+                Assert.Equal(0, h.Run("SELLANO.UceMergeTargetDatabases", Merge("b.gdb", "--batch", "--set", "UCEMERGETARGETDATABASES.MASKCHANNEL=Msk|||")));
+                Assert.Equal(new[] { "a1", "", "a3", "" }, h.Data("out.gdb", "M", "ID_1").Str);
+                Assert.Equal(new double[] { 2, 1, 1, 1 }, h.Values("out.gdb", "M", "Number_of_Instances"));
             }
         }
 

@@ -1481,6 +1481,8 @@ namespace Ixritra.GX.CS.SELLANO
             //////////////////////////////////////////////////////////////////
             //010 - Display Peaks on a MAP
             //           
+            // Only the paired rows are drawn (an existing group keeps its unpaired targets).
+            this.RemoveDummy();
             if (sMap.Length > 0)
                 DisplayAllPeaks(VVInflectionX, VVInflectionY, VVPositivePeakX, VVPositivePeakY, VVNegativePeakX, VVNegativePeakY);
 
@@ -2724,8 +2726,8 @@ namespace Ixritra.GX.CS.SELLANO
                         found = true;
                     }
 
-                    // A target with no match, or one whose mask value is not 1, gets dummies so
-                    // RemoveDummy drops it.
+                    // A target with no match, or one whose mask value is not 1, gets dummy peaks
+                    // (its row is kept).
                     if (!found || (this.bMaskExists && this.VVMask.iGetInt(i) != 1))
                     {
                         vxTempPeak.SetReal(i, -1E32);
