@@ -33,6 +33,13 @@ namespace GeoEngine.Core.GXNet
 
         public void DataVV(CVV vv) { CVV.Statistics(this, vv); }
 
+        /// <summary>The median of values in ascending order (the mean of the two middle ones when their number is even).</summary>
+        internal static double Median(IList<double> sorted)
+        {
+            int n = sorted.Count;
+            return n % 2 == 1 ? sorted[n / 2] : (sorted[n / 2 - 1] + sorted[n / 2]) / 2;
+        }
+
         /// <summary>A statistic of the values (a dummy when it has no value).</summary>
         public double rGetInfo(int info)
         {
@@ -53,9 +60,7 @@ namespace GeoEngine.Core.GXNet
                 case eST_PARAM.STAT_MAX: return values.Max();
                 case eST_PARAM.STAT_RANGE: return values.Max() - values.Min();
                 case eST_PARAM.STAT_MEAN: return mean;
-                case eST_PARAM.STAT_MEDIAN:
-                    var s = values.OrderBy(v => v).ToList();
-                    return n % 2 == 1 ? s[n / 2] : (s[n / 2 - 1] + s[n / 2]) / 2;
+                case eST_PARAM.STAT_MEDIAN: return Median(values.OrderBy(v => v).ToList());
                 case eST_PARAM.STAT_MODE: return values.GroupBy(v => v).OrderByDescending(g => g.Count()).First().Key;
                 case eST_PARAM.STAT_GEOMEAN: return values.All(v => v > 0) ? Math.Exp(values.Average(v => Math.Log(v))) : CSYS.rDUMMY;
                 case eST_PARAM.STAT_VARIANCE: return var;

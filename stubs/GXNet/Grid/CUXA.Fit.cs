@@ -132,7 +132,7 @@ namespace Ixritra.UXO.GXNet
         {
             var p = pts.Where(q => !CVV.IsDummy(q[col])).ToList();
             var sortedV = p.Select(q => q[col]).OrderBy(v => v).ToList();
-            double b = sortedV.Count % 2 == 1 ? sortedV[sortedV.Count / 2] : (sortedV[sortedV.Count / 2 - 1] + sortedV[sortedV.Count / 2]) / 2;
+            double b = CST.Median(sortedV);
             double w = p.Sum(q => Math.Abs(q[col] - b));
             if (w == 0) return null;
             double cx = p.Sum(q => Math.Abs(q[col] - b) * q[0]) / w, cy = p.Sum(q => Math.Abs(q[col] - b) * q[1]) / w;

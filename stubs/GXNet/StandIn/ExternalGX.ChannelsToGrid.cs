@@ -26,7 +26,7 @@ namespace StandIn
             if (method.Trim() == "") Session.Set(G, "GRIDING_METHOD", method = "Rangrid");
             string[] chans = (Session.Get(G, "CHANNELS_STRING") ?? "").Split(',').Select(c => c.Trim()).Where(c => c != "").ToArray();
             if (chans.Length == 0) Session.Error("ChannelsToGrid: no channels to grid (CHANTOGRIDS.CHANNELS_STRING).");
-            string prefix = (Session.Get(G, "GRID_PREFIX_STRING") ?? "").Trim(), suffix = (Session.Get(G, "GRID_SUFFIX_STRING") ?? "").Trim();
+            string prefix = Text(G, "GRID_PREFIX_STRING"), suffix = Text(G, "GRID_SUFFIX_STRING");
             Session.Set("RANGRID", "CS", Session.Get(G, "CELL_SIZE_DOUBLE") ?? "");
             foreach (string chan in chans)
             {

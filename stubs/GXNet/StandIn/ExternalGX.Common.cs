@@ -29,8 +29,8 @@ namespace StandIn
         }
 
         /// <summary>The X, Y and (when a channel is named) Z of the selected lines of the current
-        /// database, through its current X/Y channels; dummies left out.</summary>
-        static List<double[]> Points(string chan)
+        /// database (or of one line), through its current X/Y channels; dummies left out.</summary>
+        static List<double[]> Points(string chan, GdbSymb only = null)
         {
             GdbData db = CEDB.Current().Data;
             GdbSymb cx = db.Find(db.XYZ[0] == "" ? "X" : db.XYZ[0], GdbSymb.CHAN);
@@ -39,7 +39,7 @@ namespace StandIn
             if (cx == null || cy == null) Session.Error("The database has no current X and Y channels.");
             if (chan != null && cz == null) Session.Error("Channel \"" + chan + "\" does not exist.");
             var pts = new List<double[]>();
-            foreach (GdbSymb line in db.Lines.Where(l => l.Selected).ToList())
+            foreach (GdbSymb line in only != null ? new List<GdbSymb> { only } : db.Lines.Where(l => l.Selected).ToList())
             {
                 GdbChanData x = db.Get(line.Handle, cx.Handle, false), y = db.Get(line.Handle, cy.Handle, false);
                 GdbChanData z = cz == null ? null : db.Get(line.Handle, cz.Handle, false);
@@ -69,13 +69,13 @@ namespace StandIn
 
         static double Setting(string group, string name)
         {
-            double v = CVV.ParseReal(Session.Get(group, name) ?? "");
-            return CVV.IsDummy(v) || !(v > 0) ? double.NaN : v;
+            double v = Real(group, name, double.NaN);
+            return v > 0 ? v : double.NaN;
         }
 
         static int RanGrid()
         {
-            string chan = Session.Get("RANGRID", "CHAN") ?? "", file = Session.Get("RANGRID", "GRID") ?? "";
+            string chan = Text("RANGRID", "CHAN"), file = Text("RANGRID", "GRID");
             if (chan.Trim() == "" || file.Trim() == "") Session.Error("rangrid: a channel and a grid file are needed.");
             List<double[]> pts = Points(chan.Trim());
             if (pts.Count == 0) Session.Error("rangrid: channel \"" + chan + "\" has no data on the selected lines.");
@@ -138,7 +138,7 @@ namespace StandIn
 
         static int GridImg1()
         {
-            string file = (Session.Get("GRIDIMG1", "GRID") ?? "").Trim();
+            string file = Text("GRIDIMG1", "GRID");
             CIMG g = CIMG.Read(file);
             MapDoc doc = CurrentMap();
             MapGroup grp = NewGroup(View(doc, "Data"), "AGG_" + Path.GetFileNameWithoutExtension(file));

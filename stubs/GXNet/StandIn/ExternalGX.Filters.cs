@@ -52,18 +52,6 @@ namespace StandIn
             }));
         }
 
-        static double Real(string group, string name, double def)
-        {
-            double v = CVV.ParseReal(Session.Get(group, name) ?? "");
-            return CVV.IsDummy(v) ? def : v;
-        }
-
-        static int Int(string group, string name, int def)
-        {
-            double v = Real(group, name, CSYS.rDUMMY);
-            return CVV.IsDummy(v) ? def : (int)Math.Round(v);
-        }
-
         /// <summary>On each selected line of the current database: OUT of the group computed from
         /// the channels named by the settings ins (same fids as the first).</summary>
         static int Lines(string group, string[] ins, Func<double[][], double[]> f)
@@ -153,7 +141,7 @@ namespace StandIn
                 {
                     case CDU.eDU_STAT.STAT_MIN: r[i] = w[0]; break;
                     case CDU.eDU_STAT.STAT_MAX: r[i] = w[w.Count - 1]; break;
-                    case CDU.eDU_STAT.STAT_MED: r[i] = w.Count % 2 == 1 ? w[w.Count / 2] : (w[w.Count / 2 - 1] + w[w.Count / 2]) / 2; break;
+                    case CDU.eDU_STAT.STAT_MED: r[i] = CST.Median(w); break;
                     case CDU.eDU_STAT.STAT_STDDEV: r[i] = w.Count < 2 ? 0 : Math.Sqrt(w.Sum(d => (d - mean) * (d - mean)) / (w.Count - 1)); break;
                     default: r[i] = mean; break;
                 }

@@ -30,7 +30,7 @@ namespace StandIn
             GdbData copy = GdbData.Read(path);
             Func<string, string[]> names = key =>
             {
-                string v = (Session.Get("DBSUBSET", key) ?? "").Trim();
+                string v = Text("DBSUBSET", key);
                 return v == "" || v.Equals("All", StringComparison.OrdinalIgnoreCase) ? null : v.Split(',', ';').Select(s => s.Trim()).ToArray();
             };
             string[] lines = names("LINES"), chans = names("CHANNELS");

@@ -29,14 +29,14 @@ namespace StandIn
             Add("newmap", () => NewMap(Session.Get("NEWMAP", "MAP")));
             Add("ucenewmap", () => NewMap(Session.Get("UCENEWMAP", "MAPNAME")));
             Add("symbols", () => Symbols("SYMB", null));
-            Add("uceclasymb", () => Symbols("CLSYMB", (Session.Get("UCECLASYMB", "CHANNEL") ?? "").Trim()));
+            Add("uceclasymb", () => Symbols("CLSYMB", Text("UCECLASYMB", "CHANNEL")));
             Add("ucepath", UcePath);
             Add("profile", Profile);
         }
 
         static int NewGdb()
         {
-            string name = (Session.Get("CREATE", "NAME") ?? "").Trim();
+            string name = Text("CREATE", "NAME");
             Databases.Create(name);
             Session.Print("  NewGDB", name);
             return 0;
@@ -101,16 +101,8 @@ namespace StandIn
         /// <summary>The X/Y (and channel) rows of each selected line of the current database, by line name.</summary>
         static List<KeyValuePair<string, List<double[]>>> LinePoints(string chan)
         {
-            var lines = new List<KeyValuePair<string, List<double[]>>>();
-            GdbData db = CEDB.Current().Data;
-            List<GdbSymb> keep = db.Lines.Where(l => l.Selected).ToList();
-            foreach (GdbSymb line in keep)
-            {
-                foreach (GdbSymb other in keep) other.Selected = other == line;
-                try { lines.Add(new KeyValuePair<string, List<double[]>>(line.Name, Points(chan))); }
-                finally { foreach (GdbSymb other in keep) other.Selected = true; }
-            }
-            return lines;
+            return CEDB.Current().Data.Lines.Where(l => l.Selected).ToList()
+                .Select(l => new KeyValuePair<string, List<double[]>>(l.Name, Points(chan, l))).ToList();
         }
 
         static int UcePath()
@@ -130,7 +122,7 @@ namespace StandIn
 
         static int Profile()
         {
-            string chan = (Session.Get("PROFILE", "CHANNEL") ?? "").Trim(), group = "";
+            string chan = Text("PROFILE", "CHANNEL"), group = "";
             CSTR.IGenGroupName("PROFILE", DatabaseName(), chan, ref group);
             MapGroup g = NewGroup(View(CurrentMap(), "Data"), group);
             double scale = CVV.ParseReal(Session.Get("PROFILE", "SCALE") ?? "");

@@ -20,12 +20,6 @@ namespace StandIn
             Add("ucewindowstats", WindowStats);
         }
 
-        static double Real(string group, string name)
-        {
-            double v = CSYS.rGetReal(group, name);
-            return CVV.IsDummy(v) ? CSYS.rDUMMY : v;
-        }
-
         /// <summary>GRIDPEAK: the peaks of GRID (cells larger than their neighbours along BLAKELY of
         /// the four directions, at least CUTOFF when it is set) into the line LINE of the current
         /// database: their positions in its current X and Y channels, their values in Grid_value.</summary>

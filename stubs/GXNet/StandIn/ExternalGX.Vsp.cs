@@ -21,8 +21,6 @@ namespace StandIn
             Add("importarc", ImportArc);
         }
 
-        static string VspSetting(string group, string name) { return (Session.Get(group, name) ?? "").Trim(); }
-
         static GdbSymb Channel(GdbData g, string gx, string name)
         {
             GdbSymb c = g.Find(name, GdbSymb.CHAN);
@@ -35,8 +33,8 @@ namespace StandIn
         static int CopyChan()
         {
             GdbData g = CEDB.Current().Data;
-            GdbSymb from = Channel(g, "copy", VspSetting("COPY", "FROM"));
-            string toName = VspSetting("COPY", "TO");
+            GdbSymb from = Channel(g, "copy", Text("COPY", "FROM"));
+            string toName = Text("COPY", "TO");
             GdbSymb to = g.Find(toName, GdbSymb.CHAN);
             if (to == null)
             {
@@ -64,12 +62,12 @@ namespace StandIn
         static int PolyMask()
         {
             GdbData g = CEDB.Current().Data;
-            GdbSymb x = Channel(g, "polymask", VspSetting("POLYMASK", "INX")), y = Channel(g, "polymask", VspSetting("POLYMASK", "INY"));
-            GdbSymb mask = Channel(g, "polymask", VspSetting("POLYMASK", "MASK"));
-            bool inside = VspSetting("POLYMASK", "DUMMY").Equals("Inside", StringComparison.OrdinalIgnoreCase);
+            GdbSymb x = Channel(g, "polymask", Text("POLYMASK", "INX")), y = Channel(g, "polymask", Text("POLYMASK", "INY"));
+            GdbSymb mask = Channel(g, "polymask", Text("POLYMASK", "MASK"));
+            bool inside = Text("POLYMASK", "DUMMY").Equals("Inside", StringComparison.OrdinalIgnoreCase);
             using (CPLY ply = CPLY.Create())
             {
-                ply.LoadTable(VspSetting("POLYMASK", "FILE"));
+                ply.LoadTable(Text("POLYMASK", "FILE"));
                 foreach (GdbSymb line in g.Lines.Where(l => l.Selected))
                 {
                     GdbChanData xs = g.Get(line.Handle, x.Handle, false), ys = g.Get(line.Handle, y.Handle, false), m = g.Get(line.Handle, mask.Handle, false);
@@ -89,9 +87,9 @@ namespace StandIn
         static int SortAll()
         {
             GdbData g = CEDB.Current().Data;
-            GdbSymb key = Channel(g, "sortal", VspSetting("SORTALL", "CHANNEL"));
-            bool down = VspSetting("SORTALL", "ORDER").StartsWith("d", StringComparison.OrdinalIgnoreCase);
-            bool readOnly = VspSetting("SORTALL", "READONLY").StartsWith("y", StringComparison.OrdinalIgnoreCase);
+            GdbSymb key = Channel(g, "sortal", Text("SORTALL", "CHANNEL"));
+            bool down = Text("SORTALL", "ORDER").StartsWith("d", StringComparison.OrdinalIgnoreCase);
+            bool readOnly = Text("SORTALL", "READONLY").StartsWith("y", StringComparison.OrdinalIgnoreCase);
             foreach (GdbSymb line in g.Lines.Where(l => l.Selected))
             {
                 GdbChanData k = g.Get(line.Handle, key.Handle, false);
@@ -120,7 +118,7 @@ namespace StandIn
             GdbData g = edb.Data;
             GdbSymb x = Channel(g, "expshp", g.XYZ[0]), y = Channel(g, "expshp", g.XYZ[1]);
             List<GdbSymb> chans = edb.Shown.Select(n => g.Find(n, GdbSymb.CHAN)).Where(c => c != null).ToList();
-            using (CSHP shp = CSHP.Create(VspSetting("EXPSHP", "FILE"), 1))
+            using (CSHP shp = CSHP.Create(Text("EXPSHP", "FILE"), 1))
             {
                 int[] fields = chans.Select(c => c.Type < 0 ? shp.iAddStringField(c.Name, c.Width) : shp.iAddRealField(c.Name, c.Decimals)).ToArray();
                 foreach (GdbSymb line in g.Lines.Where(l => l.Selected))
@@ -141,7 +139,7 @@ namespace StandIn
                     }
                 }
             }
-            Session.Print("  expshp", VspSetting("EXPSHP", "FILE"));
+            Session.Print("  expshp", Text("EXPSHP", "FILE"));
             return 0;
         }
 
@@ -150,15 +148,15 @@ namespace StandIn
         /// X/Y; and into map MAP (when MAPOUT is 1): each shape in group of the file's name of view Data.</summary>
         static int ImportArc()
         {
-            string file = VspSetting("IMPORTARC", "FILES").Split(';')[0].Trim();
+            string file = Text("IMPORTARC", "FILES").Split(';')[0].Trim();
             List<KeyValuePair<string, bool>> fields;
             List<string[]> items;
             List<double[]> shapes;
             string prj;
             CSHP.Read(file, out fields, out items, out shapes, out prj);
-            if (VspSetting("IMPORTARC", "DBOUT") == "1")
+            if (Text("IMPORTARC", "DBOUT") == "1")
             {
-                GdbData g = Databases.Create(VspSetting("IMPORTARC", "DB"));
+                GdbData g = Databases.Create(Text("IMPORTARC", "DB"));
                 GdbSymb line = g.Add("L0", GdbSymb.LINE);
                 var columns = fields.Select(f => f.Key).ToList();
                 foreach (string xy in new[] { "X", "Y" })
@@ -180,9 +178,9 @@ namespace StandIn
                 g.XYZ[1] = g.Find("Y", GdbSymb.CHAN).Name;
                 g.Write();
             }
-            if (VspSetting("IMPORTARC", "MAPOUT") == "1")
+            if (Text("IMPORTARC", "MAPOUT") == "1")
             {
-                MapDoc map = Maps.Create(VspSetting("IMPORTARC", "MAP"));
+                MapDoc map = Maps.Create(Text("IMPORTARC", "MAP"));
                 MapGroup group = map.AddView("Data").Add(System.IO.Path.GetFileNameWithoutExtension(file));
                 foreach (double[] p in shapes)
                 {

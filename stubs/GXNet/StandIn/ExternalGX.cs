@@ -6,6 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using GeoEngine.Core.GXNet;
 
 namespace StandIn
 {
@@ -34,6 +35,22 @@ namespace StandIn
             foreach (string n in names)
                 Session.Print("  " + group + "." + n, Session.Get(group, n) ?? "");
             return 0;
+        }
+
+        /// <summary>A setting as text, trimmed ("" when it is not set).</summary>
+        static string Text(string group, string name) { return (Session.Get(group, name) ?? "").Trim(); }
+
+        /// <summary>A setting as a number; def when it is not set or not a number.</summary>
+        static double Real(string group, string name, double def = CSYS.rDUMMY)
+        {
+            double v = CVV.ParseReal(Session.Get(group, name) ?? "");
+            return CVV.IsDummy(v) ? def : v;
+        }
+
+        static int Int(string group, string name, int def)
+        {
+            double v = Real(group, name);
+            return CVV.IsDummy(v) ? def : (int)Math.Round(v);
         }
 
         /// <summary>Runs a GX that is not here, by its name ("name", "name.gx" or "name.GX").</summary>
