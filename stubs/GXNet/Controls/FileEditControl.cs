@@ -23,7 +23,7 @@ namespace Ixritra.GX.Controls
         /// <summary>Unless set, a file to open must exist and a file to save need not.</summary>
         public FileMustExistEnum FileMustExist
         {
-            get { return mustExist ?? (FileOpenSave == FileOpenSaveEnum.Save ? FileMustExistEnum.No : FileMustExistEnum.MustExist); }
+            get { return mustExist ?? (FileOpenSave == FileOpenSaveEnum.Save || FileOpenSave == FileOpenSaveEnum.OpenForSave ? FileMustExistEnum.No : FileMustExistEnum.MustExist); }
             set { mustExist = value; }
         }
         public FileMustBeWriteableEnum FileMustBeWriteable { get; set; }
@@ -56,8 +56,7 @@ namespace Ixritra.GX.Controls
         internal override string Check(string text)
         {
             bool exists = File.Exists(strFilePath());
-            // A file opened for saving is to be written: it need not exist yet.
-            if (!exists && FileOpenSave != FileOpenSaveEnum.OpenForSave && (FileMustExist == FileMustExistEnum.MustExist || FileMustExist == FileMustExistEnum.Optional))
+            if (!exists && (FileMustExist == FileMustExistEnum.MustExist || FileMustExist == FileMustExistEnum.Optional))
                 return "The file \"" + strFilePath() + "\" does not exist.";
             return null;
         }
