@@ -83,6 +83,17 @@ X Y ID Mask
         }
 
         [Fact]
+        public void TargetFit_Batch_EM61MarkII_ReadsItsSavedMode()
+        {
+            using (Host h = Survey())
+            {
+                Assert.Equal(0, h.Run("SELLANO.ucetargetfit", FitArgs("UXANALYZE.INST=4").Concat(new[] { "--batch" }).ToArray()));
+                Assert.Equal(33 / 17.0, h.Values("targets.gdb", "Targets", "Fit_X")[0], 9);
+                Assert.Equal(9.5 / 17, h.Values("targets.gdb", "Targets", "Fit_Y")[0], 9);
+            }
+        }
+
+        [Fact]
         public void TargetFit_Batch_RefusesAMaskChannelNotThere()
         {
             using (Host h = Survey())

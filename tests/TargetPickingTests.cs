@@ -151,7 +151,8 @@ X Y Mag
                 Assert.DoesNotContain("*,*", System.IO.File.ReadAllText(h.PathOf("dip.map")));
             }
         }
-            [Fact]
+
+        [Fact]
         public void MoveDipoles_MovedPoleResampledAndCrossoverRecomputed()
         {
             using (var h = new Host())
@@ -169,7 +170,8 @@ X Y Mag
                 Assert.Contains("SYMBOL 20,26", System.IO.File.ReadAllText(h.PathOf("dip.map")));
             }
         }
-            [Fact]
+
+        [Fact]
         public void MoveDipoles_TargetsWithoutXChannelGiveTheMessage()
         {
             using (var h = new Host())
@@ -312,7 +314,8 @@ X Y Mag
                 Assert.Equal("Targets", h.Setting("UCEDISPLAYTARGETWINDOWS", "GROUP"));
             }
         }
-            [Fact]
+
+        [Fact]
         public void RedefineTargetWindow_MovedVertexRewritesFileAndMap()
         {
             using (var h = new Host())
@@ -329,7 +332,8 @@ X Y Mag
                 Assert.Contains("You either did not click inside a target window", h.Out);
             }
         }
-            [Fact]
+
+        [Fact]
         public void GenerateId_CombinationNumbersOnAcrossLines()
         {
             using (var h = new Host())
@@ -341,7 +345,8 @@ X Y Mag
                 Assert.Equal(new[] { "NW_12_0002", "NW_12_0003" }, h.Data("targets.gdb", "T2", "NewID").Str.ToArray());
             }
         }
-            [Fact]
+
+        [Fact]
         public void PostDigAnalyse_UnsubstantiatedDigsPassBelowThreshold()
         {
             using (var h = new Host())

@@ -508,7 +508,7 @@ namespace Ixritra.GX.CS.SELLANO
             dao.Add(0, "Mean_Speed", GetString("UCEVELOCITY", "MEAN_VELOCITY"));
             dao.Add(0, "StdDev_Speed", GetString("UCEVELOCITY", "STDDEV_VELOCITY"));
             dao.Add(0, "Percent_Pass", GetString("UCEVELOCITY", "PERCENT_PASS"));
-            dao.Add(0, "Speed_Map_ID ", System.IO.Path.GetFileName(GetString("UCEVELOCITY", "MAP")));
+            dao.Add(0, "Speed_Map_ID", System.IO.Path.GetFileName(GetString("UCEVELOCITY", "MAP")));
         }
         
         private void SetParamsUceCalibrate(UceDao dao)

@@ -424,8 +424,6 @@ namespace Ixritra.GX.CS.SELLANO
 
                 cmbStatusCh.Items.Add(sScratch);
                 cmbAmplitudeCh.Items.Add(sScratch);
-                // Output names are lowercased, so SelectedItem below matches only a saved output
-                // name that is already lowercase.
                 cmbOutCh.Items.Add(sScratch.ToLower());
             }
             m_hLST.Dispose();
@@ -454,7 +452,7 @@ namespace Ixritra.GX.CS.SELLANO
                 // in the database before the run.
                 if (m_hDB.iExistSymb(m_strResultsChan, SYMB_CHAN) == 0)
                     m_hDB.CreateSymb(m_strResultsChan, SYMB_CHAN, 0, CHAN_TYPE_STRING64);
-                cmbOutCh.SelectedItem = m_strResultsChan;
+                cmbOutCh.Text = m_strResultsChan;
             }
             m_hDB.Dispose();
         }

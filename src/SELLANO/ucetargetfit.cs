@@ -1212,8 +1212,8 @@ namespace Ixritra.GX.CS.SELLANO
             CLST hLST = null;
             foreach (Control ctrl in m_grpSurveyGDB.Controls)
             {
-                // Only visible combos are cleared and refilled; hidden ones keep their old items.
-                if ((ctrl.Name.IndexOf("m_cmb") == 0) && ctrl.Visible)
+                // Only enabled (shown) combos are cleared and refilled; hidden ones keep their old items.
+                if ((ctrl.Name.IndexOf("m_cmb") == 0) && ctrl.Enabled)
                 {
                     ComboBoxControl cmb = (ComboBoxControl)ctrl;
                     cmb.Items.Clear();
@@ -1235,7 +1235,7 @@ namespace Ixritra.GX.CS.SELLANO
 
                     foreach (Control item in m_grpSurveyGDB.Controls)
                     {
-                        if ((item.Name.IndexOf("m_cmb") == 0) && item.Visible)
+                        if ((item.Name.IndexOf("m_cmb") == 0) && item.Enabled)
                         {
                             ComboBoxControl cmb = (ComboBoxControl)item;
 
@@ -1368,7 +1368,7 @@ namespace Ixritra.GX.CS.SELLANO
 
             foreach (Control item in m_grpSensorParameters.Controls)
             {
-                if (item.Visible)
+                if (item.Enabled)
                 {
                     if (item.Name.IndexOf("m_cmb") == 0)
                     {

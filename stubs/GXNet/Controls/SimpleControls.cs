@@ -11,6 +11,9 @@ namespace Ixritra.GX.Controls
 {
     public class LabelControl : Label
     {
+        // Sized to its text unless the designer turns it off.
+        public LabelControl() { AutoSize = true; }
+
         /// <summary>The control this label names.</summary>
         public Control BuddyControl { get; set; }
         public bool ForceRequired { get; set; }
