@@ -720,13 +720,13 @@ namespace Ixritra.GX.CS.SELLANO
                         {
                             // Percentage of the spike mean above the expected value. Example:
                             // spike 110 against expected 100 gives 10, which fails; a spike below
-                            // the expected value gives a negative result and passes. An expected
-                            // value of 0 divides by zero.
+                            // the expected value gives a negative result, tested by its size. An
+                            // expected value of 0 divides by zero.
                             differencePrecentage = (item.Value.SpikeMean - item.Value.ExpectedValueWithObject) / item.Value.ExpectedValueWithObject * 100;
                             dao.Add(0, "Static_Response_%Difference_" + channelNames[i], differencePrecentage.ToString());
                         }
 
-                        if (differencePrecentage >= 10)
+                        if (System.Math.Abs(differencePrecentage) >= 10)
                         {
                             calibrationIsGood = false;
                         }
