@@ -78,7 +78,7 @@ namespace GXTests
                 string db = AccessDb.Create(h);
                 Assert.Equal(0, h.Run(Gx, "--batch", "--set", "UCESETUP.DIDDB=" + db, "--set", "UCEACCESSDB.GX=UCEVELOCITY",
                     "--set", "UCEVELOCITY.GDB=" + h.PathOf("survey.gdb"), "--set", "UCEVELOCITY.MEAN_VELOCITY=1.5", "--set", "UCEVELOCITY.MAP=" + h.PathOf("speed.map")));
-                Assert.Equal(new[] { "survey|1.50|speed.map" }, AccessDb.Rows(db, "SELECT Dataset_ID, Mean_Speed, Speed_Map_ID FROM Speed_Table"));
+                Assert.Equal(new[] { "survey|1.5|speed.map" }, AccessDb.Rows(db, "SELECT Dataset_ID, Mean_Speed, Speed_Map_ID FROM Speed_Table"));
             }
         }
 

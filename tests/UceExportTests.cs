@@ -80,7 +80,7 @@ CHANNEL Amp double decimals=2
                 AccessDb.Exec(db, "INSERT INTO Anomaly_Table (Target_ID, Easting) VALUES ('T1', 'old')");
                 Assert.Equal(0, h.Run("SELLANO.UceExportTargetList", new[] { "--batch" }.Concat(TargetSettings(h, db)).ToArray()));
                 string group = h.PathOf("targets.gdb") + ";Targets";
-                Assert.Equal(new[] { "survey|" + group + "|T1|10|20|3.50", "survey|" + group + "|T2|11|21|4.25" }, AccessDb.Rows(db, Anomalies));
+                Assert.Equal(new[] { "survey|" + group + "|T1|10|20|3.5", "survey|" + group + "|T2|11|21|4.25" }, AccessDb.Rows(db, Anomalies));
                 Assert.Equal(h.PathOf("targets.gdb"), h.Setting("UCESETUP", "UCETARGETDB"));
             }
         }

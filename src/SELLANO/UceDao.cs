@@ -36,9 +36,9 @@ namespace Ixritra.GX.CS.SELLANO
             lstTablesToBeUpdated.Add("coverage_table", new Column() { Name = "DatasetType", FieldSize = 10, Required = true });
             lstTablesToBeUpdated.Add("data_processing", new Column() { Name = "DatasetType", FieldSize = 10, Required = true });
             lstTablesToBeUpdated.Add("dataset_table", new Column() { Name = "DatasetType", FieldSize = 10, Required = true });
-            lstTablesToBeUpdated.Add("dynamic_repeatability_table(not required if ivs)", new Column() { Name = "DatasetType", FieldSize = 10, Required = true });
-            lstTablesToBeUpdated.Add("dynamic_repeatability_transects_table(not required if ivs)", new Column() { Name = "DatasetType", FieldSize = 10, Required = true });
-            lstTablesToBeUpdated.Add("geodetic_internal_consistency_table(for fiducial)", new Column() { Name = "DatasetType", FieldSize = 10, Required = false });
+            lstTablesToBeUpdated.Add("dynamic_repeatability_table", new Column() { Name = "DatasetType", FieldSize = 10, Required = true }); // not required if ivs
+            lstTablesToBeUpdated.Add("dynamic_repeatability_transects_table", new Column() { Name = "DatasetType", FieldSize = 10, Required = true }); // not required if ivs
+            lstTablesToBeUpdated.Add("geodetic_internal_consistency_table", new Column() { Name = "DatasetType", FieldSize = 10, Required = false }); // for fiducial
             lstTablesToBeUpdated.Add("repeat_lines_table", new Column() { Name = "DatasetType", FieldSize = 10, Required = true });
             lstTablesToBeUpdated.Add("speed_table", new Column() { Name = "DatasetType", FieldSize = 10, Required = true });
             lstTablesToBeUpdated.Add("static_repeatability_test_table", new Column() { Name = "DatasetType", FieldSize = 10, Required = false });
@@ -107,7 +107,7 @@ namespace Ixritra.GX.CS.SELLANO
                         int i = int.MinValue;
                         if (double.TryParse(value, out d) && !int.TryParse(value, out i))
                         {
-                            parameterValues.Add(d.ToString("0.00")); //added to fix decimal issue in database for float values e.g. 8.2999999999999990E+001           
+                            parameterValues.Add(d.ToString("G15")); //added for decimal issue in database for float values e.g. 8.2999999999999990E+001           
                         }
                         else
                         {
