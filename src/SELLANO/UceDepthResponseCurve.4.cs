@@ -815,9 +815,8 @@ namespace Ixritra.GX.CS.SELLANO
 
             foreach (string param_value in tokens)
             {
-                // Matches on substring, so the first token containing the name wins. "T1" also
-                // matches "T10:..." when that comes first.
-                if (param_value.IndexOf(_param) != -1)
+                // Matches only the gate name before ':', so "T1" does not match "T10:...".
+                if (param_value.StartsWith(_param + ":", StringComparison.Ordinal))
                 {
                     int clnIndex = param_value.IndexOf(':');
                     // A token ending in ':' counts as found, with an empty value.
