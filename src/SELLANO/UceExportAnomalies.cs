@@ -227,10 +227,10 @@ namespace Ixritra.GX.CS.SELLANO
                     row.ErrorText = "The Access table column already exists.";
                     dgv.Rows[rowIndex].ErrorText = "The Access table column already exists.";
                     ControlErrorProvider.SetError(dgv, string.Format("The Access table column entries must be unique. {0} already exists.", value));
-                    // The view scrolls to the existing row that holds the same name and moves
-                    // focus there.
+                    // The view scrolls to the existing row that holds the same name and selects
+                    // its cell, while the edited cell keeps focus.
                     dgv.FirstDisplayedCell = row.Cells[0];
-                    dgv.CurrentCell = row.Cells[0];
+                    row.Cells[0].Selected = true;
 
                     break;
                 }                
@@ -321,6 +321,7 @@ namespace Ixritra.GX.CS.SELLANO
 
                         string targetID = string.Empty;
                         string val = string.Empty;
+                        string targetKey = valuesToExport.Keys.FirstOrDefault(k => k.Trim().ToLower() == TARGET_ID_NAME.ToLower());
                         for (int i = 0; i < numRows; i++)
                         {
                             CSYS.ProgUpdateL(i, numRows);
@@ -328,7 +329,10 @@ namespace Ixritra.GX.CS.SELLANO
                             // Rows are indexed by the Target_ID channel, so the length of
                             // whichever channel was read first sets the loop count. Each other
                             // channel is read only while its own length is greater than i.
-                            valuesToExport[TARGET_ID_NAME].IGetString(i, ref targetID);
+                            if (targetKey != null)
+                            {
+                                valuesToExport[targetKey].IGetString(i, ref targetID);
+                            }
 
                             // Rows with a dummy target ID are never written. They are also ignored
                             // by the duplicate check in FindDuplicateTargetIDs.
@@ -763,10 +767,10 @@ namespace Ixritra.GX.CS.SELLANO
         {
             foreach (DataGridViewRow row in dgv.Rows)
             {
-                // This lookup matches case-sensitively and returns the first matching row, while
-                // ChildValidation matches without regard to case.
+                // Matches as ChildValidation does, trimmed and without regard to case, and returns
+                // the first matching row.
                 if (row.Cells[0].Value != null &&
-                    row.Cells[0].Value.ToString() == TARGET_ID_NAME)
+                    row.Cells[0].Value.ToString().Trim().ToLower() == TARGET_ID_NAME.ToLower())
                 {
                     return row.Cells[1].Value != null ? row.Cells[1].Value.ToString() : string.Empty;
                 }
