@@ -1115,7 +1115,7 @@ namespace Ixritra.GX.CS.SELLANO
             }
 
             // Continuing the example, "Transect-TXT" splits into ["Transect","TXT"].
-            // "Design-Parameters-TXT" splits into three parts, which is why the three-part form
+            // "Design-Parameters-TXT" splits into three parts, which is why the design form
             // reads its format from the third part.
             tmpSectionName = tmpSectionName.Replace("VSP-UXO", string.Empty).Trim(new char[] { '-' });
             string[] sectionInfo = tmpSectionName.Split(new char[] { '-' });
@@ -1161,8 +1161,9 @@ namespace Ixritra.GX.CS.SELLANO
             //b) if the length of sectionInfo is 3, then sectionInfo[2] is the file size
             FileFormatEnum fileFormatEnum = FileFormatEnum.Txt;
             int index = 1;
-            // With more than three parts, the format is still read from the second part.
-            if (sectionInfo.Length == 3)
+            // The two-word design type moves the format to the third part. Other types read it
+            // from the second part.
+            if (sectionInfo.Length >= 3 && sectionInfo[0].ToLower() == "design")
             {
                 index = 2;
             }
