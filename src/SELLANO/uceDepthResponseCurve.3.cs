@@ -397,6 +397,11 @@ namespace Ixritra.GX.CS.SELLANO
                 {
                     MessageBox.Show(ex.Message, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
+                finally
+                {
+                    if (db != null) EDB_Survey.UnLock();
+                    gxList.Dispose();
+                }
             }
         }
         void MunitionType_SelectionSetWithGXParameter()
