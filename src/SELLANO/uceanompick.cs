@@ -726,6 +726,8 @@ namespace Ixritra.GX.CS.SELLANO
 
             CVV[] VVch = new CVV[iSelectedChannelsCount];
             CVV[] VVoch = new CVV[iSelectedChannelsCount];
+            CEDB hTargetEDB = null;
+            CDB hTargetDB = null;
 
             try
             {
@@ -1005,6 +1007,8 @@ namespace Ixritra.GX.CS.SELLANO
 
                     CEDB hEDB = CEDB.Load(this.sTargetDatabase);
                     CDB hDB = hEDB.Lock();
+                    hTargetEDB = hEDB;
+                    hTargetDB = hDB;
                     int iGroup = CALL.FIND_FAILED;
 
                     // Append reuses the existing group. Overwrite deletes it and recreates it. New
@@ -1187,6 +1191,7 @@ namespace Ixritra.GX.CS.SELLANO
                     hDB.Select(this.sTargetGroup, 0);
                     hDB.DelLine0();
                     hEDB.UnLock();
+                    hTargetEDB = null;
 
                     if (CSYS.iInteractive() == 1)
                         hEDB.GotoLine(iGroup);
@@ -1236,6 +1241,12 @@ namespace Ixritra.GX.CS.SELLANO
             }
             finally
             {
+                if (hTargetEDB != null)
+                {
+                    hTargetDB.UnLockAllSymb();
+                    hTargetEDB.UnLock();
+                }
+
                 ReleaseSiteDB(this.sDatabase);
 
                 if (VVd != null)
