@@ -226,7 +226,7 @@ namespace Ixritra.GX.CS.SELLANO.ucedao
                 else
                 {
                     // create a new node with parametrs and add it
-                   XmlNode newParamNode = this.doc.CreateNode(XmlNodeType.Element, "parameter", "");
+                   XmlNode newParamNode = this.doc.CreateNode(XmlNodeType.Element, processNode.Prefix, "parameter", NS_GEO);
 
 			       XmlAttribute nameAttr = this.doc.CreateAttribute("name");
                    nameAttr.Value = keyName;
@@ -253,6 +253,10 @@ namespace Ixritra.GX.CS.SELLANO.ucedao
             //The database name is in parameter element with @name="bUXODb::surveydb" ($gdb variable)
             // @value is data base path. 
             XmlNodeList processNodes = GetProcessesFromXML();
+            if (processNodes == null)
+            {
+                return dbName;
+            }
 
             // Returns the value of the first parameter across all processes whose name contains
             // "::surveydb" in any case. Returns an empty string if there is none.
