@@ -2578,7 +2578,7 @@ namespace Ixritra.GX.CS.SELLANO
                 // The window is inverted as g0 = max - g1, so the lowest values become the highest
                 // and gridpeak can find negative poles as ordinary peaks. For example, with max
                 // 500, a cell of -120 becomes 620.
-                hIEXP.DoFormula("g0=" + rMax.ToString() + "-g1;", 1024);//EXP_RANGE_VIEW
+                hIEXP.DoFormula("g0=" + rMax.ToString(System.Globalization.CultureInfo.InvariantCulture) + "-g1;", 1024);//EXP_RANGE_VIEW
                 hIEXP.Dispose();
                 hIMGNew.Dispose();
 
