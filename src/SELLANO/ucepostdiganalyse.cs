@@ -872,11 +872,12 @@ namespace Ixritra.GX.CS.SELLANO
             if (tbTargetDB.Text.Length > 0)
             {
                 // This runs on every keystroke, so partial names are checked and rejected until
-                // they match an existing file.
+                // they match an existing file; while the user is typing, no message is shown.
                 m_strCurDBName = System.IO.Path.Combine(m_strGDBDirectory, tbTargetDB.Text.Trim());
                 if (CSYS.iFileExist(m_strCurDBName) == 0)
                 {
-                    MessageBox.Show("Please select an existing database.");
+                    if (!tbTargetDB.Focused)
+                        MessageBox.Show("Please select an existing database.");
                     m_strCurDBName = "";
                     return;
                 }
