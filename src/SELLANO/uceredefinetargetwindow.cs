@@ -296,10 +296,16 @@ namespace Ixritra.GX.CS.SELLANO
                 // The data view is needed only to list existing groups for FillPolygonList. It is
                 // released and the map unlocked right after.
                 this.hDataView = GeoEngine.Core.GXNet.CMVIEW.Create(this.hMAP, ucedisplaytargetwindows.sDataViewName, 2);
-                this.FillPolygonList();
-                this.hDataView.Dispose();
-                this.hEMAP.UnLock();
-                this.hMAP.Dispose();
+                try
+                {
+                    this.FillPolygonList();
+                }
+                finally
+                {
+                    this.hDataView.Dispose();
+                    this.hEMAP.UnLock();
+                    this.hMAP.Dispose();
+                }
                 while (true)
                 {
                     string str = "";
