@@ -395,8 +395,9 @@ namespace Ixritra.GX.CS.SELLANO
             CSYS.SetInt(ini.GroupName, "COILSIZE", iCoilSize);
 
             // Target channels are renamed to the UXA_ prefix before fitting and renamed back at
-            // the end of Execute, so an abort in between leaves them as UXA_.
+            // the end of Execute, or in the finally block when the run aborts in between.
             this.RenameTargetChannelPrefix("UXO_", "UXA_", false);
+            bool bFitDone = false;
 
             CEDB hEDB = null;
             CDB hDB = null;
@@ -839,6 +840,7 @@ namespace Ixritra.GX.CS.SELLANO
                 CSYS.SetString(m_strUCEDISPLAYTARGETWINDOWS, "POLYGONPREFIX", m_cmbPolyPrefix.strGetName());
                 CSYS.iGetTimer(0, ref m_rStartTime, ref m_rElapsedTime);
                 AddToReport();
+                bFitDone = true;
             }
             finally
             {
@@ -852,6 +854,11 @@ namespace Ixritra.GX.CS.SELLANO
                 if (hCommentVV2 != null) { hCommentVV2.Dispose(); }
                 if (hChanVV2 != null) { hChanVV2.Dispose(); }
                 if (hChanVV1 != null) { hChanVV1.Dispose(); }
+
+                if (!bFitDone)
+                {
+                    RenameTargetChannelPrefix("UXA_", "UXO_", false);
+                }
             }
 
             // This runs only when Execute gets past the finally block without aborting, restoring
