@@ -538,6 +538,14 @@ namespace Ixritra.GX.CS.UXO
                 int symY = db.GetXYZChanSymb(1);
                 db.IGetChanName(symY, ref sY);
 
+                if( (string.Compare(sXL, sX, true) == 0) || (string.Compare(sXL, sY, true) == 0) ||
+                    (string.Compare(sYL, sX, true) == 0) || (string.Compare(sYL, sY, true) == 0) ||
+                    (string.Compare(sXR, sX, true) == 0) || (string.Compare(sXR, sY, true) == 0) ||
+                    (string.Compare(sYR, sX, true) == 0) || (string.Compare(sYR, sY, true) == 0) )
+                {
+                    CSYS.Abort("Output channels can not be the current X or Y channel.");
+                }
+
                 // delete any existing output and backup channels,
                 // then duplicate the X/Y channels into them
                 if( db.iExistSymb(sXL,(int)CDB.DBsymb.dbSYMB_CHAN) == (int)CDB.True.iTRUE) 
