@@ -813,7 +813,7 @@ namespace Ixritra.GX.CS.UXO
             this.cbTargetMask.Location = new System.Drawing.Point(0xa1, 0x45);
             this.cbTargetMask.Name = "cbTargetMask";
             this.cbTargetMask.NameOrAlias = ListItemEnum.Name;
-            this.cbTargetMask.Required = true;
+            this.cbTargetMask.Required = false;
             this.cbTargetMask.Size = new System.Drawing.Size(0xff, 0x15);
             this.cbTargetMask.TabIndex = 0x10;
             this.labelControlTargetGroup.BuddyControl = this.cbTargetGroup;
