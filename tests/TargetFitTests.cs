@@ -98,9 +98,12 @@ X Y ID Mask
         {
             using (Host h = Survey())
             {
+                h.Write("targets.gdb", File.ReadAllText(h.PathOf("targets.gdb")).Replace("CHANNEL Mask long", "CHANNEL Mask long\nCHANNEL UXO_Size double"));
                 Assert.Equal(1, h.Run("SELLANO.ucetargetfit", FitArgs("UXANALYZE.TARGETMASK=Flag").Concat(new[] { "--batch" }).ToArray()));
                 Assert.Contains("Mask channel does not exist.", h.Err);
                 Assert.DoesNotContain("Fit_X", File.ReadAllText(h.PathOf("targets.gdb")));
+                // The target channels renamed for the fit get their UXO_ prefix back.
+                Assert.NotNull(h.Gdb("targets.gdb").Find("UXO_Size", StandIn.GdbSymb.CHAN));
             }
         }
     }

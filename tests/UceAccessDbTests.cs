@@ -83,6 +83,22 @@ namespace GXTests
         }
 
         [Fact]
+        public void Calibrate_ResponseFarBelowTheExpectedValue_Fails()
+        {
+            using (var h = new Host())
+            {
+                string db = AccessDb.Create(h);
+                // Per channel: background, spike and corrected spike as "key,name,points,mean,stddev".
+                string stats = "C1,bkg,10,2,0.1;C1,spike,10,104,1;C1,corr,10,2,0.1;C2,bkg,10,1,0.1;C2,spike,10,50,1;C2,corr,10,1,0.1";
+                Assert.Equal(0, h.Run(Gx, "--batch", "--set", "UCESETUP.DIDDB=" + db, "--set", "UCEACCESSDB.GX=UCECALIBRATE",
+                    "--set", "UCECALIBRATE.DATABASE=" + h.PathOf("static.gdb"), "--set", "UCECALIBRATE.INST=EM-61", "--set", "UCECALIBRATE.STATS=" + stats,
+                    "--set", "UCECALIBRATE.CHANNEL0EXPVALWITHOBJ=100", "--set", "UCECALIBRATE.CHANNEL1EXPVALWITHOBJ=100"));
+                Assert.Equal(new[] { "static|4|-50|Fail" }, AccessDb.Rows(db,
+                    "SELECT Filename, [Static_Response_%Difference_CH1], [Static_Response_%Difference_CH2], QCStatus FROM Static_Repeatability_Test_Table"));
+            }
+        }
+
+        [Fact]
         public void MissingDatabase_CancelsQuietly_ButAbortsForDatasetExport()
         {
             using (var h = new Host())

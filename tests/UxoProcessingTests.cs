@@ -117,6 +117,17 @@ X Y MagL MagR Alt Depth
             }
         }
 
+        [Fact]
+        public void OffsetCorrection_OutputIsTheXChannel_AbortsAndKeepsX()
+        {
+            using (Host h = WithSurvey())
+            {
+                Assert.Equal(1, h.Run("UXO.UxoOffsetCorrection", Batch("UXOOFFSETMULT", Offsets.Concat(new[] { "LEFT_X_CHANNEL=X" }).ToArray())));
+                Assert.Contains("Output channels can not be the current X or Y channel.", h.Err);
+                Assert.Equal(new double[] { 0, 0, 2, 2, 4, 4, 6, 6 }, h.Values("survey.gdb", "L10", "X"));
+            }
+        }
+
         static readonly string[] Elevation =
         {
             "CHANNEL_TO_CORRECT_LEFT=MagL", "CHANNEL_TO_CORRECT_RIGHT=MagR", "OUTPUT_CHANNEL_NAME_LEFT=MagL_C",
