@@ -71,10 +71,10 @@ namespace Ixritra.GX.CS.SELLANO
 
         public override bool bValidateDialog(ref string strINIError, bool bUseErrorProvider)
         {
-            bool flag = true;
+            bool bValid = true;
             if (!base.bValidateDialog(ref strINIError, bUseErrorProvider))
-                flag = false;
-            return flag;
+                bValid = false;
+            return bValid;
         }
 
         private void InitializeComponent()
@@ -96,16 +96,16 @@ namespace Ixritra.GX.CS.SELLANO
             this.SuspendLayout();
             this.tbDirectory.AutoSizeMode = AutoSizeMode.GrowAndShrink;
             this.tbDirectory.BrowseQuery = "Select Folder";
-            this.tbDirectory.ErrorProviderBuddy = (Control)null;
+            this.tbDirectory.ErrorProviderBuddy = null;
             this.tbDirectory.Font = new Font("Tahoma", 11f, FontStyle.Regular, GraphicsUnit.Pixel, (byte)0);
             this.tbDirectory.Location = new Point(101, 14);
             this.tbDirectory.Name = "tbDirectory";
             this.tbDirectory.Size = new Size(180, 21);
             this.tbDirectory.TabIndex = 0;
             this.tbDirectory.Value = "";
-            this.cmbPolyPrefix.DataSource = (object)null;
+            this.cmbPolyPrefix.DataSource = null;
             this.cmbPolyPrefix.DefaultValue = "";
-            this.cmbPolyPrefix.ErrorProviderBuddy = (Control)null;
+            this.cmbPolyPrefix.ErrorProviderBuddy = null;
             this.cmbPolyPrefix.Font = new Font("Tahoma", 11f, FontStyle.Regular, GraphicsUnit.Pixel, (byte)0);
             this.cmbPolyPrefix.Force = false;
             this.cmbPolyPrefix.Location = new Point(101, 39);
@@ -116,7 +116,7 @@ namespace Ixritra.GX.CS.SELLANO
             this.cmbPolyPrefix.TabIndex = 1;
             this.tbMap.AutoSizeMode = AutoSizeMode.GrowAndShrink;
             this.tbMap.BrowseQuery = "Select File(s)";
-            this.tbMap.ErrorProviderBuddy = (Control)null;
+            this.tbMap.ErrorProviderBuddy = null;
             this.tbMap.Filters = new Ixritra.GX.Controls.Helpers.FileFilters[1]
             {
          Ixritra.GX.Controls.Helpers.FileFilters.Map
@@ -358,10 +358,10 @@ namespace Ixritra.GX.CS.SELLANO
                         this.hPLY.LoadTable(str);
                         this.hPLY.GetPolygon(this.XVV, this.YVV, 0);
                         this.DrawHighlightedPolygon(str);
-                        int num2 = GeoEngine.Core.GXNet.CSYS.iDisplayQuestionWithCancel(this.ini.GroupName, string.Format("You have chosen target {0}.\n\n[Yes] to move the vertices by selecting each vertex and choosing the new location.\n[No] to re-digitize the polygon.\n[Cancel] to select a different polygon.", (object)sID));
+                        int iAnswer = GeoEngine.Core.GXNet.CSYS.iDisplayQuestionWithCancel(this.ini.GroupName, string.Format("You have chosen target {0}.\n\n[Yes] to move the vertices by selecting each vertex and choosing the new location.\n[No] to re-digitize the polygon.\n[Cancel] to select a different polygon.", sID));
                         int status = 0;
-                        int num3 = 0;
-                        if (num2 == 1)
+                        int iCorners = 0;
+                        if (iAnswer == 1)
                         {
                             double rTrueX1 = -1E+32;
                             double rTrueY1 = -1E+32;
@@ -383,16 +383,16 @@ namespace Ixritra.GX.CS.SELLANO
                                 }
                                 // Moves the stored corner closest to the first click. A return of
                                 // -1 leaves the polygon unchanged and the loop asks again.
-                                int num4 = Ixritra.Desktop.GXNet.CVVU.iCloseXY(this.XVV, this.YVV, rTrueX1, rTrueY1);
-                                if (num4 != -1)
+                                int iCorner = Ixritra.Desktop.GXNet.CVVU.iCloseXY(this.XVV, this.YVV, rTrueX1, rTrueY1);
+                                if (iCorner != -1)
                                 {
-                                    this.XVV.SetReal(num4, rTrueX2);
-                                    this.YVV.SetReal(num4, rTrueY2);
+                                    this.XVV.SetReal(iCorner, rTrueX2);
+                                    this.YVV.SetReal(iCorner, rTrueY2);
                                     this.DrawHighlightedPolygon(this.XVV, this.YVV);
                                 }
                             }
                         }
-                        else if (num2 == 0)
+                        else if (iAnswer == 0)
                             status = this.hEMAP.iGetPolyLine("Click on polygon corners, Right button when done...", this.XVV, this.YVV);
                         else
                             status = 1;
@@ -408,14 +408,14 @@ namespace Ixritra.GX.CS.SELLANO
                         this.hEMAP.Redraw();
                         if (status == 0)
                         {
-                            num3 = this.XVV.iLength();
+                            iCorners = this.XVV.iLength();
                             // A polygon needs at least three corners. With fewer, the file and the
                             // drawn target are left as they were.
-                            if (num3 >= 3)
+                            if (iCorners >= 3)
                             {
                                 // Trims each vector to the shared length before AddPolygon.
-                                this.XVV.SetLen(num3);
-                                this.YVV.SetLen(num3);
+                                this.XVV.SetLen(iCorners);
+                                this.YVV.SetLen(iCorners);
                                 this.hPLY.Clear();
                                 this.hPLY.AddPolygon(this.XVV, this.YVV);
                                 // Redraws into the target's own map group, which DrawPolygon
@@ -488,8 +488,8 @@ namespace Ixritra.GX.CS.SELLANO
             this.hDataView = GeoEngine.Core.GXNet.CMVIEW.Create(this.hMAP, ucedisplaytargetwindows.sDataViewName, 2);
             // Text height is 1.15 mm in view units. Label offsets are twice that, so the labels
             // sit to the left of the centre of the outline's bounding box.
-            double num1 = 1.15 * this.hDataView.rScaleMM();
-            double num2 = 2.0 * num1;
+            double rTextSize = 1.15 * this.hDataView.rScaleMM();
+            double rLabelOffset = 2.0 * rTextSize;
             this.hDataView.DeleteGroup(sMapGroup);
             this.hDataView.StartGroup(sMapGroup, (byte)1);
             this.hDataView.LineColor(GeoEngine.Core.GXNet.CMVIEW.iColor("R0B0G0"));
@@ -503,15 +503,15 @@ namespace Ixritra.GX.CS.SELLANO
             // hold the saved outline when this is called.
             this.XVV.RangeDouble(ref rMin1, ref rMax1);
             this.YVV.RangeDouble(ref rMin2, ref rMax2);
-            double num5 = (rMin1 + rMax1) / 2.0;
-            double num6 = (rMin2 + rMax2) / 2.0;
-            this.hDataView.TextSize(num1);
+            double rCentreX = (rMin1 + rMax1) / 2.0;
+            double rCentreY = (rMin2 + rMax2) / 2.0;
+            this.hDataView.TextSize(rTextSize);
             if (this.bGroupLabel)
-                this.hDataView.Text(sTargetGroup, num5 - num2, num6 + num2 / 3.5);
+                this.hDataView.Text(sTargetGroup, rCentreX - rLabelOffset, rCentreY + rLabelOffset / 3.5);
             if (this.bTargetIDLabel)
-                this.hDataView.Text(sTargetName, num5 - num2, num6 - num2);
+                this.hDataView.Text(sTargetName, rCentreX - rLabelOffset, rCentreY - rLabelOffset);
             // Marks the bounding-box centre with a small ellipse, one sixth of the text height.
-            this.hDataView.Ellipse(num5, num6, num1 / 6.0, 1.0, 0.0);
+            this.hDataView.Ellipse(rCentreX, rCentreY, rTextSize / 6.0, 1.0, 0.0);
             this.hDataView.Dispose();
             this.hMAP.Commit();
             this.hEMAP.UnLock();
@@ -534,15 +534,15 @@ namespace Ixritra.GX.CS.SELLANO
             this.hDataView.SymbNumber(14);
             this.hDataView.SymbColor(GeoEngine.Core.GXNet.CMVIEW.iColor("K"));
             this.hDataView.SymbSize(0.3 * this.hDataView.rScaleMM());
-            int num = 0;
+            int i = 0;
             // Marks vertices from XVV/YVV, so these must already hold the corners of sFile, as
             // Execute loads them just before calling.
-            while (num < this.XVV.iLength())
+            while (i < this.XVV.iLength())
             {
-                double x = this.XVV.rGetReal(num);
-                double y = this.YVV.rGetReal(num);
+                double x = this.XVV.rGetReal(i);
+                double y = this.YVV.rGetReal(i);
                 this.hDataView.Symbol(x, y);
-                ++num;
+                ++i;
             }
             this.hDataView.Dispose();
             this.hEMAP.UnLock();
@@ -565,13 +565,13 @@ namespace Ixritra.GX.CS.SELLANO
             this.hDataView.SymbNumber(14);
             this.hDataView.SymbColor(GeoEngine.Core.GXNet.CMVIEW.iColor("K"));
             this.hDataView.SymbSize(0.3 * this.hDataView.rScaleMM());
-            int num = 0;
-            while (num < hVVx.iLength())
+            int i = 0;
+            while (i < hVVx.iLength())
             {
-                double x = hVVx.rGetReal(num);
-                double y = hVVy.rGetReal(num);
+                double x = hVVx.rGetReal(i);
+                double y = hVVy.rGetReal(i);
                 this.hDataView.Symbol(x, y);
-                ++num;
+                ++i;
             }
             this.hDataView.Dispose();
             this.hEMAP.UnLock();
@@ -593,10 +593,10 @@ namespace Ixritra.GX.CS.SELLANO
         private void AddToReport()
         {
             // The report is written only when the shared setup flag QCREPORT is nonzero.
-            int num = GeoEngine.Core.GXNet.CSYS.iGetInt("UCESETUP", "QCREPORT");
-            if (num == 0)
+            int iReport = GeoEngine.Core.GXNet.CSYS.iGetInt("UCESETUP", "QCREPORT");
+            if (iReport == 0)
                 return;
-            GeoEngine.Core.GXNet.CWA hWA = (GeoEngine.Core.GXNet.CWA)null;
+            GeoEngine.Core.GXNet.CWA hWA = null;
             try
             {
                 uceutils.QCReportOpen(ReportTypeEnum.Process, ref hWA);
@@ -618,14 +618,14 @@ namespace Ixritra.GX.CS.SELLANO
 
         private void FillPolygonList()
         {
-            this.hLST = (GeoEngine.Core.GXNet.CLST)null;
+            this.hLST = null;
             try
             {
                 this.hLST = GeoEngine.Core.GXNet.CLST.Create(4096);
                 this.hDataView.iListGroups(this.hLST, 0);
                 // Directory.GetFiles throws if the directory does not exist, and that exception
                 // reaches the catch in Execute.
-                string[] files = Directory.GetFiles(this.sDirectory, string.Format("{0}_*.ply", (object)this.sPolyPrefix));
+                string[] files = Directory.GetFiles(this.sDirectory, string.Format("{0}_*.ply", this.sPolyPrefix));
                 this.lstPolygons = new SortedList<string, string>();
                 foreach (string sFile in files)
                 {
