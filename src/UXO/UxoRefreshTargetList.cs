@@ -73,8 +73,8 @@ namespace Ixritra.GX.CS.UXO
             CEDB current = null;
             try
             {
-                surveyPath = ((BaseControl)this.feSurveyDatabase).GetParam(this.iniSurvey.GroupName, "SURVEY_GDB");
-                targetPath = ((BaseControl)this.feTargetDatabase).GetParam(this.iniTarget.GroupName, "TARGET_GDB");
+                surveyPath = this.feSurveyDatabase.GetParam(this.iniSurvey.GroupName, "SURVEY_GDB");
+                targetPath = this.feTargetDatabase.GetParam(this.iniTarget.GroupName, "TARGET_GDB");
                 // Path comparison is case-insensitive, matching Windows file names.
                 if (CEDB.iHaveCurrent() == 1)
                 {
@@ -135,18 +135,18 @@ namespace Ixritra.GX.CS.UXO
 
         public override bool bValidateDialog(ref string strINIError, bool bUseErrorProvider)
         {
-            bool flag = true;
+            bool bValid = true;
             if (!base.bValidateDialog(ref strINIError, bUseErrorProvider))
             {
-                flag = false;
+                bValid = false;
             }
-            if (flag)
+            if (bValid)
             {
                 // An empty selection fails validation, so Execute always has at least one channel
                 // to copy.
                 if (this.clbAdditionalChannels.CheckedItems.Count <= 0)
                 {
-                    flag = false;
+                    bValid = false;
                     string message = "At least one channel must be selected.";
                     if (bUseErrorProvider)
                     {
@@ -159,17 +159,16 @@ namespace Ixritra.GX.CS.UXO
                 // build CHAN1 and looks up "Target_ID" in the target group.
                 if (!strName.EndsWith("_Target_ID", StringComparison.InvariantCultureIgnoreCase))
                 {
-                    flag = false;
+                    bValid = false;
                     string nameMessage = "Name should end with \"Target_ID\".\r\nRefer to help for more information.";
                     if (bUseErrorProvider)
                     {
                         base.ControlErrorProvider.SetError(this.cmbTargetIDChannel, nameMessage);
                     }
-                    BaseControl cmbTargetIDChannel = this.cmbTargetIDChannel;
-                    strINIError = strINIError + cmbTargetIDChannel.FormatINIErrorString(nameMessage);
+                    strINIError = strINIError + this.cmbTargetIDChannel.FormatINIErrorString(nameMessage);
                 }
             }
-            return flag;
+            return bValid;
         }
 
         [CGXAttribute("")]
@@ -238,29 +237,29 @@ namespace Ixritra.GX.CS.UXO
             // order.
             param = this.cmbTargetIDChannel.strGetName().Replace("_Target_ID", "");
             CSYS.SetString(this.iniSurvey.GroupName, "CHAN1", param);
-            int num = 2;
+            int iChan = 2;
             foreach (object checkedItem in this.clbAdditionalChannels.CheckedItems)
             {
-                CSYS.SetString(this.iniSurvey.GroupName, string.Format("CHAN{0}", num), checkedItem.ToString());
-                num++;
+                CSYS.SetString(this.iniSurvey.GroupName, string.Format("CHAN{0}", iChan), checkedItem.ToString());
+                iChan++;
             }
             // Clears stale CHAN entries left from a run that had more checked channels. For
             // example, if 5 were saved before and 3 now, CHAN5 and CHAN6 are blanked until a
             // missing key is reached.
             while (true)
             {
-                CSYS.GtString(this.iniSurvey.GroupName, string.Format("CHAN{0}", num), ref param);
-                if (CSYS.iExistString(this.iniSurvey.GroupName, string.Format("CHAN{0}", num)) == 0)
+                CSYS.GtString(this.iniSurvey.GroupName, string.Format("CHAN{0}", iChan), ref param);
+                if (CSYS.iExistString(this.iniSurvey.GroupName, string.Format("CHAN{0}", iChan)) == 0)
                 {
                     break;
                 }
-                CSYS.SetString(this.iniSurvey.GroupName, string.Format("CHAN{0}", num), string.Empty);
-                num++;
+                CSYS.SetString(this.iniSurvey.GroupName, string.Format("CHAN{0}", iChan), string.Empty);
+                iChan++;
             }
-            ((BaseControl)this.feSurveyDatabase).SetParam(this.iniSurvey.GroupName, "SURVEY_GDB", filePath);
-            ((BaseControl)this.cbTargetGroup).SetParam(this.iniTarget.GroupName, "TARGET_GROUP", this.cbTargetGroup.strGetName());
-            ((BaseControl)this.cbTargetMask).SetParam(this.iniTarget.GroupName, "TARGET_MASK", this.cbTargetMask.strGetName());
-            ((BaseControl)this.feTargetDatabase).SetParam(this.iniTarget.GroupName, "TARGET_GDB", targetPath);
+            this.feSurveyDatabase.SetParam(this.iniSurvey.GroupName, "SURVEY_GDB", filePath);
+            this.cbTargetGroup.SetParam(this.iniTarget.GroupName, "TARGET_GROUP", this.cbTargetGroup.strGetName());
+            this.cbTargetMask.SetParam(this.iniTarget.GroupName, "TARGET_MASK", this.cbTargetMask.strGetName());
+            this.feTargetDatabase.SetParam(this.iniTarget.GroupName, "TARGET_GDB", targetPath);
             CEDB surveyEdb = null;
             CDB surveyDb = null;
             CEDB targetEdb = null;
@@ -572,7 +571,7 @@ namespace Ixritra.GX.CS.UXO
         /// </summary>
         private bool WasChannelSelected(string channelName, int numberOfChannels)
         {
-            bool flag = false;
+            bool bSelected = false;
             string strOut = string.Empty;
             for (int i = 1; i <= numberOfChannels; i++)
             {
@@ -583,11 +582,11 @@ namespace Ixritra.GX.CS.UXO
                 }
                 if (strOut.Equals(channelName, StringComparison.OrdinalIgnoreCase))
                 {
-                    flag = true;
+                    bSelected = true;
                     break;
                 }
             }
-            return flag;
+            return bSelected;
         }
 
         private void cmbTargetIDChannel_SelectedValueChanged(object sender, EventArgs e)
@@ -647,7 +646,7 @@ namespace Ixritra.GX.CS.UXO
                 groupList = CLST.Create(0x400);
                 cdb.SymbLST(groupList, 1);
                 this.cbTargetGroup.Init(groupList, 0);
-                string param = ((BaseControl)this.cbTargetGroup).GetParam(this.iniTarget.GroupName, "TARGET_GROUP");
+                string param = this.cbTargetGroup.GetParam(this.iniTarget.GroupName, "TARGET_GROUP");
                 if (!string.IsNullOrWhiteSpace(param))
                 {
                     Item item = new Item(param, param);
@@ -659,7 +658,7 @@ namespace Ixritra.GX.CS.UXO
                 maskList = CLST.Create(0x400);
                 cdb.MaskChanLST(maskList);
                 this.cbTargetMask.Init(maskList, 0);
-                string maskParam = ((BaseControl)this.cbTargetMask).GetParam(this.iniTarget.GroupName, "TARGET_MASK");
+                string maskParam = this.cbTargetMask.GetParam(this.iniTarget.GroupName, "TARGET_MASK");
                 if (!string.IsNullOrWhiteSpace(maskParam))
                 {
                     Item item2 = new Item(maskParam, maskParam);
