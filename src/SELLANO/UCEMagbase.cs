@@ -2310,9 +2310,9 @@ namespace Ixritra.GX.CS.SELLANO
     /// </summary>
     private int RefreshSymbList(int symb, ListBox lb, string strchannel)
     {
-      int num = -1;
-      int num3;
-      int num4;
+      int iMatch = -1;
+      int iItem;
+      int iSel;
       CLST clst = null;
       string strVal = "";
       string strchannel2 = "";
@@ -2328,15 +2328,15 @@ namespace Ixritra.GX.CS.SELLANO
         {
           MessageBox.Show("The site database can not be opened.");
           m_hSDB.Dispose();
-          return num;
+          return iMatch;
         }
         m_hSDB.SymbLST(clst, symb);
         clst.Sort(0, 0);
         lb.Items.Clear();
-        for (num3 = 0; num3 < clst.iSize(); num3++)
+        for (iItem = 0; iItem < clst.iSize(); iItem++)
         {
           strVal = "";
-          clst.GtItem(0, num3, ref strVal);
+          clst.GtItem(0, iItem, ref strVal);
           if (strVal == "X" || strVal == "Y" || strVal == "x" || strVal == "y")
           {
             continue;
@@ -2351,27 +2351,27 @@ namespace Ixritra.GX.CS.SELLANO
 
         if (CSYS.iFileExist(m_strSiteGDB) == 1)
         {
-          num4 = 0;
+          iSel = 0;
 
-          while (num4 < selStr.Length)
+          while (iSel < selStr.Length)
           {
-            for (num3 = 0; num3 < clst.iSize(); num3++)
+            for (iItem = 0; iItem < clst.iSize(); iItem++)
             {
               strVal = "";
-              clst.GtItem(0, num3, ref strVal);
-              if (strVal == selStr[num4])
+              clst.GtItem(0, iItem, ref strVal);
+              if (strVal == selStr[iSel])
               {
-                lb.SelectedIndex = num3;
-                num = num3;
+                lb.SelectedIndex = iItem;
+                iMatch = iItem;
                 break;
               }
             }
-            num4++;
+            iSel++;
           }
         }
         clst.Dispose();
       }
-      return num;
+      return iMatch;
     }
     /// <summary>
     /// Fills a combo box with the lowercased channel names, leaving out the assigned X and Y
@@ -2380,7 +2380,7 @@ namespace Ixritra.GX.CS.SELLANO
     /// </summary>
     private int RefreshSymbList(int symb, ComboBox lb, string strchannel, bool addEmptyItem)
     {
-      int num = -1;
+      int iMatch = -1;
       CLST clst = null;
       string strVal = "";
       string strchannel2 = "";
@@ -2396,7 +2396,7 @@ namespace Ixritra.GX.CS.SELLANO
         {
           MessageBox.Show("The site database can not be opened.");
           m_hSDB.Dispose();
-          return num;
+          return iMatch;
         }
         m_hSDB.SymbLST(clst, symb);
         m_hSDB.IGetXYZChan(0, ref strchannel2);
@@ -2428,18 +2428,18 @@ namespace Ixritra.GX.CS.SELLANO
           {
             lb.Items.Add(strVal);
             if (strVal == strchannel.ToLower())
-              num = lb.Items.Count - 1;
+              iMatch = lb.Items.Count - 1;
           }
         }
         clst.Dispose();
 
-        if (num > -1)
+        if (iMatch > -1)
         {
-          lb.SelectedIndex = num;
+          lb.SelectedIndex = iMatch;
         }
 
       }
-      return num;
+      return iMatch;
     }
     /// <summary>
     /// Normalises a header line: slashes become spaces, runs of spaces collapse, and spaces next to
@@ -2452,7 +2452,7 @@ namespace Ixritra.GX.CS.SELLANO
       string strch = "/";
       string strch1 = " ";
       string strchannel3 = " ";
-      int num3 = -1;
+      int iSelected = -1;
       if (this.lbmagbaseFile.Items.Count > 0 & this.lbmagbaseFile.SelectedIndex > -1)
       {
         strVal = lbmagbaseFile.SelectedItems[0].ToString();
@@ -2492,10 +2492,10 @@ namespace Ixritra.GX.CS.SELLANO
         {
           lb.Items.Add(arr[channum]);
           if (arr[channum].ToString() == strchannel)
-            num3 = channum;
+            iSelected = channum;
         }
       }
-      return num3;
+      return iSelected;
     }
 
     /// <summary>
