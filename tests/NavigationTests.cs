@@ -4,7 +4,7 @@ using Xunit;
 
 namespace GXTests
 {
-    /// <summary>Base station, heading, latency, navigation and repeatability GXs (issue 10).</summary>
+    /// <summary>Base station, heading, latency, navigation and repeatability GXs.</summary>
     public class NavigationTests
     {
         const double D = -1e32;

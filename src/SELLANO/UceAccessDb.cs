@@ -210,7 +210,7 @@ namespace Ixritra.GX.CS.SELLANO
                 '/'
             });
             string ipj_projection_datum = GetString("IPJ", "DATUM");
-            string[] array2 = ipj_projection_datum.Split(new char[1]
+            string[] datumItems = ipj_projection_datum.Split(new char[1]
             {
                 ','
             });
@@ -221,7 +221,7 @@ namespace Ixritra.GX.CS.SELLANO
             dao.Add(0, "Project_Coordinate_System", (tmpItems.Length > 1 ? tmpItems[1] : ipj_projection_name));
             // Split always returns at least one element, so the first comma-separated part of the
             // datum is always used, with surrounding quotes removed.
-            dao.Add(0, "Project_Datum", (array2.Length > 0 ? array2[0].Trim(new char[]
+            dao.Add(0, "Project_Datum", (datumItems.Length > 0 ? datumItems[0].Trim(new char[]
             {
                 '"'
             }) : ipj_projection_datum));

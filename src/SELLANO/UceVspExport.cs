@@ -1285,11 +1285,11 @@ namespace Ixritra.GX.CS.SELLANO
             // return bytes until the whole file length has been consumed.
             while (len != 0)
             {
-                int num = binaryReader.Read(bytes, 0, bufLen);
-                len -= num;
+                int bytesRead = binaryReader.Read(bytes, 0, bufLen);
+                len -= bytesRead;
 
                 StringBuilder builder = new StringBuilder();
-                for (int i = 0; i < num; i++)
+                for (int i = 0; i < bytesRead; i++)
                 {
                     builder.AppendFormat("{0:x2}", bytes[i]);
                 }
