@@ -619,7 +619,8 @@ namespace Ixritra.GX.CS.SELLANO
             foreach (DataGridViewRow aRow in this.dgv.Rows)
             {
                 // Names are compared trimmed and without case, and the row being edited is left
-                // out. Only the first clash is reported, and the grid scrolls to it.
+                // out. Only the first clash is reported, and the grid scrolls to it and selects it
+                // while the edited cell keeps focus.
                 if (aRow.Cells[1].Value != null && 
                     aRow.Cells[1].Value.ToString().Trim().ToLower() == value.Trim().ToLower() &&
                     aRow.Index != rowIndex)
@@ -629,7 +630,7 @@ namespace Ixritra.GX.CS.SELLANO
                     this.dgv.Rows[rowIndex].ErrorText = "The Access table column already exists.";
                     this.ControlErrorProvider.SetError(this.dgv, string.Format("The Access table column entries must be unique. {0} already exists.", value));
                     this.dgv.FirstDisplayedCell = aRow.Cells[0];
-                    this.dgv.CurrentCell = aRow.Cells[0];
+                    aRow.Cells[0].Selected = true;
                     break;
                 }
             }
