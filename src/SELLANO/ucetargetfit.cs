@@ -395,7 +395,7 @@ namespace Ixritra.GX.CS.SELLANO
             CSYS.SetInt(ini.GroupName, "COILSIZE", iCoilSize);
 
             // Target channels are renamed to the UXA_ prefix before fitting and renamed back at
-            // the end of Execute, or in the finally block when the run aborts in between.
+            // the end of Execute, in the finally block, so an abort in between restores them too.
             this.RenameTargetChannelPrefix("UXO_", "UXA_", false);
             bool bFitDone = false;
 
@@ -855,15 +855,10 @@ namespace Ixritra.GX.CS.SELLANO
                 if (hChanVV2 != null) { hChanVV2.Dispose(); }
                 if (hChanVV1 != null) { hChanVV1.Dispose(); }
 
-                if (!bFitDone)
-                {
-                    RenameTargetChannelPrefix("UXA_", "UXO_", false);
-                }
+                // Restores the UXO_ prefix on every path; the renamed channels are loaded only
+                // when the fit got through.
+                RenameTargetChannelPrefix("UXA_", "UXO_", bFitDone);
             }
-
-            // This runs only when Execute gets past the finally block without aborting, restoring
-            // the UXO_ prefix and loading the renamed channels.
-            RenameTargetChannelPrefix("UXA_", "UXO_", true);
         }
 
         private void m_btnOK_Click(object sender, EventArgs e)
