@@ -321,7 +321,7 @@ namespace Ixritra.GX.CS.SELLANO
 
                         string targetID = string.Empty;
                         string val = string.Empty;
-                        string targetKey = valuesToExport.Keys.FirstOrDefault(k => k.Trim().ToLower() == TARGET_ID_NAME.ToLower());
+                        string targetKey = valuesToExport.Keys.FirstOrDefault(IsTargetIDName);
                         for (int i = 0; i < numRows; i++)
                         {
                             CSYS.ProgUpdateL(i, numRows);
@@ -408,6 +408,15 @@ namespace Ixritra.GX.CS.SELLANO
                     dbMain.Dispose();
                 }
             }                    
+        }
+
+        /// <summary>
+        /// A mapping row names the Target_ID column when its name, trimmed, matches without
+        /// regard to case.
+        /// </summary>
+        private static bool IsTargetIDName(string columnName)
+        {
+            return columnName.Trim().ToLower() == TARGET_ID_NAME.ToLower();
         }
 
         private bool IsDummy(string targetID)
@@ -580,7 +589,7 @@ namespace Ixritra.GX.CS.SELLANO
             foreach (DataGridViewRow row in dgv.Rows)
             {
                 if (row.Cells[0].Value != null &&
-                    row.Cells[0].Value.ToString().Trim().ToLower() == TARGET_ID_NAME.ToLower())
+                    IsTargetIDName(row.Cells[0].Value.ToString()))
                 {
                     if (row.Cells[1].Value == null ||
                         string.IsNullOrEmpty(row.Cells[1].Value.ToString()))
@@ -770,7 +779,7 @@ namespace Ixritra.GX.CS.SELLANO
                 // Matches as ChildValidation does, trimmed and without regard to case, and returns
                 // the first matching row.
                 if (row.Cells[0].Value != null &&
-                    row.Cells[0].Value.ToString().Trim().ToLower() == TARGET_ID_NAME.ToLower())
+                    IsTargetIDName(row.Cells[0].Value.ToString()))
                 {
                     return row.Cells[1].Value != null ? row.Cells[1].Value.ToString() : string.Empty;
                 }
