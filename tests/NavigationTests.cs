@@ -64,6 +64,23 @@ namespace GXTests
         }
 
         [Fact]
+        public void Magbase_Batch_KeepsASteadyGradientAboveTheTolerance()
+        {
+            using (var h = new Host())
+            {
+                WriteBaseStation(h);
+                // 2 nT/s, twice the tolerance: every sample is off the last one, none off the trend
+                h.Write("day1.bas", "Base station day 1\nMAGBASE TIME\n48000 10:00:00\n48018 10:00:09\n48036 10:00:18\n48054 10:00:27\n48072 10:00:36\n");
+                var run = System.Threading.Tasks.Task.Run(() => h.Run("SELLANO.uceMagbase", "--batch", "--db", "survey.gdb", "--set", "UCEMAGBASE.BASEFILE=day1.bas",
+                    "--set", "UCEMAGBASE.TIMECH=Time", "--set", "UCEMAGBASE.RMAGCH=Mag", "--set", "UCEMAGBASE.CMAGCH=Mag_bas", "--set", "UCEMAGBASE.BASEFIELD=0",
+                    "--set", "UCEMAGBASE.BASEFIELDNAME=MAGBASE", "--set", "UCEMAGBASE.TIMEFIELD=1", "--set", "UCEMAGBASE.TIMEFIELDNAME=TIME", "--set", "UCEMAGBASE.TOL=1"));
+                Assert.True(run.Wait(60000), "the destepping did not end");
+                Assert.Equal(0, run.Result);
+                Assert.Equal(48028.8, System.Math.Round(h.Values("survey.gdb", "L1", "MAGBASE")[2], 6));   // 48018 + 5.4 s * 2 nT/s
+            }
+        }
+
+        [Fact]
         public void NavCorr_AllLines_MasksBadFixesZerosAndRepeatsAndMapsBothPaths()
         {
             using (var h = new Host())

@@ -1636,13 +1636,14 @@ namespace Ixritra.GX.CS.SELLANO
                   fidmg2 = cvv1.rGetReal(channum + 1);
                   dtr = cvv1.rGetReal(channum + 2);
                   rShift = 0.0;
-                  // Step removal inside the window, with the same rule as the full-line branch.
+                  // Step removal inside the window, with the same rule as the full-line branch: a
+                  // sample further than the noise from the prediction is a step.
                   // Edits stop at merr, but a shift applies to all later samples.
                   j = channum + 3;
                   while(j < merr)
                   {
                     dt_mgs = cvv1.rGetReal(j);                    
-                    if (CMATH.rAbs(dt_mgs - dtr) > noise)
+                    if (CMATH.rAbs(dt_mgs - 1.5 * dtr + 0.5 * fidmg1) > noise)
                     {
                       // The shift is the gap between the actual value and a linear prediction from
                       // the last three samples, 1.5*c - 0.5*a. For example, with a=100 and c=102
@@ -1705,7 +1706,7 @@ namespace Ixritra.GX.CS.SELLANO
               while(j < num1)
               {
                 dt_mgs = cvv1.rGetReal(j);                
-                if (CMATH.rAbs(dt_mgs - dtr) > noise)
+                if (CMATH.rAbs(dt_mgs - 1.5 * dtr + 0.5 * fidmg1) > noise)
                 {
                   rShift = dt_mgs - 1.5 * dtr + 0.5 * fidmg1;
                   for (k = j; k < num1; k++)
