@@ -22,20 +22,31 @@ namespace GXTests
             using (var h = new Host())
             {
                 WriteBaseStation(h);
+                // X and Y, which the input list leaves out, sort before the saved input channel Zm
+                h.Write("survey.gdb", "CHANNEL Time double\nCHANNEL X double\nCHANNEL Y double\nCHANNEL Zm double\nLINE L1\nDATA 0 1\nTime X Y Zm\n"
+                    + "10 0 0 50000\n10.00125 0 1 50010\n10.004 0 2 50030\n");
                 string time = null;
+                object input = null;
                 using (Host.Drive(f =>
                 {
                     time = Host.Find<ComboBox>(f, "cbTime").Text;
-                    Host.Find<ListBox>(f, "lbmagbaseFile").SelectedIndex = 1;   // the header line
+                    input = Host.Find<ListBox>(f, "lbInpCh").SelectedItem;
+                    var header = Host.Find<ListBox>(f, "lbmagbaseFile");
+                    header.SelectedIndex = 1;   // the header line
                     Host.Find<ComboBox>(f, "cbMagField").SelectedIndex = 0;
                     Host.Find<ComboBox>(f, "cbTimeField").SelectedIndex = 1;
-                    Host.Find<ListBox>(f, "lbInpCh").SelectedItem = "Mag";
+                    header.SelectedIndex = 0;   // another line empties the field lists
+                    header.SelectedIndex = 1;
+                    Host.Find<ComboBox>(f, "cbMagField").SelectedIndex = 0;
+                    Host.Find<ComboBox>(f, "cbTimeField").SelectedIndex = 1;
+                    Host.Find<ComboBox>(f, "cbDateField").Text = "DAY";   // typed, not in the list
                     Host.Find<Button>(f, "btok").PerformClick();
                 }))
                     h.Run("SELLANO.uceMagbase", "--db", "survey.gdb", "--set", "UCEMAGBASE.BASEFILE=" + h.PathOf("day1.bas"),
-                        "--set", "UCEMAGBASE.TIMECH=Time", "--set", "UCEMAGBASE.TOL=5");
+                        "--set", "UCEMAGBASE.TIMECH=Time", "--set", "UCEMAGBASE.RMAGCH=Zm", "--set", "UCEMAGBASE.TOL=5");
                 Assert.Equal("time", time);
-                Assert.Equal(new[] { 50013.5, 50019, 50029.1 }, h.Values("survey.gdb", "L1", "Mag_bas").Select(v => System.Math.Round(v, 6)));
+                Assert.Equal("Zm", input);
+                Assert.Equal(new[] { 50013.5, 50019, 50029.1 }, h.Values("survey.gdb", "L1", "Zm_bas").Select(v => System.Math.Round(v, 6)));
             }
         }
 

@@ -2237,12 +2237,12 @@ namespace Ixritra.GX.CS.SELLANO
     {
       // The same field may not serve as both date and mag. The choice is refused and the previous
       // name is kept.
-      if (cbMagField.SelectedItem != null && cbMagField.SelectedItem.ToString() == cbDateField.SelectedItem.ToString())
+      if (cbMagField.SelectedItem != null && cbMagField.Text == cbDateField.Text)
       {
         MessageBox.Show("The Date and Mag Fields should be different.");
         return;
       }
-      m_strBaseDate = cbDateField.SelectedItem.ToString();
+      m_strBaseDate = cbDateField.Text;
       CSYS.SetString("UCEMAGBASE", "DATEFIELDNAME", m_strBaseDate);
       EnableOKButton();
     }
@@ -2250,57 +2250,57 @@ namespace Ixritra.GX.CS.SELLANO
 
     private void cbDateField_SelectedIndexChanged(object sender, EventArgs e)
     {
-      if (cbMagField.SelectedItem != null && cbMagField.SelectedItem.ToString() == cbDateField.SelectedItem.ToString())
+      if (cbMagField.SelectedItem != null && cbMagField.Text == cbDateField.Text)
       {
         return;
       }
 
-      m_strBaseDate = cbDateField.SelectedItem.ToString();
+      m_strBaseDate = cbDateField.Text;
       CSYS.SetString("UCEMAGBASE", "DATEFIELDNAME", m_strBaseDate);
       EnableOKButton();
     }
 
     private void cbTimeField_TextChanged(object sender, EventArgs e)
     {
-      if (cbMagField.SelectedItem != null && cbMagField.SelectedItem.ToString() == cbTimeField.SelectedItem.ToString())
+      if (cbMagField.SelectedItem != null && cbMagField.Text == cbTimeField.Text)
       {
         MessageBox.Show("The Time and Mag Fields should be different.");
         return;
       }
-      m_strBaseTime = cbTimeField.SelectedItem.ToString();
+      m_strBaseTime = cbTimeField.Text;
       EnableOKButton();
     }
 
     private void cbTimeField_SelectedIndexChanged(object sender, EventArgs e)
     {
-      if (cbMagField.SelectedItem != null && cbMagField.SelectedItem.ToString() == cbTimeField.SelectedItem.ToString())
+      if (cbMagField.SelectedItem != null && cbMagField.Text == cbTimeField.Text)
       {
         return;
       }
 
-      m_strBaseTime = cbTimeField.SelectedItem.ToString();
+      m_strBaseTime = cbTimeField.Text;
       EnableOKButton();
     }
 
     private void cbMagField_TextChanged(object sender, EventArgs e)
     {
-      if (cbTimeField.SelectedItem != null && cbMagField.SelectedItem.ToString() == cbTimeField.SelectedItem.ToString())
+      if (cbTimeField.SelectedItem != null && cbMagField.Text == cbTimeField.Text)
       {
         MessageBox.Show("The Time and Mag Fields should be different.");
         return;
       }
-      m_strBaseMag = cbMagField.SelectedItem.ToString();
+      m_strBaseMag = cbMagField.Text;
       EnableOKButton();
     }
 
     private void cbMagField_SelectedIndexChanged(object sender, EventArgs e)
     {
-      if (cbTimeField.SelectedItem != null && cbMagField.SelectedItem.ToString() == cbTimeField.SelectedItem.ToString())
+      if (cbTimeField.SelectedItem != null && cbMagField.Text == cbTimeField.Text)
       {
         MessageBox.Show("The Time and Mag Fields should be different.");
         return;
       }
-      m_strBaseMag = cbMagField.SelectedItem.ToString();
+      m_strBaseMag = cbMagField.Text;
       EnableOKButton();
     }
 
@@ -2356,10 +2356,9 @@ namespace Ixritra.GX.CS.SELLANO
 
           while (iSel < selStr.Length)
           {
-            for (iItem = 0; iItem < clst.iSize(); iItem++)
+            for (iItem = 0; iItem < lb.Items.Count; iItem++)
             {
-              strVal = "";
-              clst.GtItem(0, iItem, ref strVal);
+              strVal = lb.Items[iItem].ToString();
               if (strVal == selStr[iSel])
               {
                 lb.SelectedIndex = iItem;
