@@ -2082,9 +2082,8 @@ namespace Ixritra.GX.CS.SELLANO
 					this.MaskVV.FillString("1");
 					this.hTDB.PutChanVV(iSymbol, iMaskChan, this.MaskVV);
 					this.hTDB.UnLockSymb(iSymbol);
-					// The mask channel is unlocked inside the loop, after the first group.
-					this.hTDB.UnLockSymb(iMaskChan);
 				}
+				this.hTDB.UnLockSymb(iMaskChan);
 			}
 			finally
 			{
