@@ -136,6 +136,21 @@ X Y ID Amp
         }
 
         [Fact]
+        public void Tsp_Batch_LeavesNoWorkChannelsWithoutAMaskOrWhenNoPathIsFound()
+        {
+            using (Host h = WithSurvey("0"))
+            {
+                Assert.Equal(0, h.Run("SELLANO.ucetsp", Tsp("--set", "UCETSP.MASKCHANNEL=")));
+                Assert.Equal(new[] { "X", "Y", "Mask", "Rank" }, h.Gdb("s.gdb").Chans.Select(c => c.Name));
+                // A start inside the cultural mask, on all lines of a database with none selected.
+                h.Write("s.gdb", System.IO.File.ReadAllText(h.PathOf("s.gdb")).Replace("LINE L1 selected=1", "LINE L1 selected=0"));
+                h.Run("SELLANO.ucetsp", Tsp("--set", "UCETSP.LINESTOPROCESS=All lines", "--set", "UCETSP.STARTPOINT_X=25"));
+                Assert.Equal(new[] { "X", "Y", "Mask", "Rank" }, h.Gdb("s.gdb").Chans.Select(c => c.Name));
+                Assert.False(h.Gdb("s.gdb").Find("L1", StandIn.GdbSymb.LINE).Selected);
+            }
+        }
+
+        [Fact]
         public void Tsp_Batch_RefusesAMaskValueAboveOne()
         {
             using (Host h = WithSurvey("2"))

@@ -806,9 +806,13 @@ namespace Ixritra.GX.CS.SELLANO
 				}
 			}
 
-			// A failed solve exits without restoring the mask or the line selection.
+			// A failed solve restores the mask and the line selection before it exits.
 			if (!this.TravelingSalesmanProblem())
+			{
+				this.FinalizeMask(true);
+				this.SetSelect(iSelect);
 				CSYS.Exit();
+			}
 
 			// Write index and line data to the file
 			this.WriteToIndexFile();
@@ -2084,14 +2088,14 @@ namespace Ixritra.GX.CS.SELLANO
 		}
 
 		/// <summary>
-		/// This does nothing when no user channel was chosen. When cancel is true, the user's
-		/// channel is left unchanged and only the temporary channel is deleted.
+		/// The temporary channel, and the saved copy of the mask if one is left, are deleted. When
+		/// cancel is true, or no user channel was chosen, nothing is copied back.
 		/// </summary>
 		private void FinalizeMask(bool cancel)
 		{
-			if (!String.IsNullOrEmpty(this.sMaskChannelOriginal))
+			if (this.sMaskChannel == this.sTempMaskChannel)
 			{
-				if (!cancel)
+				if (!cancel && !String.IsNullOrEmpty(this.sMaskChannelOriginal))
 				{
 					CEDB.Load(this.fedDatabase.strFilePath()).MakeCurrent();
 
@@ -2114,6 +2118,11 @@ namespace Ixritra.GX.CS.SELLANO
 					hChannel = db.FindChan(this.sMaskChannel);
 					db.LockSymb(hChannel, 1, -1);
 					db.DeleteSymb(hChannel);
+					if ((hChannel = db.FindChan(this.sMaskChannelSaved)) != -1)
+					{
+						db.LockSymb(hChannel, 1, -1);
+						db.DeleteSymb(hChannel);
+					}
 				}
 				this.sMaskChannel = this.sMaskChannelOriginal;
 				this.sMaskChannelOriginal = "";
