@@ -170,6 +170,11 @@ X Y Mag
                 Assert.Equal(new[] { "10,0", "20,10" }, outliers);
                 Assert.Contains("TEXT \"Percentage of outliers\"", map);
                 Assert.Contains("TEXT \"40.0\"", map);
+                // With 10 nT only the 30 at 200 is left: one outlier, and its symbol still has a size.
+                Assert.Equal(0, h.Run("SELLANO.uceprocrepeatability", "--batch", "--db", "rep.gdb", "--set", G + "AMPLITUDETOL=10"));
+                map = System.IO.File.ReadAllText(h.PathOf("rep.map"));
+                Assert.Contains("SYMBOL 20,10 number=3 size=0.", map);
+                Assert.DoesNotContain("SYMBOL 10,0", map);
             }
         }
 

@@ -1199,8 +1199,9 @@ namespace Ixritra.GX.CS.SELLANO
                 for (i = 0; i < hZVV.iLength(); i++)
                 {
                     // Sizes scale linearly from 0.3 to 0.8 mm; with a range of 2 to 10, a
-                    // difference of 6 gives 0.55 mm times the map scale.
-                    hZVV.SetReal(i, ((hZVV.rGetReal(i) - Z_MIN) / (Z_MAX - Z_MIN) * (MAX_SIZE - MIN_SIZE) + MIN_SIZE) * dScaleMM);
+                    // difference of 6 gives 0.55 mm times the map scale. With no range (one
+                    // outlier, or all of one size) each symbol takes the smallest size.
+                    hZVV.SetReal(i, ((Z_MAX > Z_MIN ? (hZVV.rGetReal(i) - Z_MIN) / (Z_MAX - Z_MIN) : 0.0) * (MAX_SIZE - MIN_SIZE) + MIN_SIZE) * dScaleMM);
                 }
                 hMVIEW.SizeSymbols(hXVV, hYVV, hZVV);
                 #endregion
