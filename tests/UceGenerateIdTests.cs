@@ -50,6 +50,22 @@ C 3
         }
 
         [Fact]
+        public void Batch_NumbersPast32767AndFailsOnAMissingChannel()
+        {
+            using (Host h = WithTargets())
+            using (Host.Drive())
+            {
+                var args = Settings("32767").ToList();
+                args.AddRange(new[] { "--set", "UCEGENERATEID.FILEPTH=" + h.Dir, "--batch" });
+                Assert.Equal(0, h.Run("SELLANO.ucegenerateid", args.ToArray()));
+                Assert.Equal(new[] { "A_7_32767", "A_7_32768", "B_9_32767" }, Ids(h, "L1"));
+                args.AddRange(new[] { "--set", "UCEGENERATEID.GRDCHAN=Zone" });
+                Assert.Equal(1, h.Run("SELLANO.ucegenerateid", args.ToArray()));
+                Assert.Contains("Grid Channel does not exist.", h.Err);
+            }
+        }
+
+        [Fact]
         public void Dialog_RefusesStartNumberZero()
         {
             using (Host h = WithTargets())

@@ -683,10 +683,8 @@ namespace Ixritra.GX.CS.SELLANO
 						if (iScan >= 0)
 						{
 						    cOutput = strStart[NewVal].ToString();
-                            // Convert.ToInt16 limits the counter to 32767; a larger value throws
-                            // an OverflowException, which is caught below. PadLeft only pads, so
-                            // values above 9999 keep all their digits.
-                            iStart = Convert.ToInt16(cOutput) + 1;
+                            // PadLeft only pads, so values above 9999 keep all their digits.
+                            iStart = Convert.ToInt32(cOutput) + 1;
 							cOutput = (Convert.ToString(iStart)).PadLeft(4, '0');
 						}
 						else
@@ -722,10 +720,12 @@ namespace Ixritra.GX.CS.SELLANO
 				CSYS.iGetTimer(0, ref rStartTime, ref rElapsedTime);				
 				AddToReport();
 			}
-			catch(Exception exception)
+			catch(Exception)
 			{
-				MessageBox.Show(exception.Message);
-				CSYS.iClearErrAP();
+				// The database is closed, and the caller shows the error (dialog) or aborts with it.
+				if (m_hDB != null)
+					m_hDB.Dispose();
+				throw;
 			}
 		}
 
