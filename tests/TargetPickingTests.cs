@@ -321,6 +321,7 @@ X Y Mag
             using (var h = new Host())
             {
                 WriteWindowInputs(h);
+                h.Write("plys/win_Notes.ply", "polygon\n0 0\n1 0\n1 1\n");   // no group and ID in its name
                 // A click outside every window, then inside T1's, [Yes] to move vertices: corner (8,8) to (7,6), then "Done"; no more picks ends the run.
                 using (Host.Drive(f => Host.Find<System.Windows.Forms.Button>(f, "btnOK").PerformClick()))
                     Assert.Equal(0, h.Run("SELLANO.uceredefinetargetwindow", "--answer", "yes", "--pick", "0,0", "--pick", "10,10", "--pick", "8.2,8.1", "--pick", "7,6", "--pick", "NaN,NaN"));

@@ -629,6 +629,9 @@ namespace Ixritra.GX.CS.SELLANO
                 this.lstPolygons = new SortedList<string, string>();
                 foreach (string sFile in files)
                 {
+                    // A name with no underscore after the prefix's own holds no group and ID.
+                    if (Path.GetFileNameWithoutExtension(sFile).IndexOf('_', this.sPolyPrefix.Length + 1) == -1)
+                        continue;
                     string sGroup = string.Empty;
                     string sID = string.Empty;
                     this.RetrieveGroupAndID(sFile, ref sGroup, ref sID);
@@ -655,8 +658,8 @@ namespace Ixritra.GX.CS.SELLANO
             sGroup = fileNameWithoutExtension.Remove(0, this.sPolyPrefix.Length + 1);
             // Drops the last underscore and everything after it, so the group keeps any inner
             // underscores and the ID is the text after the last one. For "PFX_A_B_7" with prefix
-            // "PFX", the remainder "A_B_7" becomes group "A_B". A name with no underscore after
-            // the prefix makes LastIndexOf return -1 and Remove throw.
+            // "PFX", the remainder "A_B_7" becomes group "A_B". FillPolygonList passes no name
+            // without an underscore after the prefix's own.
             sGroup = sGroup.Remove(sGroup.LastIndexOf('_'), sGroup.Length - sGroup.LastIndexOf('_'));
             // Skips the prefix, the group and both separating underscores (the +2), leaving the
             // ID. For "PFX_A_B_7" this removes 3 + 3 + 2 = 8 characters and gives "7".
