@@ -268,6 +268,12 @@ X Y Mag
                 Assert.Equal(0, code);
                 Assert.Equal(new[] { 10.0, 11.0 }, h.Values("survey.gdb", "L1", "Mag_head"));   // 45 degrees: (2 - 2) / 2
                 Assert.Equal(new[] { 16.0, D }, h.Values("survey.gdb", "L2", "Mag_head"));     // west: -4
+                // A cancelled dialog and an abort leave the database unlocked.
+                using (Host.Drive(f => Host.Find<Button>(f, "btnCancel").PerformClick()))
+                    h.Run("SELLANO.uceheading", "--db", "survey.gdb");
+                Assert.Equal(0, Ixritra.Desktop.GXNet.CEDB.CurrentIfExists().iIsLocked());
+                Assert.Equal(1, h.Run("SELLANO.uceheading", "--batch", "--db", "survey.gdb", "--set", "HEADING.Y=X"));
+                Assert.Equal(0, Ixritra.Desktop.GXNet.CEDB.CurrentIfExists().iIsLocked());
             }
         }
     }

@@ -305,12 +305,27 @@ namespace Ixritra.GX.CS.SELLANO
 				{
 					System.Windows.Forms.MessageBox.Show("Failed to initialize GX.NET dialog (" + Ex.Message + ")");
 				}
+				finally
+				{
+					// A cancelled dialog leaves the lock taken in the constructor.
+					if (m_hEDB.iIsLocked() == 1)
+						m_hEDB.UnLock();
+				}
 			}
 			else
 			{
 				// Without a dialog the settings are the saved HEADING defaults.
-				Execute();
-				this.Close();
+				try
+				{
+					Execute();
+					this.Close();
+				}
+				finally
+				{
+					// An abort in Execute leaves the lock taken in the constructor.
+					if (m_hEDB.iIsLocked() == 1)
+						m_hEDB.UnLock();
+				}
 			}
 		}
 
@@ -413,8 +428,8 @@ namespace Ixritra.GX.CS.SELLANO
 			m_hDB.AddComment("Input channel", szInCh, 1);
 			m_hDB.AddComment("Output channel", szOutCh, 1);
 
-			// The database lock was taken in the constructor that takes an int handle; Execute
-			// releases it only when it reaches this point, so an abort earlier leaves it locked.
+			// The database lock was taken in the constructor that takes an int handle. When an
+			// abort stops Execute before this point, or the dialog is cancelled, Run releases it.
 			m_hEDB.UnLock();
 		}
 
