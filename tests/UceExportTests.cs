@@ -105,7 +105,7 @@ CHANNEL Amp double decimals=2
         }
 
         [Fact]
-        public void IVSDailyResults_Batch_ExportsEachSampleWithDataset()
+        public void IVSDailyResults_ExportsEachSampleWithDatasetAndRefusesAColumnNameTwice()
         {
             using (var h = new Host())
             {
@@ -116,6 +116,20 @@ CHANNEL Amp double decimals=2
                     "--set", "UCESETUP.UCEIVSDB=" + h.PathOf("ivs.gdb"), "--set", "UCESETUP.UCEIVSGROUP=Day1"));
                 Assert.Equal(new[] { "ivs|GDB|100|200|5|daily check", "ivs|GDB|101|201|6|daily check" },
                     AccessDb.Rows(db, "SELECT Dataset_ID, DatasetType, IVS_X, IVS_Y, Amplitude, Comments FROM IVS_Daily_Results_Table ORDER BY IVS_X"));
+                // In the dialog a column name typed a second time is refused in its cell.
+                string error = null;
+                using (Host.Drive(f =>
+                {
+                    var dgv = Host.Find<DataGridView>(f, "dgv");
+                    dgv.CurrentCell = dgv.Rows[3].Cells[1];
+                    dgv.BeginEdit(true);
+                    dgv.EditingControl.Text = "IVS_X";
+                    dgv.CurrentCell = dgv.Rows[0].Cells[0];
+                    error = dgv.Rows[3].ErrorText;
+                    f.Close();
+                }))
+                    h.Run("SELLANO.UceExportIVSDailyResults", "--set", "UCESETUP.DIDDB=" + db);
+                Assert.Equal("The Access table column already exists.", error);
             }
         }
     }

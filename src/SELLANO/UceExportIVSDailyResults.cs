@@ -597,12 +597,12 @@ namespace Ixritra.GX.CS.SELLANO
 
         private void dgv_CellValidating(object sender, DataGridViewCellValidatingEventArgs e)
         {
-            if (e.ColumnIndex != 0)
+            if (e.ColumnIndex != 1)
             {
                 return;
             }
 
-            // Only the selection column is checked here. Cancelling keeps the focus in the cell
+            // Only the Access column name is checked here. Cancelling keeps the focus in the cell
             // until the value no longer clashes with another row.
             if (!IsNewRowValid(e.RowIndex, e.FormattedValue.ToString()))
             {
